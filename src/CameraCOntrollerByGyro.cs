@@ -24,7 +24,7 @@ public class CameraControllerByGyro : MonoBehaviour
 
     public void InitSelf()
     {
-        if (GameConfig.plantform==Plantform.App)
+        if (GameConfig.plantform==PlantForm.android)
         {
             //把陀螺仪开启
             Input.gyro.enabled = true;

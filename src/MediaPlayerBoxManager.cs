@@ -11,7 +11,7 @@ public class MediaPlayerBoxManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        if (GameConfig.plantform == PlantformType.Android)
+        if (GameConfig.plantform == PlantForm.android)
         {
             goLoadingCube.SetActive(false);
         }

@@ -299,7 +299,7 @@ namespace TeltaTix
             goMedio.transform.GetChild(0).GetComponent<MediaPlayerCtrl>().m_strFileName = art.movie;
 
             goMedio.transform.SetParent(GameEntityCompment.Instances.tempSignParent.transform);
-            if (GameConfig.plantform == Cloth3DPlantFrom.Android)
+            if (GameConfig.plantform == PlantForm.android)
             {
                 goMedio.transform.position = this.uIThingSignT.GetFatherTransformPositiom().position + new Vector3(float.Parse(currentAimGroupInfo.gyroPosX), float.Parse(currentAimGroupInfo.gyroPosY), float.Parse(currentAimGroupInfo.gyroPosZ));
             }

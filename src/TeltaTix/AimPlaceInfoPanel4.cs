@@ -93,7 +93,7 @@ namespace TeltaTix
             goArMedio.transform.GetComponent<RoomMediaMarketInfo>().InitArContent(arcontent);
             goArMedio.transform.SetParent(GameEntityCompment.Instances.tempSignParent.transform);
 
-            if (GameConfig.plantform == E_RunPlantform.Android)
+            if (GameConfig.plantform == PlantForm.android)
             {
                 goArMedio.transform.position = uIThingSignT.GetFatherTransformPositiom().position + new Vector3(float.Parse(currentAimGroupInfo.gyroPosX), float.Parse(currentAimGroupInfo.gyroPosY), float.Parse(currentAimGroupInfo.gyroPosZ));
             }
@@ -115,7 +115,7 @@ namespace TeltaTix
             goArMedio.transform.GetChild(0).GetComponent<MediaPlayerCtrl>().m_strFileName = arcontent.movie;
             goArMedio.transform.SetParent(GameEntityCompment.Instances.tempSignParent.transform);
 
-            if (GameConfig.plantform == E_RunPlantform.Android)
+            if (GameConfig.plantform == PlantForm.android)
             {
                 goArMedio.transform.position = uIThingSignT.GetFatherTransformPositiom().position + new Vector3(float.Parse(currentAimGroupInfo.gyroPosX), float.Parse(currentAimGroupInfo.gyroPosY), float.Parse(currentAimGroupInfo.gyroPosZ));
             }
@@ -137,7 +137,7 @@ namespace TeltaTix
             goArMedio.transform.GetComponent<RoomMediaVoicePlayer>().InitParam(arcontent.voice, true);
             goArMedio.transform.SetParent(GameEntityCompment.Instances.tempSignParent.transform);
 
-            if (GameConfig.plantform == E_RunPlantform.Android)
+            if (GameConfig.plantform == PlantForm.android)
             {
                 goArMedio.transform.position = uIThingSignT.GetFatherTransformPositiom().position + new Vector3(float.Parse(currentAimGroupInfo.gyroPosX), float.Parse(currentAimGroupInfo.gyroPosY), float.Parse(currentAimGroupInfo.gyroPosZ));
             }
@@ -159,7 +159,7 @@ namespace TeltaTix
             goArMedio.transform.GetComponent<RoomMediaPicturePlayer>().InitArContent(arcontent);
             goArMedio.transform.SetParent(GameEntityCompment.Instances.tempSignParent.transform);
 
-            if (GameConfig.plantform == E_RunPlantform.Android)
+            if (GameConfig.plantform == PlantForm.android)
             {
                 goArMedio.transform.position = uIThingSignT.GetFatherTransformPositiom().position + new Vector3(float.Parse(currentAimGroupInfo.gyroPosX), float.Parse(currentAimGroupInfo.gyroPosY), float.Parse(currentAimGroupInfo.gyroPosZ));
             }
@@ -207,7 +207,7 @@ namespace TeltaTix
 
         private void RefreshPositon()
         {
-            if (GameConfig.plantform == E_RunPlantform.Android)
+            if (GameConfig.plantform == PlantForm.android)
             {
                 goArMedio.transform.position = uIThingSignT.GetFatherTransformPositiom().position + new Vector3(float.Parse(currentAimGroupInfo.gyroPosX), float.Parse(currentAimGroupInfo.gyroPosY), float.Parse(currentAimGroupInfo.gyroPosZ));
             }

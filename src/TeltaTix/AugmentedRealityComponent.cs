@@ -804,7 +804,7 @@ namespace TeltaTix
         public static Vector3 ChangeSignPointToVector3(Vector3 points, Vector3 orgPoint, Vector3 anchorPos, float maprate)
         {
             Vector3 pos = Vector3.zero;
-            if (GameConfig.plantform == Constant.ServerPlantform.Android)
+            if (GameConfig.plantform == PlantForm.android)
             {
                 pos = points;
             }
@@ -820,7 +820,7 @@ namespace TeltaTix
         public Vector3 ChangeSignPointToVector3(Vector3 points)
         {
             Vector3 pos = Vector3.zero;
-            if (GameConfig.plantform == Constant.ServerPlantform.Android)
+            if (GameConfig.plantform == PlantForm.android)
             {
                 pos = points;
             }
@@ -835,7 +835,7 @@ namespace TeltaTix
         public Camera GetMainCamera()
         {
             Camera mainCamera;
-            if (GameConfig.plantform == Constant.ServerPlantform.Android)
+            if (GameConfig.plantform == PlantForm.android)
             {
                 mainCamera = GameEntityCompment.Instances.androidCamera.GetComponent<Camera>();
             }

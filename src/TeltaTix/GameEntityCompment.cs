@@ -49,7 +49,7 @@ namespace TeltaTix
 
         public GameObject GetCurrentCamera()
         {
-            if (GameConfig.plantform == RuningPlantform.Android)
+            if (GameConfig.plantform == PlantForm.android)
             {
                 return androidCamera;
             }

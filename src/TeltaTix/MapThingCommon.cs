@@ -39,7 +39,7 @@ namespace TeltaTix
             starQuaternion = transform.rotation;
 
             //初始化相机
-            if (GameConfig.plantform == PlantformType.Android)
+            if (GameConfig.plantform == PlantForm.android)
             {
                 mainCamera = GameEntityCompment.Instances.androidCamera.GetComponent<Camera>();
                 showLenth = 200;
@@ -81,7 +81,7 @@ namespace TeltaTix
             imageT.mapSCommon = this;
             imageT.InitItem(thingInfoList);
 
-            if (GameConfig.plantform == PlantformType.Android)
+            if (GameConfig.plantform == PlantForm.android)
             {
                 showSignUI.SetActive(true);
                 isLableCubeShow = true;
@@ -153,7 +153,7 @@ namespace TeltaTix
         //更新屏幕显示
         void Update()
         {
-            if (GameConfig.plantform == PlantformType.Android)
+            if (GameConfig.plantform == PlantForm.android)
             {
 
             }
@@ -183,7 +183,7 @@ namespace TeltaTix
         /// <returns></returns>
         private Transform GetMainCamera()
         {
-            if (GameConfig.plantform == PlantformType.Android)
+            if (GameConfig.plantform == PlantForm.android)
             {
                 return GameEntityCompment.Instances.androidCamera.GetComponent<Camera>().transform;
             }

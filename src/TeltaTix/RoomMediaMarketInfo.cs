@@ -42,7 +42,7 @@ namespace TeltaTix
 
         Transform GetMainCamera()
         {
-            if (GameConfig.plantform == PlantformType.Android)
+            if (GameConfig.plantform == PlantForm.android)
             {
                 return GameEntityCompment.Instances.androidCamera.GetComponent<Camera>().transform;
             }

@@ -112,7 +112,7 @@ namespace TeltaTix
             }
 
             //是否为Android.
-            if (GameConfig.plantform == PlantformType.Android)
+            if (GameConfig.plantform == PlantForm.android)
             {
                 this.transform.LookAt(GameEntityCompment.Instances.GetCurrentCamera().transform);
                 this.transform.Rotate(new Vector3(0, 180, 0));

@@ -93,7 +93,7 @@ namespace TeltaTix
             }
 
             //是否为Android.
-            if (GameConfig.plantform == PlantformType.Android)
+            if (GameConfig.plantform == PlantForm.android)
             {
                 this.transform.LookAt(GameEntityCompment.Instances.GetCurrentCamera().transform);
                 this.transform.Rotate(new Vector3(0, 180, 0));
@@ -103,7 +103,7 @@ namespace TeltaTix
         public void OnEnable()
         {
             //显示暂停事件.
-            if (GameEntry.AudioSourcePlayVoiceManager.CheckPlay(strVoiceUrl) == VoicePlayStatue.Play)
+            if (GameEntry.AudioSourcePlayVoiceManager.CheckPlay(strVoiceUrl) == VoicePlayStatue.Playing)
             {
                 goNotPlay.SetActive(true);
             }

@@ -34,7 +34,7 @@ namespace TeltaTix
         public void InitItem(AimGroupInfo mmb) {
             thingInfoList = mmb;
             titleText.text = thingInfoList.groupName;
-            if(GameConfig.plantform==RunPlantformType.edit) {
+            if(GameConfig.plantform==PlantForm.android) {
                 OnClickThing();
             }
         }
@@ -219,7 +219,7 @@ namespace TeltaTix
 
             goAimPlacePanelPart = goAimPlacePanel.transform.GetChild(2).gameObject;
             goAimPlacePanelPart.transform.SetParent(gameObject.transform);
-            if (GameConfig.plantform == RunPlantformType.edit) {
+            if (GameConfig.plantform == PlantForm.android) {
                 goAimPlacePanelPart.transform.localPosition = new Vector3(float.Parse(aimPlaceInfoList.gyroPosX), float.Parse(aimPlaceInfoList.gyroPosY), float.Parse(aimPlaceInfoList.gyroPosZ));
                 goAimPlacePanelPart.transform.localScale = Vector3.one * float.Parse(aimPlaceInfoList.gyroPosScale);
             } else {
@@ -247,7 +247,7 @@ namespace TeltaTix
 
             goAimPlacePanelPart = goAimPlacePanel.transform.GetChild(2).gameObject;
             goAimPlacePanelPart.transform.SetParent(gameObject.transform);
-            if (GameConfig.plantform == RunPlantformType.edit) {
+            if (GameConfig.plantform == PlantForm.android) {
                 goAimPlacePanelPart.transform.localPosition = new Vector3(float.Parse(aimPlaceInfoList.gyroPosX), float.Parse(aimPlaceInfoList.gyroPosY), float.Parse(aimPlaceInfoList.gyroPosZ));
                 goAimPlacePanelPart.transform.localScale = Vector3.one * float.Parse(aimPlaceInfoList.gyroPosScale);
             } else {

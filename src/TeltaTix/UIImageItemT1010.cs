@@ -149,7 +149,7 @@ namespace TeltaTix
         {
             fuDaoObj = Instantiate(obj);
             fuDaoObj.transform.SetParent(goModel.transform);
-            fuDaoObj.transform.SetLayerRecursively(11);
+            fuDaoObj.SetLayerRecursively(11);
             fuDaoObj.transform.localPosition = new Vector3(0, -10, 0);
             fuDaoObj.transform.localScale = new Vector3(0.15f, 0.15f, 0.15f);
             fuDaoObj.transform.Rotate(new Vector3(0, 0, 0));

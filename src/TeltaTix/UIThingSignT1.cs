@@ -83,7 +83,7 @@ namespace TeltaTix
         {
             thingInfoList = mmb;
             titleText.text = thingInfoList.textIntroduction;
-            if(GameConfig.plantform == Plantform.Gyro)
+            if(GameConfig.plantform == PlantForm.android)
             {
                 OnClickThing(false);
             }
@@ -322,7 +322,7 @@ namespace TeltaTix
             // Under this object the part is placed relative to the item and follows this object's
             // active state.
             goAimPlacePanelPart.transform.SetParent(this.gameObject.transform);
-            if (GameConfig.plantform == Plantform.Gyro)
+            if (GameConfig.plantform == PlantForm.android)
             {
                 // The coordinates are text parsed with float.Parse in the current culture.
                 // Non-numeric text throws FormatException, which stops the callback before
@@ -363,7 +363,7 @@ namespace TeltaTix
             goAimPlacePanelPart = goAimPlacePanel.transform.GetChild(2).gameObject;
 
             goAimPlacePanelPart.transform.SetParent(this.gameObject.transform);
-            if (GameConfig.plantform == Plantform.Gyro)
+            if (GameConfig.plantform == PlantForm.android)
             {
                 goAimPlacePanelPart.transform.localPosition = new Vector3(float.Parse(aimPlaceInfoList.gyroPosX),
                     float.Parse(aimPlaceInfoList.gyroPosY), float.Parse(aimPlaceInfoList.gyroPosZ));
@@ -400,7 +400,7 @@ namespace TeltaTix
             goAimPlacePanelPart = goAimPlacePanel.transform.GetChild(2).gameObject;
 
             goAimPlacePanelPart.transform.SetParent(this.gameObject.transform);
-            if (GameConfig.plantform == Plantform.Gyro)
+            if (GameConfig.plantform == PlantForm.android)
             {
                 goAimPlacePanelPart.transform.localPosition = new Vector3(float.Parse(aimPlaceInfoList.gyroPosX),
                     float.Parse(aimPlaceInfoList.gyroPosY), float.Parse(aimPlaceInfoList.gyroPosZ));
@@ -438,7 +438,7 @@ namespace TeltaTix
             goAimPlacePanelPart = goAimPlacePanel.transform.GetChild(2).gameObject;
 
             goAimPlacePanelPart.transform.SetParent(this.gameObject.transform);
-            if (GameConfig.plantform == Plantform.Gyro)
+            if (GameConfig.plantform == PlantForm.android)
             {
                 goAimPlacePanelPart.transform.localPosition = new Vector3(float.Parse(aimPlaceInfoList.gyroPosX),
                     float.Parse(aimPlaceInfoList.gyroPosY), float.Parse(aimPlaceInfoList.gyroPosZ));

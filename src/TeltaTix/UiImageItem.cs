@@ -46,7 +46,7 @@ namespace TeltaTix
             DRMarketMapBox aboutDes = aboutDesList.GetDataRow(int.Parse(transform.name));
             GameEntry.UI.OpenUIForm(UIFormId.TipsForm, aboutDes.TypeName);
             warmingImage.SetActive(false);
-            if (GameConfig.plantform == RunPlantformType.edit)
+            if (GameConfig.plantform == PlantForm.Engine10)
             {
                 GameEntry.Event.Fire(ItemIDEventArgs.EventId, new ItemIDEventArgs(transform.name));
             }

@@ -31,7 +31,7 @@ namespace TeltaTix
             canShow = false;//默认不要显示更新距离
 
             //初始化相机
-            if (GameConfig.plantform==PlantformType.Android)
+            if (GameConfig.plantform==PlantForm.android)
             {
                 mainCamera = GameEntityCompment.Instances.androidCamera.GetComponent<Camera>();
                 showLenth = 200;

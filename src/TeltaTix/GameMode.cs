@@ -1,0 +1,10 @@
+/*
+ * Game modes of the framework demo.
+ */
+namespace TeltaTix
+{
+    public enum GameMode
+    {
+        Survival,
+    }
+}

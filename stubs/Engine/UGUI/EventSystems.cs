@@ -1,0 +1,55 @@
+// Stand-in for UnityEngine.EventSystems: UIBehaviour, EventSystem (selection, pointer-over flag set by the host), event data, handler interfaces.
+namespace UnityEngine.EventSystems
+{
+    public abstract class UIBehaviour : MonoBehaviour
+    {
+        public virtual bool IsActive() { return enabled && gameObject.activeInHierarchy; }
+    }
+
+    public class EventSystem : UIBehaviour
+    {
+        private static EventSystem s_Current;
+        private GameObject selected;
+
+        // Created on first use when the scene has none, as a scene's EventSystem object would be.
+        public static EventSystem current
+        {
+            get
+            {
+                if (s_Current == null) s_Current = new GameObject("EventSystem").AddComponent<EventSystem>();
+                return s_Current;
+            }
+            set { s_Current = value; }
+        }
+
+        public GameObject currentSelectedGameObject => selected;
+        public void SetSelectedGameObject(GameObject go) { selected = go; }
+
+        // The host says whether the pointer (touch) is over UI; nothing is rendered to hit-test against.
+        internal bool pointerOverUI;
+        public bool IsPointerOverGameObject() { return pointerOverUI; }
+        public bool IsPointerOverGameObject(int pointerId) { return pointerOverUI; }
+    }
+
+    public class BaseEventData
+    {
+        public BaseEventData(EventSystem eventSystem) { }
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+        public Vector2 position { get; set; }
+        public Vector2 pressPosition { get; set; }
+    }
+
+    public interface IEventSystemHandler { }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
+    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
+    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+}

@@ -1,0 +1,24 @@
+// Stand-in for UnityEngine.Events (UnityAction, UnityEvent, UnityEvent<T0>): listeners called in the order added.
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    public class UnityEvent
+    {
+        private readonly List<UnityAction> calls = new List<UnityAction>();
+        public void AddListener(UnityAction call) { calls.Add(call); }
+        public void Invoke() { foreach (var c in calls.ToArray()) c(); }
+        internal int ListenerCount => calls.Count;
+    }
+
+    public class UnityEvent<T0>
+    {
+        private readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> call) { calls.Add(call); }
+        public void Invoke(T0 arg0) { foreach (var c in calls.ToArray()) c(arg0); }
+        internal int ListenerCount => calls.Count;
+    }
+}

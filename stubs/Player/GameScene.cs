@@ -1,0 +1,115 @@
+// Stand-in for the game's Unity scene (the host's part): builds in code the framework object with its
+// components and UI groups, GameEntry, the game's custom components and the scene singletons, with every
+// server address pointed at the given server (the game server stand-in unless told otherwise), and runs frames.
+using System;
+using System.IO;
+using TeltaTix;
+using UnityEngine;
+using UGF = UnityGameFramework.Runtime;
+
+public sealed class GameScene
+{
+    public const float FrameTime = 1f / AppConst.GameFrameRate;
+    public GameServer.Server Server { get; private set; }
+    public string ServerUrl { get; private set; }
+
+    // serverUrl null: a game server stand-in is started on a free loopback port.
+    public static GameScene Start(string serverUrl = null, string persistentDataPath = null)
+    {
+        EngineLoop.Reset();
+        var scene = new GameScene();
+        if (serverUrl == null)
+        {
+            scene.Server = new GameServer.Server();
+            serverUrl = scene.Server.Start();
+        }
+        scene.ServerUrl = serverUrl.EndsWith("/") ? serverUrl : serverUrl + "/";
+        Application.persistentDataPath = persistentDataPath ?? Path.Combine(Path.GetTempPath(), "TeltaTix-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Application.persistentDataPath);
+        Application.platform = RuntimePlatform.Android;
+        AssetBundleDownLoadFiles.downLoadUrl = scene.ServerUrl + "MarketBundle";
+        AssetBundleDownLoadFiles.BundleUrl = AssetBundleDownLoadFiles.downLoadUrl + "/assets/assetbundles_android/";
+
+        var framework = new GameObject("GameFramework");
+        framework.SetActive(false);
+        framework.AddComponent<UGF.BaseComponent>();
+        framework.AddComponent<UGF.DataNodeComponent>();
+        framework.AddComponent<UGF.DataTableComponent>();
+        framework.AddComponent<UGF.DebuggerComponent>();
+        framework.AddComponent<UGF.DownloadComponent>();
+        framework.AddComponent<UGF.EntityComponent>();
+        framework.AddComponent<UGF.EventComponent>();
+        framework.AddComponent<UGF.FsmComponent>();
+        framework.AddComponent<UGF.LocalizationComponent>();
+        framework.AddComponent<UGF.NetworkComponent>();
+        framework.AddComponent<UGF.ObjectPoolComponent>();
+        framework.AddComponent<UGF.ProcedureComponent>().EntranceProcedureTypeName = typeof(ProcedureLaunch).FullName;
+        framework.AddComponent<UGF.ResourceComponent>();
+        framework.AddComponent<UGF.SceneComponent>();
+        framework.AddComponent<UGF.SettingComponent>();
+        framework.AddComponent<UGF.SoundComponent>();
+        framework.AddComponent<UGF.UIComponent>().UIGroupHelperTypeName = typeof(UGuiGroupHelper).FullName;
+        framework.AddComponent<UGF.WebRequestComponent>();
+
+        var customs = new GameObject("Customs");
+        customs.transform.SetParent(framework.transform);
+        customs.AddComponent<BuiltinDataComponent>();
+        customs.AddComponent<HPBarComponent>();
+        customs.AddComponent<WebRequestToServerComponent>().WebUrl = scene.ServerUrl;
+        customs.AddComponent<GameData>();
+        customs.AddComponent<AugmentedRealityComponent>();
+        customs.AddComponent<EntityRenderComponent>();
+        customs.AddComponent<AudioSourcePlayVoiceManager>();
+        customs.AddComponent<MissionManager>();
+        customs.AddComponent<BagItemManager>();
+        customs.AddComponent<PhotoManager>();
+        customs.AddComponent<ImageDownLoadHelper>();
+        framework.SetActive(true);
+
+        var ui = UGF.GameEntry.GetComponent<UGF.UIComponent>();
+        ui.AddUIGroup("Default", 0);
+        ui.AddUIGroup("Dialog", 1);
+        ui.AddUIGroup("Tips", 2);
+
+        new GameObject("GameEntry").AddComponent<TeltaTix.GameEntry>();
+        new GameObject("CmSDKPageInterface").AddComponent<CmSDKPageInterface>();
+        new GameObject("Location").AddComponent<LocationTest>();
+        var singletons = new GameObject("Singletons");
+        singletons.SetActive(false);
+        singletons.AddComponent<GameEntityCompment>();
+        singletons.AddComponent<CameraControllerByGyro>();
+        singletons.AddComponent<AssetBundleDownLoadFiles>();
+        singletons.AddComponent<BundleDownLoadHelper>().serverURL = scene.ServerUrl + "StreamingAssets/";
+        singletons.AddComponent<VuforiaDataDownLoadHelper>().serverURL = scene.ServerUrl + "StreamingAssets/";
+        singletons.AddComponent<PayCheck>().url = scene.ServerUrl + "payserver/wwpay.txt";
+        singletons.SetActive(true);
+        scene.Step(0.2f);
+        return scene;
+    }
+
+    // Runs the frame loop at the game's frame rate for the given time (at least one frame).
+    public void Step(float seconds)
+    {
+        int frames = Math.Max(1, (int)Math.Round(seconds / FrameTime));
+        for (int i = 0; i < frames; i++) EngineLoop.Step(FrameTime);
+    }
+
+    // Runs frames until the condition holds or the time (in seconds of real waiting) runs out; HTTP replies come on other threads.
+    public bool StepUntil(Func<bool> condition, float timeoutSeconds = 10f)
+    {
+        var end = DateTime.UtcNow.AddSeconds(timeoutSeconds);
+        while (!condition())
+        {
+            if (DateTime.UtcNow > end) return false;
+            EngineLoop.Step(FrameTime);
+            System.Threading.Thread.Sleep(5);
+        }
+        return true;
+    }
+
+    public void Stop()
+    {
+        EngineLoop.Reset();
+        Server?.Stop();
+    }
+}

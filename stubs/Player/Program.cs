@@ -1,0 +1,173 @@
+// Stand-in for the Unity player on a phone: the program's start. It starts the game server stand-in (unless
+// --server URL is given), builds the scene, runs the frame loop, and is the phone's screen and touch as text.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+using UGF = UnityGameFramework.Runtime;
+
+public static class Program
+{
+    static GameScene scene;
+
+    public static int Main(string[] args)
+    {
+        string server = null, script = null;
+        for (int i = 0; i + 1 < args.Length; i++)
+        {
+            if (args[i] == "--server") server = args[++i];
+            else if (args[i] == "--script") script = args[++i];
+        }
+        Console.OutputEncoding = Encoding.UTF8;
+        Debug.Quiet = true;
+        Debug.Listener = (type, message) => { if (type == LogType.Error || type == LogType.Exception) Console.WriteLine("[" + type + "] " + message); };
+        scene = GameScene.Start(server);
+        Console.WriteLine("TeltaTix player, server " + scene.ServerUrl + " (commands: screen, type, click, call, key, wait, see, locate, quit)");
+        TextReader input = script != null ? new StringReader(File.ReadAllText(script)) : Console.In;
+        string line;
+        while ((line = input.ReadLine()) != null)
+        {
+            if (script != null) Console.WriteLine("> " + line);
+            if (line.Trim() == "quit") break;
+            try { Console.Write(Run(line)); }
+            catch (Exception e) { Console.WriteLine("error: " + (e.InnerException ?? e).Message); }
+            Wait(0.5f);
+        }
+        scene.Stop();
+        return 0;
+    }
+
+    // Runs one player command and returns what it prints.
+    public static string Run(string line)
+    {
+        List<string> words = Split(line);
+        if (words.Count == 0) return "";
+        string rest = words.Count > 2 ? string.Join(" ", words.Skip(2)) : "";
+        switch (words[0])
+        {
+            case "screen": return Screen();
+            case "type":
+                if (Has<InputField>(Find(words[1]).transform)?.Type(rest) != true) return "not typeable: " + words[1] + "\n";
+                return "";
+            case "click":
+                GameObject go = Find(words[1]);
+                foreach (var h in go.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>()) h.OnPointerClick(null);
+                return "";
+            case "call": return Call(words[1], words.Skip(2).ToArray());
+            case "key": Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); return "";
+            case "wait": Wait(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture)); return "";
+            case "see": return Vuforia.VuforiaHost.See(words[1]) ? "" : "no such target: " + words[1] + "\n";
+            case "locate":
+                AMapLocation.SetLocation(double.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture),
+                    double.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture), words.Count > 3 ? string.Join(" ", words.Skip(3)) : "");
+                return "";
+            default: return "unknown command: " + words[0] + "\n";
+        }
+    }
+
+    static void Wait(float seconds)
+    {
+        int frames = Math.Max(1, (int)(seconds / GameScene.FrameTime));
+        for (int i = 0; i < frames; i++) { EngineLoop.Step(GameScene.FrameTime); System.Threading.Thread.Sleep(3); }
+    }
+
+    static List<string> Split(string line)
+    {
+        var words = new List<string>();
+        var sb = new StringBuilder();
+        bool quoted = false, any = false;
+        foreach (char c in line)
+        {
+            if (c == '"') { quoted = !quoted; any = true; }
+            else if (char.IsWhiteSpace(c) && !quoted) { if (any) words.Add(sb.ToString()); sb.Clear(); any = false; }
+            else { sb.Append(c); any = true; }
+        }
+        if (any) words.Add(sb.ToString());
+        return words;
+    }
+
+    // The open forms, top group and top form first.
+    static IEnumerable<UGF.UIForm> Forms()
+    {
+        var ui = UGF.GameEntry.GetComponent<UGF.UIComponent>();
+        return ui.GetAllUIGroups().OrderByDescending(g => g.Depth).SelectMany(g => g.GetAllUIForms()).Cast<UGF.UIForm>();
+    }
+
+    public static string Screen()
+    {
+        var sb = new StringBuilder();
+        foreach (var form in Forms())
+        {
+            sb.AppendLine("[" + form.gameObject.name + "]" + (form.gameObject.activeInHierarchy ? "" : " (hidden)"));
+            Describe(form.transform, form.gameObject.name, sb);
+        }
+        return sb.ToString();
+    }
+
+    static void Describe(Transform t, string path, StringBuilder sb)
+    {
+        for (int i = 0; i < t.childCount; i++)
+        {
+            Transform child = t.GetChild(i);
+            if (!child.gameObject.activeSelf) continue;
+            string p = path + "/" + child.name;
+            InputField input = Has<InputField>(child);
+            Text text = Has<Text>(child);
+            Toggle toggle = Has<Toggle>(child);
+            if (input != null) sb.AppendLine("  " + p + " [input] \"" + input.text + "\"");
+            else if (toggle != null) sb.AppendLine("  " + p + (toggle.isOn ? " [x]" : " [ ]"));
+            else if (Has<Button>(child) != null) sb.AppendLine("  " + p + " [button]");
+            if (text != null && text.enabled && !string.IsNullOrEmpty(text.text)) sb.AppendLine("  " + p + " \"" + text.text + "\"");
+            if (input == null) Describe(child, p, sb);
+        }
+    }
+
+    // A component that is there (GetComponent would grow one on a placeholder).
+    static T Has<T>(Component c) where T : Component => c.GetComponents<T>().FirstOrDefault();
+
+    // A path starts at an open form (or any root object) and names children; no child is made up on the way.
+    public static GameObject Find(string path)
+    {
+        string[] names = path.Split('/');
+        Transform t = Forms().Select(f => f.transform).FirstOrDefault(f => f.name == names[0])
+            ?? EngineLoop.Roots.Select(g => g.transform).FirstOrDefault(r => r.name == names[0]);
+        for (int n = 1; t != null && n < names.Length; n++)
+        {
+            Transform parent = t;
+            t = null;
+            for (int i = 0; i < parent.childCount; i++)
+                if (parent.GetChild(i).name == names[n]) { t = parent.GetChild(i); break; }
+        }
+        if (t == null) throw new ArgumentException("nothing at " + path);
+        return t.gameObject;
+    }
+
+    // call TYPE.METHOD ARGS: invokes a public method on the active component of that type, the topmost form's first.
+    static string Call(string target, string[] args)
+    {
+        int dot = target.LastIndexOf('.');
+        string typeName = target.Substring(0, dot), method = target.Substring(dot + 1);
+        var candidates = Forms().SelectMany(f => f.GetComponentsInChildren<MonoBehaviour>())
+            .Concat(EngineLoop.Roots.SelectMany(r => r.GetComponentsInChildren<MonoBehaviour>()));
+        MonoBehaviour mb = candidates.FirstOrDefault(c => c.GetType().Name == typeName && c.isActiveAndEnabled)
+            ?? throw new ArgumentException("no active " + typeName);
+        MethodInfo m = mb.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+            .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length)
+            ?? throw new ArgumentException("no method " + target + " with " + args.Length + " arguments");
+        object[] values = m.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
+        object result = m.Invoke(mb, values);
+        return result != null ? result + "\n" : "";
+    }
+
+    static object Convert(string arg, Type type)
+    {
+        if (type == typeof(GameObject)) return Find(arg);
+        if (typeof(Component).IsAssignableFrom(type)) return Find(arg).GetComponent(type);
+        if (type == typeof(object)) return arg;
+        return System.Convert.ChangeType(arg, type, System.Globalization.CultureInfo.InvariantCulture);
+    }
+}
