@@ -42,7 +42,7 @@ namespace TeltaTix
                     if (type == SpriteEffectPlayType.Once)
                     {
                         gameObject.SetActive(false);
-                        SpriteEffectClose();
+                        if (SpriteEffectClose != null) SpriteEffectClose();
                         return;
                     }
                 }

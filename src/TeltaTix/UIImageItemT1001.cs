@@ -355,8 +355,6 @@ namespace TeltaTix
 
         private void DestorySelf()
         {
-            GameEntry.Event.Unsubscribe(SoundPlayerEndEventArgs.EventId, PlayViceEnd);
-
             CommonTools.DestoryChild(GameEntityCompment.Instances.goRawModelParent);
             mapSCommon.DestorySelf();
         }
@@ -371,7 +369,7 @@ namespace TeltaTix
 
         private void OnDestroy()
         {
-            DestorySelf();
+            GameEntry.Event.Unsubscribe(SoundPlayerEndEventArgs.EventId, PlayViceEnd);
         }
     }
 }

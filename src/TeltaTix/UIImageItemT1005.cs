@@ -131,7 +131,7 @@ namespace TeltaTix
 
         public void OnClickMulBtn()
         {
-            if (arChild != null)
+            if (arNextChild != null)
             {
                 TipsGuideNextParams tnp = new TipsGuideNextParams();
                 tnp.imagename = arNextChild.remark2;

@@ -51,7 +51,7 @@ namespace TeltaTix
         private void RangeArChild()
         {
             List<ArContentChildList> tempArchilds = new List<ArContentChildList>();
-            tempArchilds = arContent.arContentChildList;
+            tempArchilds = new List<ArContentChildList>(arContent.arContentChildList);
             while(tempArchilds.Count > 0)
             {
                 if(tempArchilds.Count == 1)

@@ -264,7 +264,7 @@ namespace TeltaTix
 
             UIImageItemT1008 imageT = showSignUI.GetComponent<UIImageItemT1008>();
             uiImageItem = imageT;
-            imageT.InitItem(marketMapBox, this, arContent[0]);
+            imageT.InitItem(marketMapBox, this, new ARContentData { Text = headArContent.text, arContentChildList = headArContent.arContentChildList });
         }
 
         public void LoadUiSign1009(GameObject target)
