@@ -66,5 +66,17 @@ namespace TeltaTix.Tests
             Form<DialogForm>().OnConfirmButtonClick();
             Assert.True(Scene.StepUntil(() => Form<GuidePackagesMainForm>() != null));
         }
+
+        [Fact]
+        public void OwnedVenueShowsTheThingInFrontOfTheCameraWithItsSign()
+        {
+            MapPlayForm f = EnterMapPlay(15);
+            f.OnClickShowArContent(f.goDetGroup.transform.Find("mthin1590").gameObject);
+            Assert.True(Scene.StepUntil(() => Form<ARContentPlayForm>() != null));
+            MapThingCommon thing = GameEntityCompment.Instances.tempSignParent.GetComponentsInChildren<MapThingCommon>().Single();
+            Assert.Equal("1590", thing.thingInfoList.id);
+            Assert.True(Scene.StepUntil(() => thing.uiImageItem != null && thing.uiImageItem.gameObject.activeSelf));
+            Assert.True(Vector3.Distance(GameEntityCompment.Instances.androidCamera.transform.forward * 5, thing.transform.position) < 0.01f);
+        }
     }
 }
