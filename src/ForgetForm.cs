@@ -155,7 +155,7 @@ public class ForgetForm : UGuiForm
         DialogParams dialogParams = new DialogParams();
         dialogParams.Mode = 1;
 
-        if (model.resultCode == "0")
+        if (model.resultCode == "True")
         {
             Debug.Log("change success");
             dialogParams.OnClickConfirm = ChangeUI;

@@ -16,16 +16,17 @@ public static class Program
 
     public static int Main(string[] args)
     {
-        string server = null, script = null;
+        string server = null, script = null, data = null;
         for (int i = 0; i + 1 < args.Length; i++)
         {
             if (args[i] == "--server") server = args[++i];
             else if (args[i] == "--script") script = args[++i];
+            else if (args[i] == "--data") data = args[++i];
         }
         Console.OutputEncoding = Encoding.UTF8;
         Debug.Quiet = true;
         Debug.Listener = (type, message) => { if (type == LogType.Error || type == LogType.Exception) Console.WriteLine("[" + type + "] " + message); };
-        scene = GameScene.Start(server);
+        scene = GameScene.Start(server, data);
         Console.WriteLine("TeltaTix player, server " + scene.ServerUrl + " (commands: screen, type, click, call, key, wait, see, locate, quit)");
         TextReader input = script != null ? new StringReader(File.ReadAllText(script)) : Console.In;
         string line;
