@@ -72,11 +72,11 @@ public class MatchForm : UGuiForm
     protected internal override void OnInit(object userData)
     {
         base.OnInit(userData);
-        GameEntry.Event.Subscribe(MatchOverEventArgs.EventId, dealOrder);
     }
     protected internal override void OnOpen(object userData)
     {
         base.OnOpen(userData);
+        GameEntry.Event.Subscribe(MatchOverEventArgs.EventId, dealOrder);
         initData();
     }
     protected internal override void OnResume()
@@ -244,7 +244,7 @@ public class MatchForm : UGuiForm
     protected internal override void OnClose(object userData)
     {
         base.OnClose(userData);
-        GameEntry.Event.Unsubscribe(MatchOverEventArgs.EventId, dealUnsubscribe);
+        GameEntry.Event.Unsubscribe(MatchOverEventArgs.EventId, dealOrder);
     }
     void dealUnsubscribe(object obj, GameEventArgs e)
     {
@@ -397,7 +397,7 @@ public class MatchForm : UGuiForm
             if (bet3Text.text == "0")
             {
                 bet3Text.transform.parent.gameObject.SetActive(false);
-                bet4Text.transform.parent.SetAsLastSibling();
+                bet3Text.transform.parent.SetAsLastSibling();
             }
             else
             {

@@ -91,7 +91,7 @@ public class ScheduleAddForm : UGuiForm
     }
     private void createFile()
     {
-        string path = Application.streamingAssetsPath + "/Schedule.txt";
+        string path = Application.persistentDataPath + "/Schedule.txt";
         if (File.Exists(path))
         {
             File.Delete(path);

@@ -45,9 +45,8 @@ public class ScheduleForm : UGuiForm
     protected internal override void OnResume()
     {
         base.OnResume();
-        // Year, month and day are joined without zero padding and compared as text with each row's
-        // StartDate.
-        createNew(DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString());
+        // Today as yyyyMMdd, the form of each row's StartDate and of the day cells' names.
+        createNew(DateTime.Now.ToString("yyyyMMdd"));
         CreateDataItem();
         setContentPosition();
     }
@@ -87,7 +86,7 @@ public class ScheduleForm : UGuiForm
 
     private void loadData()
     {
-        string path = Application.streamingAssetsPath + "/Schedule.txt";
+        string path = Application.persistentDataPath + "/Schedule.txt";
         if (File.Exists(path))
         {
             string[] list = File.ReadAllLines(path);

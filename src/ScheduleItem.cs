@@ -118,7 +118,7 @@ public class ScheduleItem : MonoBehaviour
                 scheduleObj.dataItemParent.transform.Find(date).GetChild(5).gameObject.SetActive(false);
             }
         }
-        string path = Application.streamingAssetsPath + "/Schedule.txt";
+        string path = Application.persistentDataPath + "/Schedule.txt";
         if (File.Exists(path))
         {
             if (File.Exists(path))

@@ -17,6 +17,11 @@ public sealed class GameScene
     public static GameScene Start(string serverUrl = null, string persistentDataPath = null)
     {
         EngineLoop.Reset();
+        // The content forms' prefabs: their item prefabs and the objects whose names or places the code relies on.
+        foreach (var part in new[] { "ScheduleForm.itemObj=:ScheduleItem", "ScheduleForm.dataItem=:DataItem", "ScheduleAddForm.scheduleItem=:ScheduleAddItem",
+            "ScheduleAddItem.itemToggle=@4", "MissionForm.missionItem=:MissionItem", "ShopForm.shopItem=:ShopItem", "LocalShopForm.shopItem=:ShopItem",
+            "MatchForm.bet1Text=startPlanel/long1/bet1", "MatchForm.bet2Text=startPlanel/long2/bet2", "MatchForm.bet3Text=startPlanel/long3/bet3", "MatchForm.bet4Text=startPlanel/long4/bet4" })
+            Placeholder.Parts[part.Split('=')[0]] = part.Split('=')[1];
         var scene = new GameScene();
         if (serverUrl == null)
         {
@@ -65,6 +70,9 @@ public sealed class GameScene
         customs.AddComponent<PhotoManager>();
         customs.AddComponent<ImageDownLoadHelper>();
         framework.SetActive(true);
+        var gameData = customs.GetComponent<GameData>();
+        gameData.IdAddList = new System.Collections.Generic.List<string>(); // the scene's inspector values
+        gameData.toggleName = string.Empty;
 
         var ui = UGF.GameEntry.GetComponent<UGF.UIComponent>();
         ui.AddUIGroup("Default", 0);
