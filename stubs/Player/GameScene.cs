@@ -20,7 +20,8 @@ public sealed class GameScene
         // The content forms' prefabs: their item prefabs and the objects whose names or places the code relies on.
         foreach (var part in new[] { "ScheduleForm.itemObj=:ScheduleItem", "ScheduleForm.dataItem=:DataItem", "ScheduleAddForm.scheduleItem=:ScheduleAddItem",
             "ScheduleAddItem.itemToggle=@4", "MissionForm.missionItem=:MissionItem", "ShopForm.shopItem=:ShopItem", "LocalShopForm.shopItem=:ShopItem",
-            "MatchForm.bet1Text=startPlanel/long1/bet1", "MatchForm.bet2Text=startPlanel/long2/bet2", "MatchForm.bet3Text=startPlanel/long3/bet3", "MatchForm.bet4Text=startPlanel/long4/bet4" })
+            "MatchForm.bet1Text=startPlanel/long1/bet1", "MatchForm.bet2Text=startPlanel/long2/bet2", "MatchForm.bet3Text=startPlanel/long3/bet3", "MatchForm.bet4Text=startPlanel/long4/bet4",
+            "BagForm.shouqiItem=shouQiGoodsItem", "StoreForm.shouqiItem=shouQiGoodsItem" })
             Placeholder.Parts[part.Split('=')[0]] = part.Split('=')[1];
         var scene = new GameScene();
         if (serverUrl == null)
@@ -70,9 +71,7 @@ public sealed class GameScene
         customs.AddComponent<PhotoManager>();
         customs.AddComponent<ImageDownLoadHelper>();
         framework.SetActive(true);
-        var gameData = customs.GetComponent<GameData>();
-        gameData.IdAddList = new System.Collections.Generic.List<string>(); // the scene's inspector values
-        gameData.toggleName = string.Empty;
+        customs.GetComponent<GameData>().toggleName = string.Empty; // the scene's inspector value
 
         var ui = UGF.GameEntry.GetComponent<UGF.UIComponent>();
         ui.AddUIGroup("Default", 0);

@@ -98,5 +98,174 @@ namespace TeltaTix.Tests
             Assert.True(Scene.StepUntil(() => Screen().Contains("[MessageForm]")));
             Assert.Null(GameEntry.GameData.starPoint);
         }
+        [Fact]
+        public void MissionsOfThisVenueShowProgressAndTheCompleteMarker()
+        {
+            EnterVenue();
+            PlayerPrefs.SetInt("301", 1);
+            var form = Open<MissionForm>((UIFormId)126);
+            Assert.Equal("301,302,303,305", Names(form.parent));
+            var hello = form.parent.transform.Find("301").GetComponent<MissionItem>();
+            var explore = form.parent.transform.Find("302").GetComponent<MissionItem>();
+            Assert.Equal(("Say hello", "10"), (hello.missionName.text, hello.rewardNum.text));
+            Assert.True(hello.complete.activeSelf);
+            Assert.Equal(("0", "3", false), (explore.missionCurrentProgress.text, explore.missionProgress.text, explore.complete.activeSelf));
+            PlayerPrefs.SetInt("302", 3);
+            Scene.Step(0.1f);
+            Assert.True(explore.complete.activeSelf);
+            form.localToggle.isOn = false;
+            form.globalToggle.isOn = true;
+            form.valueChange();
+            Assert.Equal("306,307", Names(form.parent));
+        }
+
+        [Fact]
+        public void ShopSellsTodaysOffersForTheCostInTheBag()
+        {
+            EnterVenue();
+            File.WriteAllText(Bag, "1|12\n");
+            var form = Open<ShopForm>((UIFormId)123);
+            Assert.Equal("1,2", Names(form.parent));
+            var stone = form.parent.transform.Find("1").GetComponent<ShopItem>();
+            Assert.Equal(("Summon stone", "10"), (stone.shopName.text, stone.shopCost.text));
+            stone.buyProps();
+            Assert.True(Scene.StepUntil(() => Form<RewardForm>() != null));
+            Assert.Equal(new[] { "1|2", "2|1" }, File.ReadAllLines(Bag));
+            Assert.EndsWith("Summon stonex1", Form<RewardForm>().wordText.text);
+            stone.buyProps();
+            Assert.True(Scene.StepUntil(() => Form<DialogForm>() != null));
+            Assert.Equal(new[] { "1|2", "2|1" }, File.ReadAllLines(Bag));
+        }
+
+        [Fact]
+        public void LocalShopFromTheVenueSignShowsTheHostAndTheVenueOffers()
+        {
+            EnterVenue();
+            var host = new ArContentList { id = "1593", groupId = "2001", remark1 = "125", text = "Welcome to Central Mall!", model = "shophost", voice = "hello" };
+            var form = Open<LocalShopForm>((UIFormId)int.Parse(host.remark1), host);
+            Assert.Equal("5,6", Names(form.parent));
+            Assert.Equal("Welcome to Central Mall!", form.txtDialogdes.text);
+            Scene.Step(2.5f);
+            Assert.Equal(1, GameEntityCompment.Instances.goRawModelParent.transform.childCount);
+            Assert.Equal(1f, form.modelImage.color.a);
+            form.OnClickCloseBtn();
+            Assert.True(Scene.StepUntil(() => Form<LocalShopForm>() == null));
+        }
+
+        [Fact]
+        public void BagItemsCombineAndRedeemBehindTheirConfirmAndTheSummonTakesAStone()
+        {
+            EnterVenue();
+            File.WriteAllText(Bag, "3|3\n4|1\n2|1\n");
+            var piece = Placeholder.Create("BagItem");
+            piece.name = "3|3";
+            Scene.Step(0.1f);
+            var item = piece.GetComponent<BagItem>();
+            Assert.Equal(("Coupon piece", "x3", true, false), (item.propsNameText.text, item.propsNumText.text, item.heCheng.activeSelf, item.heXiao.activeSelf));
+            item.OnClickHeChangBtn();
+            Assert.True(Scene.StepUntil(() => Form<DialogForm>() != null));
+            Form<DialogForm>().OnConfirmButtonClick();
+            Assert.True(Scene.StepUntil(() => Form<RewardForm>() != null));
+            Assert.Equal(new[] { "3|0", "4|2", "2|1" }, File.ReadAllLines(Bag));
+            Assert.False(piece.activeSelf);
+            item.OnClickDesBtn();
+            Assert.True(Scene.StepUntil(() => Form<DesForm>() != null));
+            Assert.StartsWith("Three pieces make a coffee coupon.", Form<DesForm>().desText.text);
+            Assert.True(GameEntry.BagItemManager.OnClickZhaoHuanBtn("sign1592"));
+            Assert.Equal("2|0", File.ReadAllLines(Bag)[2]);
+            Assert.True(GameEntry.BagItemManager.OnClickZhaoHuanBtn("sign1592"));
+            Assert.False(GameEntry.BagItemManager.OnClickZhaoHuanBtn("sign1593"));
+        }
+
+        [Fact]
+        public void CheckInOncePerDayResetsAfterAGapAndTheFifthOpensTheWheel()
+        {
+            EnterVenue();
+            var form = Open<TaskForm>((UIFormId)127);
+            Assert.True(Scene.StepUntil(() => form.jifenText.text == "0 积分"));
+            form.OnClickSignBtn();
+            form.OnClickSignBtn();
+            Assert.Equal(("1 积分", 1), (form.jifenText.text, PlayerPrefs.GetInt("SignNum")));
+            form.OnClickCloseBtn();
+            PlayerPrefs.SetInt("SignNum", 3);
+            PlayerPrefs.SetString("SignData", DateTime.Now.AddDays(-3).ToString());
+            form = Open<TaskForm>((UIFormId)127);
+            Assert.True(Scene.StepUntil(() => form.jifenText.text == "0 积分"));
+            Assert.False(PlayerPrefs.HasKey("SignNum"));
+            form.OnClickCloseBtn();
+            PlayerPrefs.SetInt("SignNum", 4);
+            PlayerPrefs.SetString("SignData", DateTime.Now.AddDays(-1).ToString());
+            form = Open<TaskForm>((UIFormId)127);
+            Assert.True(Scene.StepUntil(() => form.jifenText.text == "4 积分"));
+            form.OnClickSignBtn();
+            Assert.True(form.chouJiangPanel.activeSelf);
+            form.OnClickChouJiangBtn();
+            Scene.Step(2f);
+            Assert.Null(Form<DialogForm>());
+            Assert.True(Scene.StepUntil(() => Form<DialogForm>() != null));
+            Assert.StartsWith("恭喜获得", Form<DialogForm>().GetComponentsInChildren<Text>().Select(t => t.text).First(t => t.StartsWith("恭喜")));
+            Form<DialogForm>().OnConfirmButtonClick();
+            Assert.False(form.chouJiangPanel.activeSelf);
+            form.OnClickDuiHuanBtn();
+            Assert.True(Scene.StepUntil(() => Form<DuiHuanForm>() != null));
+            Assert.Equal(10, Form<DuiHuanForm>().duiHuanParent.transform.childCount);
+        }
+
+        [Fact]
+        public void TheRaceRunsToAWinnerAndPaysTheBetOnItOnceAfterAReopen()
+        {
+            EnterVenue();
+            var race = new GameObject("race").AddComponent<RacingLogic>();
+            race.goPlayers = Enumerable.Range(1, 4).Select(i => { var p = new GameObject("dino" + i); new GameObject("model").AddComponent<Animator>().transform.SetParent(p.transform); return p; }).ToArray();
+            var form = Open<MatchForm>((UIFormId)129);
+            form.OnClickCloseBtn();
+            Assert.True(Scene.StepUntil(() => Form<MatchForm>() == null && race == null));
+            race = new GameObject("race").AddComponent<RacingLogic>();
+            race.goPlayers = Enumerable.Range(1, 4).Select(i => { var p = new GameObject("dino" + i); new GameObject("model").AddComponent<Animator>().transform.SetParent(p.transform); return p; }).ToArray();
+            form = Open<MatchForm>((UIFormId)129);
+            Assert.Equal("20", form.walletText.text);
+            form.OnClickStartBtn();
+            Assert.True(Scene.StepUntil(() => Form<DialogForm>() != null));
+            Form<DialogForm>().OnConfirmButtonClick();
+            foreach (var bet in new[] { form.bet1Text, form.bet2Text, form.bet3Text, form.bet4Text }) form.OnClickAddBtn(bet);
+            form.OnClickAddBtn(form.bet4Text);
+            form.OnClickLessonBtn(form.bet4Text);
+            Assert.Equal(("16", "2", "4", "6", "10"), (form.walletText.text, form.earning_1.text, form.earning_2.text, form.earning_3.text, form.earning_4.text));
+            form.OnClickStartBtn();
+            Assert.Equal(16, PlayerPrefs.GetInt("SaiMaCoin"));
+            Assert.True(Scene.StepUntil(() => form.overPanel.activeSelf, 15));
+            int winner = race.firstPlayer + 1;
+            Assert.Equal(16 + new[] { 2, 4, 6, 10 }[winner - 1], PlayerPrefs.GetInt("SaiMaCoin"));
+            Assert.Equal(PlayerPrefs.GetInt("SaiMaCoin").ToString(), form.walletText.text);
+            form.OnClickReStart();
+            Assert.True(form.readyPlanel.activeSelf);
+        }
+
+        [Fact]
+        public void StoreAndBagMenusFollowMenuInfoAndTheRewardClosesItself()
+        {
+            EnterVenue();
+            Form<MainForm>().OnClickBagBtn();
+            Assert.True(Scene.StepUntil(() => Form<BagForm>() != null));
+            var bag = Form<BagForm>();
+            Scene.Step(0.1f);
+            Assert.Equal(new[] { "5", "2", "3" }, bag.itemsList.Select(i => i.name));
+            Assert.Equal(4, bag.itemsList[0].transform.childCount);
+            var more = bag.itemsList[0].transform.Find("moreGoodsItem(Clone)").GetChild(0).gameObject;
+            UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(more);
+            bag.getMore();
+            Assert.Equal(7, bag.itemsList[0].transform.childCount);
+            bag.togglesList[0].GetComponent<Toggle>().isOn = true;
+            Scene.Step(1f);
+            Assert.True(bag.itemsList[0].transform.localScale.y > 0.9f);
+            bag.OnClickShowQuanDetail();
+            Assert.True(bag.quanDeatails.activeSelf);
+            var store = Open<StoreForm>((UIFormId)124);
+            Assert.Equal(3, store.itemsList.Count);
+            UIExtension.OpenUIForm(GameEntry.UI, UIFormId.RewardForm, "Well done");
+            Assert.True(Scene.StepUntil(() => Form<RewardForm>() != null));
+            Assert.Equal("Well done", Form<RewardForm>().wordText.text);
+            Assert.True(Scene.StepUntil(() => Form<RewardForm>() == null, 5));
+        }
     }
 }

@@ -64,7 +64,7 @@ namespace UnityEngine
         internal static bool Serialized(FieldInfo f) =>
             !f.IsStatic && !f.IsLiteral && (f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
 
-        // Null serialized fields of Unity object types get a blank child object (or a blank asset) named after the field.
+        // Null serialized fields of Unity object types get a blank child object (or a blank asset) named after the field; lists and arrays an empty one.
         internal static void Fill(Component c)
         {
             var go = c.gameObject;
@@ -72,7 +72,12 @@ namespace UnityEngine
             for (var t = c.GetType(); t != null && !IsEngine(t); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!Serialized(f) || !typeof(Object).IsAssignableFrom(f.FieldType) || !(f.GetValue(c) is null)) continue;
+                    if (!Serialized(f) || !(f.GetValue(c) is null)) continue;
+                    // Unity's serializer never leaves a serialized list or array null.
+                    if (!Cloner.Serializable(f.FieldType, 0)) continue;
+                    if (f.FieldType.IsArray && f.FieldType.GetArrayRank() == 1) { f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0)); continue; }
+                    if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) { f.SetValue(c, Activator.CreateInstance(f.FieldType)); continue; }
+                    if (!typeof(Object).IsAssignableFrom(f.FieldType)) continue;
                     var v = Parts.TryGetValue(t.Name + "." + f.Name, out var spec) ? Part(spec, f, go) : Blank(f.FieldType, f.Name, go);
                     if (v != null) f.SetValue(c, v);
                 }
@@ -192,7 +197,7 @@ namespace UnityEngine
 
         // What Unity's serializer keeps on a game component: plain values, Unity objects, [Serializable] types and
         // one-level arrays/lists of them; anything else comes out of Instantiate as the field initializer left it.
-        static bool Serializable(Type t, int depth)
+        internal static bool Serializable(Type t, int depth)
         {
             if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || Placeholder.IsEngine(t)) return true;
             if (depth == 0 && t.IsArray && t.GetArrayRank() == 1) return Serializable(t.GetElementType(), 1);
