@@ -21,7 +21,7 @@ public sealed class GameScene
         foreach (var part in new[] { "ScheduleForm.itemObj=:ScheduleItem", "ScheduleForm.dataItem=:DataItem", "ScheduleAddForm.scheduleItem=:ScheduleAddItem",
             "ScheduleAddItem.itemToggle=@4", "MissionForm.missionItem=:MissionItem", "ShopForm.shopItem=:ShopItem", "LocalShopForm.shopItem=:ShopItem",
             "MatchForm.bet1Text=startPlanel/long1/bet1", "MatchForm.bet2Text=startPlanel/long2/bet2", "MatchForm.bet3Text=startPlanel/long3/bet3", "MatchForm.bet4Text=startPlanel/long4/bet4",
-            "BagForm.shouqiItem=shouQiGoodsItem", "StoreForm.shouqiItem=shouQiGoodsItem" })
+            "BagForm.shouqiItem=shouQiGoodsItem", "StoreForm.shouqiItem=shouQiGoodsItem", "BagForm.kindsToogle=kind1,kind2,kind3", "StoreForm.kindsToogle=kind1,kind2,kind3" })
             Placeholder.Parts[part.Split('=')[0]] = part.Split('=')[1];
         var scene = new GameScene();
         if (serverUrl == null)

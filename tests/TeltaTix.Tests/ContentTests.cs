@@ -250,6 +250,7 @@ namespace TeltaTix.Tests
             var bag = Form<BagForm>();
             Scene.Step(0.1f);
             Assert.Equal(new[] { "5", "2", "3" }, bag.itemsList.Select(i => i.name));
+            Assert.False(bag.kindsToogle[0].GetComponentInChildren<Text>().enabled);
             Assert.Equal(4, bag.itemsList[0].transform.childCount);
             var more = bag.itemsList[0].transform.Find("moreGoodsItem(Clone)").GetChild(0).gameObject;
             UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(more);

@@ -72,11 +72,18 @@ namespace UnityEngine
             for (var t = c.GetType(); t != null && !IsEngine(t); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!Serialized(f) || !(f.GetValue(c) is null)) continue;
+                    if (!Serialized(f) || !(f.GetValue(c) is null || f.GetValue(c) is IList { Count: 0, IsFixedSize: false } && Parts.ContainsKey(t.Name + "." + f.Name))) continue;
                     // Unity's serializer never leaves a serialized list or array null.
                     if (!Cloner.Serializable(f.FieldType, 0)) continue;
                     if (f.FieldType.IsArray && f.FieldType.GetArrayRank() == 1) { f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0)); continue; }
-                    if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) { f.SetValue(c, Activator.CreateInstance(f.FieldType)); continue; }
+                    if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+                    {
+                        var list = (IList)Activator.CreateInstance(f.FieldType);
+                        if (Parts.TryGetValue(t.Name + "." + f.Name, out var items)) // "name,name,...": the prefab's elements
+                            foreach (var item in items.Split(',')) list.Add(Blank(f.FieldType.GetGenericArguments()[0], item, go));
+                        f.SetValue(c, list);
+                        continue;
+                    }
                     if (!typeof(Object).IsAssignableFrom(f.FieldType)) continue;
                     var v = Parts.TryGetValue(t.Name + "." + f.Name, out var spec) ? Part(spec, f, go) : Blank(f.FieldType, f.Name, go);
                     if (v != null) f.SetValue(c, v);
