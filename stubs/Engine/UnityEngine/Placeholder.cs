@@ -14,6 +14,9 @@ namespace UnityEngine
         internal const int MaxDepth = 4;
         static readonly Dictionary<string, Type> behaviours = new Dictionary<string, Type>();
         static readonly Assembly engine = typeof(Object).Assembly;
+        // Facts of the game's prefabs that no code states, given by the host: "OwnerType.field" -> "[path/]name[@index][:Component]"
+        // (the object's name and place in the prefab, or, with ":Component", the item prefab asset the field refers to).
+        public static readonly Dictionary<string, string> Parts = new Dictionary<string, string>();
 
         public static GameObject Create(string assetPath) => Create(assetPath, false);
         internal static GameObject Asset(string assetPath) => Create(assetPath, true);
@@ -61,7 +64,7 @@ namespace UnityEngine
         internal static bool Serialized(FieldInfo f) =>
             !f.IsStatic && !f.IsLiteral && (f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
 
-        // Null serialized fields of Unity object types get a blank child object (or a blank asset) named after the field.
+        // Null serialized fields of Unity object types get a blank child object (or a blank asset) named after the field; lists and arrays an empty one.
         internal static void Fill(Component c)
         {
             var go = c.gameObject;
@@ -69,10 +72,44 @@ namespace UnityEngine
             for (var t = c.GetType(); t != null && !IsEngine(t); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!Serialized(f) || !typeof(Object).IsAssignableFrom(f.FieldType) || !(f.GetValue(c) is null)) continue;
-                    var v = Blank(f.FieldType, f.Name, go);
+                    if (!Serialized(f) || !(f.GetValue(c) is null || f.GetValue(c) is IList { Count: 0, IsFixedSize: false } && Parts.ContainsKey(t.Name + "." + f.Name))) continue;
+                    // Unity's serializer never leaves a serialized list or array null.
+                    if (!Cloner.Serializable(f.FieldType, 0)) continue;
+                    if (f.FieldType.IsArray && f.FieldType.GetArrayRank() == 1) { f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0)); continue; }
+                    if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+                    {
+                        var list = (IList)Activator.CreateInstance(f.FieldType);
+                        if (Parts.TryGetValue(t.Name + "." + f.Name, out var items)) // "name,name,...": the prefab's elements
+                            foreach (var item in items.Split(',')) list.Add(Blank(f.FieldType.GetGenericArguments()[0], item, go));
+                        f.SetValue(c, list);
+                        continue;
+                    }
+                    if (!typeof(Object).IsAssignableFrom(f.FieldType)) continue;
+                    var v = Parts.TryGetValue(t.Name + "." + f.Name, out var spec) ? Part(spec, f, go) : Blank(f.FieldType, f.Name, go);
                     if (v != null) f.SetValue(c, v);
                 }
+        }
+
+        static Object Part(string spec, FieldInfo f, GameObject owner)
+        {
+            string[] kind = spec.Split(':'), at = kind[0].Split('@');
+            string name = at[0].Length > 0 ? at[0] : f.Name;
+            if (kind.Length > 1)
+            {
+                var asset = new GameObject(name, true, true) { placeholder = true };
+                asset.AddComponent(Behaviour(kind[1]));
+                return f.FieldType == typeof(GameObject) ? asset : (Object)asset.GetComponent(f.FieldType);
+            }
+            int slash = name.LastIndexOf('/');
+            if (slash > 0) { owner = owner.transform.Find(name.Substring(0, slash)).gameObject; name = name.Substring(slash + 1); }
+            var v = Blank(f.FieldType, name, owner);
+            if (at.Length > 1 && v != null)
+            {
+                int index = int.Parse(at[1]);
+                while (owner.transform.childCount <= index) Child(owner.transform, owner.name + "_" + owner.transform.childCount);
+                (v is GameObject g ? g.transform : ((Component)v).transform).SetSiblingIndex(index);
+            }
+            return v;
         }
 
         internal static Object Blank(Type type, string name, GameObject owner)
@@ -167,7 +204,7 @@ namespace UnityEngine
 
         // What Unity's serializer keeps on a game component: plain values, Unity objects, [Serializable] types and
         // one-level arrays/lists of them; anything else comes out of Instantiate as the field initializer left it.
-        static bool Serializable(Type t, int depth)
+        internal static bool Serializable(Type t, int depth)
         {
             if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || Placeholder.IsEngine(t)) return true;
             if (depth == 0 && t.IsArray && t.GetArrayRank() == 1) return Serializable(t.GetElementType(), 1);
