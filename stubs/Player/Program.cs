@@ -135,15 +135,18 @@ public static class Program
         string[] names = path.Split('/');
         Transform t = Forms().Select(f => f.transform).FirstOrDefault(f => f.name == names[0])
             ?? EngineLoop.Roots.Select(g => g.transform).FirstOrDefault(r => r.name == names[0]);
-        for (int n = 1; t != null && n < names.Length; n++)
-        {
-            Transform parent = t;
-            t = null;
-            for (int i = 0; i < parent.childCount; i++)
-                if (parent.GetChild(i).name == names[n]) { t = parent.GetChild(i); break; }
-        }
+        if (t != null) t = Walk(t, names, 1);
         if (t == null) throw new ArgumentException("nothing at " + path);
         return t.gameObject;
+    }
+
+    // Same-named siblings (clones) are each tried in turn.
+    static Transform Walk(Transform t, string[] names, int n)
+    {
+        if (n == names.Length) return t;
+        for (int i = 0; i < t.childCount; i++)
+            if (t.GetChild(i).name == names[n] && Walk(t.GetChild(i), names, n + 1) is Transform found) return found;
+        return null;
     }
 
     // call TYPE.METHOD ARGS: invokes a public method on the active component of that type, the topmost form's first.
