@@ -260,20 +260,8 @@ public class BundleDownLoadHelper : MonoBehaviour
             UpdateFiles(path);
             return;
         }
-        string newAssetName = string.Empty;
-        for (int i = 0; i < downLoadList.Count; i++)
-        {
-            int inde = downLoadList[i].LastIndexOf("/");
-            newAssetName = string.Empty;
-            if (inde == -1)
-            {
-                newAssetName = downLoadList[i];
-            }
-            else
-            {
-                newAssetName = downLoadList[i].Substring(inde + 1, downLoadList[i].Length - inde - 1);
-            }
-        }
+        //一次下载列表中的第一个文件(带子目录),下载成功后递归下载下一个
+        string newAssetName = downLoadList[0];
         Debug.Log("downLoadList.count=" + downLoadList.Count);
         Debug.Log("NewassetName[]=" + newAssetName);
         LoadMainFiles(serverURL, newAssetName, GetDownLoadPath, DownLoadSuccess);
@@ -435,7 +423,7 @@ public class BundleDownLoadHelper : MonoBehaviour
         }
         Debug.Log("localFileList.count=" + localFileList.Count);
         //如果本地文件集合的count==0 说明本地没有多余的文件，不需要更新
-        if ((localFileList.Count - serverFilesList.Count) == 0)
+        if (localFileList.Count == 0)
         {
             Debug.Log("不需要更新");
             return;
@@ -480,6 +468,7 @@ public class BundleDownLoadHelper : MonoBehaviour
                 return;
             }
             FileInfo fileInfo = new FileInfo(path + "/" + name);
+            fileInfo.Directory.Create();
             if (fileInfo.Exists)
             {
                 fileInfo.Delete();

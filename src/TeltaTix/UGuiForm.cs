@@ -4,7 +4,6 @@
  * script runs on init in its own environment, scriptEnv, where `self` is the form; DoLuaBindMethod
  * then lets a form pick its Lua functions out of that environment.
  */
-using GameFramework.Resource;
 using System.IO;
 using UnityEngine;
 using UnityGameFramework.Runtime;
@@ -56,22 +55,13 @@ namespace TeltaTix
         {
             base.OnInit(userData);
             luaScriptName = Path.GetFileNameWithoutExtension(UIForm.UIFormAssetName);
-            GameEntry.Resource.LoadAsset(AssetUtility.GetLuaTextAsset(luaScriptName), new LoadAssetCallbacks(OnLoadLuaSuccess, OnLoadLuaFailure), null);
-        }
-
-        private void OnLoadLuaSuccess(string assetName, object asset, float duration, object userData)
-        {
-            TextAsset textAsset = asset as TextAsset;
-            if (textAsset == null)
+            // 同步读取 lua 文本(资源名相对工程目录,与编辑器资源模式相同),OnInit/OnOpen 之前函数已绑定。
+            string luaPath = Path.Combine(Path.GetDirectoryName(Application.dataPath), AssetUtility.GetLuaTextAsset(luaScriptName));
+            if (File.Exists(luaPath))
             {
-                return;
+                luaScript = File.ReadAllText(luaPath);
+                DoLuaBindMethod();
             }
-            luaScript = textAsset.text;
-            DoLuaBindMethod();
-        }
-
-        private void OnLoadLuaFailure(string assetName, LoadResourceStatus status, string errorMessage, object userData)
-        {
             // 没有 lua 脚本的界面只用 C# 逻辑。
         }
 

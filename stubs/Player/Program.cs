@@ -36,6 +36,7 @@ public static class Program
             try { Console.Write(Run(line)); }
             catch (Exception e) { Console.WriteLine("error: " + (e.InnerException ?? e).Message); }
             Wait(0.5f);
+            if (Application.QuitRequested) { Console.WriteLine("(the game quit)"); break; }
         }
         scene.Stop();
         return 0;
