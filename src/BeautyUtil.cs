@@ -278,7 +278,7 @@ public static class BeautyUtil
     public static bool IsRightBound(int width, int height, int now, bool[] isFace)
     {
         //右侧存在
-        if ((now + 1) < width * height && (now - 1) % width != 0 && isFace[now + 1])
+        if ((now + 1) < width * height && (now + 1) % width != 0 && isFace[now + 1])
         {
             return true;
         }

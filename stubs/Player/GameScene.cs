@@ -77,7 +77,10 @@ public sealed class GameScene
         var singletons = new GameObject("Singletons");
         singletons.SetActive(false);
         singletons.AddComponent<GameEntityCompment>();
-        singletons.AddComponent<CameraControllerByGyro>();
+        var gyroCamera = new GameObject("AndroidCamera");
+        gyroCamera.transform.SetParent(singletons.transform);
+        gyroCamera.AddComponent<Camera>();
+        gyroCamera.AddComponent<CameraControllerByGyro>();
         singletons.AddComponent<AssetBundleDownLoadFiles>();
         singletons.AddComponent<BundleDownLoadHelper>().serverURL = scene.ServerUrl + "StreamingAssets/";
         singletons.AddComponent<VuforiaDataDownLoadHelper>().serverURL = scene.ServerUrl + "StreamingAssets/";
