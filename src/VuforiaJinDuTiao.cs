@@ -9,7 +9,7 @@ public class VuforiaJinDuTiao : MonoBehaviour {
     {
         transform.localEulerAngles = new Vector3(-90,180,0);
         transform.localScale = new Vector3(10,10,10);
-        for (int i = 1; i < transform.childCount - 1; i++)
+        for (int i = 1; i < transform.childCount; i++)
         {
             transform.GetChild(i).gameObject.SetActive(false);
         }

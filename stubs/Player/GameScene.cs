@@ -82,6 +82,7 @@ public sealed class GameScene
         gyroCamera.AddComponent<Camera>();
         gyroCamera.AddComponent<CameraControllerByGyro>();
         singletons.AddComponent<AssetBundleDownLoadFiles>();
+        singletons.AddComponent<AssetBundleLoadModel>();
         singletons.AddComponent<BundleDownLoadHelper>().serverURL = scene.ServerUrl + "StreamingAssets/";
         singletons.AddComponent<VuforiaDataDownLoadHelper>().serverURL = scene.ServerUrl + "StreamingAssets/";
         singletons.AddComponent<PayCheck>().url = scene.ServerUrl + "payserver/wwpay.txt";

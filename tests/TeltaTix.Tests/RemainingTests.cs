@@ -90,5 +90,121 @@ namespace TeltaTix.Tests
             Assert.Equal(1f, white[0].r, 3); Assert.Equal(0.65f, white[0].g, 3); Assert.Equal(0.35f, white[0].b, 3);
             Assert.Equal(0.9f, tex.GetPixels()[0].r, 3);
         }
+        [Fact]
+        public void TextExtensionMasksSensitiveWordsAndCutsWithAnEllipsis()
+        {
+            var input = new GameObject("Comment").AddComponent<InputField>();
+            input.SetSensitiveWord();
+            Scene.Step(0.1f);
+            string word = File.ReadAllText(Path.Combine(Application.dataPath, "GameMain/Configs/SensitiveWord.txt")).Split('、')[0].Trim();
+            input.text = "a" + word + "b";
+            Assert.Equal("a" + new string('*', word.Length) + "b", input.text);
+
+            var text = new GameObject("Name").AddComponent<Text>();
+            text.SetTextWithEllipsis(new string('x', 10000));
+            Assert.EndsWith("…", text.text);
+            Assert.True(text.text.Length < 10000);
+            text.SetTextWithEllipsis("short");
+            Assert.Equal("short", text.text);
+        }
+
+        static GameObject Child(GameObject parent, string name, Vector3 position)
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent.transform);
+            go.transform.position = position;
+            return go;
+        }
+
+        [Fact]
+        public void GuideArrowsAimAFewCubesAheadAndTheRouteArrowPulsesFiveTimes()
+        {
+            var cubes = GameEntityCompment.Instances.tempCubeParent;
+            var guide = new GameObject("GuideArrow");
+            var arrow = Child(guide, "arrow", Vector3.zero);
+            guide.AddComponent<GuideArrow>();
+            for (int i = 0; i < 4; i++) Child(cubes, "c" + i, new Vector3(0, 0, i));
+            Scene.Step(0.1f);
+            Assert.False(arrow.activeSelf);
+            Child(cubes, "c4", new Vector3(4, 5, 0));
+            Scene.Step(0.1f);
+            Assert.True(arrow.activeSelf);
+            Assert.True(Vector3.Distance(Vector3.right, arrow.transform.forward) < 0.01f);
+            Child(cubes, "c5", Vector3.zero); Child(cubes, "c6", new Vector3(-3, 0, 0));
+            Scene.Step(0.1f);
+            Assert.True(Vector3.Distance(Vector3.left, arrow.transform.forward) < 0.01f);
+
+            GameEntry.GameData.aCurrentMarketMap = new AMarkerInfo();
+            GameEntry.GameData.starPoint = new StarPoint(1, 1);
+            var routeArrow = new GameObject("ArrowDirection");
+            routeArrow.AddComponent<MeshRenderer>();
+            var direction = routeArrow.AddComponent<ArrowDirection>();
+            direction.tips = new GameObject("tips");
+            direction.tips.AddComponent<MeshRenderer>();
+            Scene.Step(0.1f);
+            Assert.False(routeArrow.GetComponent<MeshRenderer>().enabled);
+            GameEntry.Event.Fire(this, new GetPointEventArgs(new StarPoint(0, 0), new StarPoint(3, 4)));
+            Scene.Step(0.2f);
+            Assert.True(routeArrow.GetComponent<MeshRenderer>().enabled && direction.tips.GetComponent<MeshRenderer>().enabled);
+            Scene.Step(4f);
+            Assert.NotNull(GameEntry.GameData.starPoint);
+            Scene.Step(1.5f);
+            Assert.False(routeArrow.GetComponent<MeshRenderer>().enabled || direction.tips.GetComponent<MeshRenderer>().enabled);
+            Assert.Null(GameEntry.GameData.starPoint);
+        }
+
+        [Fact]
+        public void TouchComponentsFollowThePointerAndPairEachPressWithOneRelease()
+        {
+            var ev = new UnityEngine.EventSystems.PointerEventData(null);
+            var button = new GameObject("button");
+            var click = button.AddComponent<TweenClick>();
+            click.OnPointerDown(ev); Scene.Step(0.2f);
+            click.OnPointerDown(ev); Scene.Step(0.2f);
+            Assert.Equal(-30f, button.transform.localPosition.y, 2);
+            click.OnPointerUp(ev); click.OnPointerExit(ev); Scene.Step(0.2f);
+            Assert.Equal(0f, button.transform.localPosition.y, 2);
+
+            var panel = new GameObject("panel");
+            panel.AddComponent<RectTransform>();
+            panel.transform.localPosition = new Vector3(5, 5, 0);
+            var drag = panel.AddComponent<DragAndDrog>();
+            ev.position = new Vector2(100, 100); drag.OnBeginDrag(ev);
+            ev.position = new Vector2(130, 90); drag.OnDrag(ev);
+            Assert.Equal(new Vector3(35, -5, 0), panel.transform.localPosition);
+
+            var menuRoot = new GameObject("menu");
+            var content = Child(menuRoot, "quanItemContent", Vector3.zero);
+            content.AddComponent<RectTransform>(); content.AddComponent<GridLayoutGroup>();
+            var parentMenu = Child(menuRoot, "ParentMenu", Vector3.zero);
+            parentMenu.AddComponent<Button>();
+            var menu = parentMenu.AddComponent<ParentMenu>();
+            menu.Init(new GameObject("quan").AddComponent<RectTransform>(), 5, new GameObject("more").AddComponent<RectTransform>());
+            Assert.Equal(3, content.transform.childCount);
+            Assert.Equal("more(Clone)", content.transform.GetChild(2).name);
+            parentMenu.GetComponent<Button>().onClick.Invoke(); Scene.Step(0.1f);
+            Assert.True(menu.isOpening && content.activeSelf);
+            parentMenu.GetComponent<Button>().onClick.Invoke(); Scene.Step(0.1f);
+            Assert.False(menu.isOpening || content.activeSelf);
+        }
+
+        [Fact]
+        public void ScanProgressStepsThroughItsFramesWhileTheTargetIsShown()
+        {
+            var target = new GameObject("locimageA");
+            var renderer = target.AddComponent<MeshRenderer>();
+            renderer.enabled = false;
+            var bar = Child(target, "bar", Vector3.zero);
+            for (int i = 0; i < 4; i++) Child(bar, "f" + i, Vector3.zero);
+            bar.AddComponent<VuforiaJinDuTiao>();
+            Scene.Step(0.5f);
+            string Shown() => string.Join(",", Enumerable.Range(0, 4).Where(i => bar.transform.GetChild(i).gameObject.activeSelf));
+            Assert.Equal("0", Shown());
+            renderer.enabled = true;
+            Scene.Step(0.4f);
+            Assert.Equal("0,1", Shown());
+            Scene.Step(0.7f);
+            Assert.Equal("0,3", Shown());
+        }
     }
 }
