@@ -206,5 +206,30 @@ namespace TeltaTix.Tests
             Scene.Step(0.7f);
             Assert.Equal("0,3", Shown());
         }
+        [Fact]
+        public void MessageFormsShowTheirUserDataAndClose()
+        {
+            GameEntry.UI.OpenUIForm(UIFormId.MessageShowForm1, new[] { "Dialog.Title", "Dialog.ConfirmButton" });
+            Assert.True(Scene.StepUntil(() => Form<MessageShowForm1>() != null));
+            var m1 = Form<MessageShowForm1>();
+            Assert.Equal(GameEntry.Localization.GetString("Dialog.ConfirmButton"), m1.IntroduceText.text);
+            m1.goBgClose.GetComponent<Button>().onClick.Invoke();
+            Assert.True(Scene.StepUntil(() => Form<MessageShowForm1>() == null) && m1.IntroduceText.text == "");
+
+            GameEntry.UI.OpenUIForm(UIFormId.MessageShowForm2, "Scan to pay");
+            Assert.True(Scene.StepUntil(() => Form<MessageShowForm2>()?.IntroduceText.text == "Scan to pay"));
+            Form<MessageShowForm2>().SaveQrCodeButtonClick();
+            Scene.Step(0.1f);
+            Form<MessageShowForm2>().CloseButtonClick();
+
+            var box = new GameObject("701");
+            box.AddComponent<UiImageItem>().ImageChangeClick();
+            Assert.True(Scene.StepUntil(() => Form<TipsForm>() != null && Form<MessageShowForm2>() == null));
+            Assert.Equal("Welcome to Central Mall", Form<TipsForm>().IntroduceText.text);
+            Assert.False(box.GetComponent<UiImageItem>().warmingImage.activeSelf);
+            Form<TipsForm>().CloseButtonClick();
+            GameEntry.UI.OpenUIForm(UIFormId.MenuForm);
+            Assert.True(Scene.StepUntil(() => Form<MenuForm>() != null && Form<TipsForm>() == null));
+        }
     }
 }
