@@ -35,6 +35,14 @@ namespace TeltaTix.Tests
             BundleDownLoadHelper.Instance.DownLoadAllFiles();
             Assert.True(Scene.StepUntil(() => File.Exists(Local(changed)) && Util.md5file(Local(changed)) == server[0][1]));
             Assert.Equal(2, Scene.Server.RequestsNamed("StreamingAssets/" + changed).Count);
+
+            var dialog = new GameObject("UpdateResourceDialog").AddComponent<UpdateResourceDialog>();
+            dialog.InitForm(1572864);
+            Assert.Equal("有1.5M资源需要解压，是否立刻解压？", dialog.txtTitle.text);
+            object confirmed = "no";
+            dialog.act = o => confirmed = o;
+            dialog.OnClickConfirm();
+            Assert.True(confirmed == null && !dialog.gameObject.activeSelf);
         }
 
         [Fact]
