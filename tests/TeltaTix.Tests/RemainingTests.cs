@@ -239,5 +239,17 @@ namespace TeltaTix.Tests
             GameEntry.UI.OpenUIForm(UIFormId.MenuForm);
             Assert.True(Scene.StepUntil(() => Form<MenuForm>() != null && Form<TipsForm>() == null));
         }
+        [Fact]
+        public void SdkStartEntersTheGamePayCheckShowsTheOrderAndExitQuits()
+        {
+            bool entered = false;
+            CmSDKPageInterface.Instance.StartGame(() => entered = true);
+            Assert.True(Scene.StepUntil(() => entered));
+            var payCheck = UnityEngine.Object.FindObjectOfType<PayCheck>();
+            payCheck.OnClickCheckPayCheck();
+            Assert.True(Scene.StepUntil(() => payCheck.txtRes.text == File.ReadAllText(Path.Combine(Scene.Server.DataDir, "files/payserver/wwpay.txt"))));
+            CmSDKPageInterface.Instance.Exit();
+            Assert.True(Scene.StepUntil(() => Application.QuitRequested));
+        }
     }
 }
