@@ -46,6 +46,18 @@ namespace TeltaTix.Tests
         }
 
         [Fact]
+        public void AModelLoadsFromTheDownloadedMarketBundleAsAPlaceholderWithItsName()
+        {
+            new DownLoadAssetBundle().DownLoadMainFileList(new System.Collections.Generic.List<string> { "market15" });
+            string bundle = Local("assetbundles_android/sets@resources@prefabs@model@market15/shophost.unity3d");
+            Assert.True(Scene.StepUntil(() => File.Exists(bundle) && File.Exists(Local("assetbundles_android/files.txt"))));
+            Assert.False(File.Exists(Local("assetbundles_android/market16")));
+            GameObject model = AssetBundleLoadModel.Instance.LoadModelByName("market15/shophost");
+            Assert.Equal("shophost", model.name);
+            Assert.Same(model, AssetBundleLoadModel.Instance.LoadModelByName("market15/shophost"));
+        }
+
+        [Fact]
         public void ConnectFormShowsItsDialogAtTheSecondFailureAndResendsOnReconnect()
         {
             Assert.True(Scene.StepUntil(() => Form<LoginForm>() != null));
