@@ -82,10 +82,10 @@ public sealed class GameScene
         gyroCamera.AddComponent<Camera>();
         gyroCamera.AddComponent<CameraControllerByGyro>();
         singletons.AddComponent<AssetBundleDownLoadFiles>();
-        singletons.AddComponent<AssetBundleLoadModel>();
         singletons.AddComponent<BundleDownLoadHelper>().serverURL = scene.ServerUrl + "StreamingAssets/";
         singletons.AddComponent<VuforiaDataDownLoadHelper>().serverURL = scene.ServerUrl + "StreamingAssets/";
         singletons.AddComponent<PayCheck>().url = scene.ServerUrl + "payserver/wwpay.txt";
+        singletons.AddComponent<AssetBundleLoadModel>();
         singletons.SetActive(true);
         scene.Step(0.2f);
         return scene;
