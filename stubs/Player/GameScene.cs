@@ -84,11 +84,15 @@ public sealed class GameScene
         var singletons = new GameObject("Singletons");
         singletons.SetActive(false);
         singletons.AddComponent<GameEntityCompment>();
-        singletons.AddComponent<CameraControllerByGyro>();
+        var gyroCamera = new GameObject("AndroidCamera");
+        gyroCamera.transform.SetParent(singletons.transform);
+        gyroCamera.AddComponent<Camera>();
+        gyroCamera.AddComponent<CameraControllerByGyro>();
         singletons.AddComponent<AssetBundleDownLoadFiles>();
         singletons.AddComponent<BundleDownLoadHelper>().serverURL = scene.ServerUrl + "StreamingAssets/";
         singletons.AddComponent<VuforiaDataDownLoadHelper>().serverURL = scene.ServerUrl + "StreamingAssets/";
         singletons.AddComponent<PayCheck>().url = scene.ServerUrl + "payserver/wwpay.txt";
+        singletons.AddComponent<AssetBundleLoadModel>();
         singletons.SetActive(true);
         scene.Step(0.2f);
         return scene;
