@@ -327,7 +327,6 @@ namespace TeltaTix
 
         private void DoEnterVuforiaScane()
         {
-            GameConfig.plantform = PlantForm.android;
             CameraControllerByGyro.Instances.InitSelf();
             VuforiaDataDownLoadHelper.Instances.DownLoadVuforiaData(GameEntry.GameData.aCurrentMarketMap.vuforiaDataName);
         }
@@ -348,7 +347,7 @@ namespace TeltaTix
 
         private void OnVuforiaDataLoadEvent(object sender, GameEventArgs e)
         {
-            if (GameConfig.plantform != PlantForm.android)
+            if (GameConfig.plantform == PlantForm.android)
             {
                 UIExtension.OpenUIForm(GameEntry.UI, UIFormId.MapPlayForm);
             }

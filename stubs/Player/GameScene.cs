@@ -77,12 +77,28 @@ public sealed class GameScene
         var singletons = new GameObject("Singletons");
         singletons.SetActive(false);
         singletons.AddComponent<GameEntityCompment>();
-        singletons.AddComponent<CameraControllerByGyro>();
+        var gyroCamera = new GameObject("AndroidCamera");
+        gyroCamera.transform.SetParent(singletons.transform);
+        gyroCamera.AddComponent<Camera>();
+        gyroCamera.AddComponent<CameraControllerByGyro>();
         singletons.AddComponent<AssetBundleDownLoadFiles>();
         singletons.AddComponent<BundleDownLoadHelper>().serverURL = scene.ServerUrl + "StreamingAssets/";
         singletons.AddComponent<VuforiaDataDownLoadHelper>().serverURL = scene.ServerUrl + "StreamingAssets/";
         singletons.AddComponent<PayCheck>().url = scene.ServerUrl + "payserver/wwpay.txt";
         singletons.SetActive(true);
+        // The image-target group prefab (missing) holds under its child 4 an image target per data-set target, named
+        // "locimage" + target name, with a cube (MeshRenderer, CubeCheck) on it: the targets Vuforia makes are put there.
+        Vuforia.VuforiaHost.TargetCreated = t =>
+        {
+            GameObject group = GameEntityCompment.Instances.goLocalImageTarger;
+            if (group == null) return;
+            t.gameObject.name = "locimage" + t.TrackableName;
+            t.transform.SetParent(group.transform, false);
+            var cube = new GameObject("Cube");
+            cube.transform.SetParent(t.transform, false);
+            cube.AddComponent<MeshRenderer>();
+            cube.AddComponent<CubeCheck>();
+        };
         scene.Step(0.2f);
         return scene;
     }

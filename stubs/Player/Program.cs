@@ -21,12 +21,13 @@ public static class Program
         {
             if (args[i] == "--server") server = args[++i];
             else if (args[i] == "--script") script = args[++i];
+            else if (args[i] == "--platform") GameConfig.plantform = (PlantForm)Enum.Parse(typeof(PlantForm), args[++i]);
         }
         Console.OutputEncoding = Encoding.UTF8;
         Debug.Quiet = true;
         Debug.Listener = (type, message) => { if (type == LogType.Error || type == LogType.Exception) Console.WriteLine("[" + type + "] " + message); };
         scene = GameScene.Start(server);
-        Console.WriteLine("TeltaTix player, server " + scene.ServerUrl + " (commands: screen, type, click, call, key, wait, see, locate, quit)");
+        Console.WriteLine("TeltaTix player, server " + scene.ServerUrl + " (commands: screen, type, click, call, key, wait, see, pose, locate, quit)");
         TextReader input = script != null ? new StringReader(File.ReadAllText(script)) : Console.In;
         string line;
         while ((line = input.ReadLine()) != null)
@@ -61,6 +62,10 @@ public static class Program
             case "key": Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); return "";
             case "wait": Wait(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture)); return "";
             case "see": return Vuforia.VuforiaHost.See(words[1]) ? "" : "no such target: " + words[1] + "\n";
+            case "pose":
+                float[] p = words.Skip(1).Select(w => float.Parse(w, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                UnityEngine.XR.iOS.ArKitHost.SetPose(new Vector3(p[0], p[1], p[2]), Quaternion.Euler(0, p.Length > 3 ? p[3] : 0, 0));
+                return "";
             case "locate":
                 AMapLocation.SetLocation(double.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture),
                     double.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture), words.Count > 3 ? string.Join(" ", words.Skip(3)) : "");

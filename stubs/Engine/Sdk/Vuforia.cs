@@ -182,8 +182,17 @@ namespace Vuforia
             TrackableBehaviour t = string.IsNullOrEmpty(targetName) ? null : Find(targetName, true);
             if (seen != null && seen != t) seen.SetTracked(false);
             seen = t;
-            if (t != null) t.SetTracked(true);
+            if (t != null) { PoseCamera(t); t.SetTracked(true); }
             return t != null;
+        }
+
+        // Vuforia poses the AR camera (the enabled camera of the target's group) from the tracked target: head-on above it.
+        static void PoseCamera(TrackableBehaviour t)
+        {
+            Camera camera = Array.Find(t.transform.root.GetComponentsInChildren<Camera>(), c => c.enabled);
+            if (camera == null) return;
+            camera.transform.position = t.transform.position + Vector3.up * 0.5f;
+            camera.transform.rotation = Quaternion.Euler(90, 0, 0);
         }
 
         [System.Runtime.CompilerServices.ModuleInitializer]
