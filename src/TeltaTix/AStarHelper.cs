@@ -990,7 +990,7 @@ namespace TeltaTix
 
                     findPointLists.Add(FindRedCubeWay(start0, GetVector3ByStartPoint(star, 0)));
                     findPointLists.Add(findWay(star, end2));
-                    findPointLists.Add(FindRedCubeWay(end0, GetVector3ByStartPoint(end2, 0)));
+                    findPointLists.Add(FindRedCubeWay(GetVector3ByStartPoint(end2, 0), end0));
                 }
                 else
                 {
@@ -1000,13 +1000,13 @@ namespace TeltaTix
                         findPointLists.Add(findWay(star, starOne));
                         findPointLists.Add(findWayForRoad(starOne, end1));
                         findPointLists.Add(findWay(end1, end2));
-                        findPointLists.Add(FindRedCubeWay(end0, GetVector3ByStartPoint(end2, 0)));
+                        findPointLists.Add(FindRedCubeWay(GetVector3ByStartPoint(end2, 0), end0));
                     }
                     else
                     {
                         findPointLists.Add(FindRedCubeWay(start0, GetVector3ByStartPoint(star, 0)));
                         findPointLists.Add(findWay(star, end2));
-                        findPointLists.Add(FindRedCubeWay(end0, GetVector3ByStartPoint(end2, 0)));
+                        findPointLists.Add(FindRedCubeWay(GetVector3ByStartPoint(end2, 0), end0));
                     }
                 }
             }
@@ -1059,7 +1059,7 @@ namespace TeltaTix
                 {
 
                     findPointLists.Add(findWay(start, end2));
-                    findPointLists.Add(FindRedCubeWay(end0, GetVector3ByStartPoint(end2, 0)));
+                    findPointLists.Add(FindRedCubeWay(GetVector3ByStartPoint(end2, 0), end0));
 
 
                 }
@@ -1071,12 +1071,12 @@ namespace TeltaTix
                         //第二次递归分两段考虑优化
                         findPointLists.Add(findWayForRoad(start2, end1));
                         findPointLists.Add(findWay(end1, end2));
-                        findPointLists.Add(FindRedCubeWay(end0, GetVector3ByStartPoint(end2, 0)));
+                        findPointLists.Add(FindRedCubeWay(GetVector3ByStartPoint(end2, 0), end0));
                     }
                     else
                     {
                         findPointLists.Add(findWay(start, end2));
-                        findPointLists.Add(FindRedCubeWay(end0, GetVector3ByStartPoint(end2, 0)));
+                        findPointLists.Add(FindRedCubeWay(GetVector3ByStartPoint(end2, 0), end0));
                     }
                 }
             }

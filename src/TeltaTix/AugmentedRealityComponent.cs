@@ -689,7 +689,7 @@ namespace TeltaTix
                             {
                                 nearly = areaMapThingCommons[i];
                             }
-                            else
+                            else if (nearly.lableCuleLenth > areaMapThingCommons[i].lableCuleLenth)
                             {
                                 nearly = areaMapThingCommons[i];
                             }

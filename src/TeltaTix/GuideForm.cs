@@ -316,7 +316,7 @@ namespace TeltaTix
             if (isOpen)
             {
                 progress += UnityEngine.Random.Range(5, 10);
-                progressTiao.fillAmount += progress / 100;
+                progressTiao.fillAmount = progress / 100;
 
                 if (progress >= 99)
                 {
@@ -524,6 +524,7 @@ namespace TeltaTix
         {
             yield return new WaitUntil(() => progress >= 100);
             arAnchorImagePosition = point;
+            GameEntry.GameData.arAnchorImagePosition = point;
 
             goArKitWorld.SetActive(true);
             goArWorld.SetActive(true);

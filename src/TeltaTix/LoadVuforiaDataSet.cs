@@ -76,6 +76,7 @@ public class LoadVuforiaDataSet : MonoBehaviour {
 		}
 		// Destroys all existing datasets before loading, so only the new set ends up active.
 		tracker.DestroyAllDataSets(true);
+		mDataset = null;
 
 		if (mDataset == null)
 		{

@@ -1,6 +1,9 @@
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using TeltaTix;
 using UnityEngine;
+using UnityEngine.XR.iOS;
 using Xunit;
 
 namespace TeltaTix.Tests
@@ -18,20 +21,96 @@ namespace TeltaTix.Tests
             return Form<GuideForm>();
         }
 
-        // Localises by an image: the camera sees the target, the progress runs, the AR world of that map opens.
+        // The camera sees the target; the AR world of its map opens.
         GuideForm Localise(string target = "MallEntrance")
         {
-            GuideForm form = Enter();
+            GuideForm form = Form<GuideForm>() ?? Enter();
             Assert.True(Vuforia.VuforiaHost.See(target));
             Assert.True(Scene.StepUntil(() => form.goArWorld.activeSelf, 15));
             return form;
         }
 
+        static void Pose(float x, float z) => ArKitHost.SetPose(new Vector3(x, 0, z), Quaternion.identity);
+
+        static IEnumerable<string> Names(GameObject parent) =>
+            parent.GetComponentsInChildren<Transform>().Where(t => t.parent == parent.transform && t.gameObject.activeSelf).Select(t => t.name);
+
+        static void Confirm<T>(bool yes = true) where T : DialogForm
+        {
+            T dialog = Form<T>();
+            Assert.NotNull(dialog);
+            if (yes) dialog.OnConfirmButtonClick(); else dialog.OnCancelButtonClick();
+        }
+
         [Fact]
-        public void SeeingAnImageOpensTheArWorldOfItsMap()
+        public void SeeingAnImageLocalisesAndOpensTheArWorldOfItsMap()
+        {
+            GuideForm form = Enter();
+            var fired = new List<int>();
+            GameEntry.Event.Subscribe(MissionOriginEventArgs.EventId, (s, e) => fired.Add(1));
+            GameEntry.Event.Subscribe(GuideNewImageEventArgs.EventId, (s, e) => fired.Add(2));
+            Vuforia.VuforiaHost.See("MallEntrance");
+            Assert.True(Scene.StepUntil(() => form.progressTiao.fillAmount > 0));
+            Assert.Equal(form.progressText.text, (form.progressTiao.fillAmount * 100).ToString("f0") + "%");
+            Assert.True(Scene.StepUntil(() => form.goArWorld.activeSelf, 15));
+            Assert.Equal(new[] { 1, 2 }, fired);
+            Assert.Equal(new Vector3(8, 0, 4), GameEntry.GameData.arAnchorImagePosition);
+            StarPoint here = form.GetStartPoint();
+            Assert.Equal((4, 8), (here.x, here.y));
+            Assert.Contains("AreaShowPointList15011", Names(GameEntityCompment.Instances.tempSignParent));
+            Assert.Contains("ThingInfoList1551", Names(GameEntityCompment.Instances.tempSignParent));
+            Assert.Equal(new Vector2(160, 100), form.rawMap.GetComponent<RectTransform>().sizeDelta);
+            Assert.Contains("GuideForm/txtMarketTitle \"Central Mall\"", Screen());
+        }
+
+        static GameObject Item(GuideForm form, string name) =>
+            form.goListParent.GetComponentsInChildren<Transform>().Last(t => t.name == name).gameObject;
+
+        [Fact]
+        public void SearchingAPlaceGuidesThereByTheLiftOnAnotherFloorAndTheEndIsRated()
         {
             GuideForm form = Localise();
-            Assert.Contains("Central Mall", Screen());
+            form.OnClickSearchBar();
+            Assert.Equal(new[] { "全部", "Food", "Fashion", "Service" }, Names(form.menuParent));
+            form.inputField.text = "cine";
+            form.OnTextValueChange();
+            Assert.Equal(new[] { "AREA1601_2", "Cinema_2" }, Names(form.goListParent));
+            form.inputField.text = "zzz";
+            form.OnTextValueChange();
+            Assert.Contains("\"No place found.\"", Screen());
+
+            form.inputField.text = "";
+            form.OnTextValueChange();
+            form.OnClickPointItem(Item(form, "AREA1504"));
+            Assert.True(GameEntityCompment.Instances.tempCubeParent.transform.childCount > 0);
+            Assert.Equal("7 m", form.goGuideingTipLenth.text);
+            Pose(-3, 0);
+            Scene.Step(1.2f);
+            Assert.Equal("5 m", form.goGuideingTipLenth.text);
+
+            form.OnClickPointItem(new GameObject("Cinema_2"));
+            Assert.Equal("Please take the lift to floor 2.", Form<MyDialogsDownForm>().messageText.text);
+            Confirm<MyDialogsDownForm>();
+            StarPoint lift = form.GetWayPoint().Last();
+            Assert.Equal((7, 14), (lift.x, lift.y));
+
+            form.OnClickPointItem(Item(form, "AREA1504"));
+            Pose(-6, -4);
+            Scene.Step(1.2f);
+            Assert.Equal("You have arrived. How was the guide?", Form<MyDialogsDownForm>().messageText.text);
+            Confirm<MyDialogsDownForm>();
+            Assert.True(Scene.StepUntil(() => form.evaluatePanel.activeSelf));
+            Assert.Equal(6, Names(form.remarkParent).Count());
+            form.sliderPackagePingjia.value = 4;
+            form.onClickCommit();
+            Assert.True(Scene.StepUntil(() => Scene.Server.RequestsNamed("userComment/save").Count == 1));
+            var sent = Scene.Server.RequestsNamed("userComment/save")[0].Fields;
+            Assert.Equal(("3", "4", "8-2"), (sent["typeFlag"], sent["starLevel"], sent["endPlace"]));
+
+            form.OnClickApperceive();
+            Confirm<MyDialogsDownForm>();
+            Assert.True(form.goStartGuide.activeSelf);
+            Assert.Single(form.GetWayPoint());
         }
     }
 }

@@ -52,17 +52,17 @@ namespace Vuforia
         internal readonly List<string> Targets = new List<string>();
         internal readonly List<TrackableBehaviour> Behaviours = new List<TrackableBehaviour>();
         internal readonly List<TrackableBehaviour> Created = new List<TrackableBehaviour>();
-        internal bool Active;
+        internal bool Active, Destroyed;
 
         public string Path { get; private set; }
 
-        // Reads the data set's .xml (<ImageTarget name="..."/> elements); false when it is missing or unreadable.
+        // Reads the data set's .xml (<ImageTarget name="..."/> elements); false when it is missing or unreadable, or the set was destroyed.
         public bool Load(string path, VuforiaUnity.StorageType storageType)
         {
             string file = storageType == VuforiaUnity.StorageType.STORAGE_ABSOLUTE ? path
                 : System.IO.Path.Combine(storageType == VuforiaUnity.StorageType.STORAGE_APPRESOURCE
                     ? Application.streamingAssetsPath : Application.persistentDataPath, path);
-            if (string.IsNullOrEmpty(path) || !File.Exists(file)) return false;
+            if (Destroyed || string.IsNullOrEmpty(path) || !File.Exists(file)) return false;
             var names = new List<string>();
             try
             {
@@ -138,6 +138,7 @@ namespace Vuforia
                     foreach (TrackableBehaviour t in d.Created)
                         if (t != null) UnityEngine.Object.Destroy(t.gameObject);
                 d.Created.Clear();
+                d.Destroyed = true;
             }
             dataSets.Clear();
             return true;
