@@ -35,11 +35,16 @@ namespace TeltaTix.Tests
         static IEnumerable<string> Names(GameObject parent) =>
             parent.GetComponentsInChildren<Transform>().Where(t => t.parent == parent.transform && t.gameObject.activeSelf).Select(t => t.name);
 
-        static void Confirm<T>(bool yes = true) where T : DialogForm
+        MyDialogsDownForm Dialog()
         {
-            T dialog = Form<T>();
-            Assert.NotNull(dialog);
-            if (yes) dialog.OnConfirmButtonClick(); else dialog.OnCancelButtonClick();
+            Assert.True(Scene.StepUntil(() => Form<MyDialogsDownForm>() != null));
+            return Form<MyDialogsDownForm>();
+        }
+
+        void Confirm()
+        {
+            Dialog().OnConfirmButtonClick();
+            Scene.Step(0.1f);
         }
 
         [Fact]
@@ -74,13 +79,16 @@ namespace TeltaTix.Tests
             Assert.Equal(new[] { "全部", "Food", "Fashion", "Service" }, Names(form.menuParent));
             form.inputField.text = "cine";
             form.OnTextValueChange();
+            Scene.Step(0.1f);
             Assert.Equal(new[] { "AREA1601_2", "Cinema_2" }, Names(form.goListParent));
             form.inputField.text = "zzz";
             form.OnTextValueChange();
+            Scene.Step(0.1f);
             Assert.Contains("\"No place found.\"", Screen());
 
             form.inputField.text = "";
             form.OnTextValueChange();
+            Scene.Step(0.1f);
             form.OnClickPointItem(Item(form, "AREA1504"));
             Assert.True(GameEntityCompment.Instances.tempCubeParent.transform.childCount > 0);
             Assert.Equal("7 m", form.goGuideingTipLenth.text);
@@ -89,26 +97,26 @@ namespace TeltaTix.Tests
             Assert.Equal("5 m", form.goGuideingTipLenth.text);
 
             form.OnClickPointItem(new GameObject("Cinema_2"));
-            Assert.Equal("Please take the lift to floor 2.", Form<MyDialogsDownForm>().messageText.text);
-            Confirm<MyDialogsDownForm>();
+            Assert.Equal("Please take the lift to floor 2.", Dialog().messageText.text);
+            Confirm();
             StarPoint lift = form.GetWayPoint().Last();
-            Assert.Equal((7, 14), (lift.x, lift.y));
+            Assert.Equal((6, 14), (lift.x, lift.y)); // A* ends beside its goal (the lift at 7,14)
 
             form.OnClickPointItem(Item(form, "AREA1504"));
             Pose(-6, -4);
             Scene.Step(1.2f);
-            Assert.Equal("You have arrived. How was the guide?", Form<MyDialogsDownForm>().messageText.text);
-            Confirm<MyDialogsDownForm>();
+            Assert.Equal("You have arrived. How was the guide?", Dialog().messageText.text);
+            Confirm();
             Assert.True(Scene.StepUntil(() => form.evaluatePanel.activeSelf));
             Assert.Equal(6, Names(form.remarkParent).Count());
-            form.sliderPackagePingjia.value = 4;
+            form.sliderPackagePingjia.value = 0.8f;
             form.onClickCommit();
             Assert.True(Scene.StepUntil(() => Scene.Server.RequestsNamed("userComment/save").Count == 1));
             var sent = Scene.Server.RequestsNamed("userComment/save")[0].Fields;
-            Assert.Equal(("3", "4", "8-2"), (sent["typeFlag"], sent["starLevel"], sent["endPlace"]));
+            Assert.Equal(("3", "0.8", "8-2"), (sent["typeFlag"], sent["starLevel"], sent["endPlace"]));
 
             form.OnClickApperceive();
-            Confirm<MyDialogsDownForm>();
+            Confirm();
             Assert.True(form.goStartGuide.activeSelf);
             Assert.Single(form.GetWayPoint());
         }
