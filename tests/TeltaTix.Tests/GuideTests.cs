@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using TeltaTix;
 using UnityEngine;
@@ -119,6 +118,57 @@ namespace TeltaTix.Tests
             Confirm();
             Assert.True(form.goStartGuide.activeSelf);
             Assert.Single(form.GetWayPoint());
+        }
+
+        [Fact]
+        public void AStarRoutesOverWalkableCellsAndIntoAWallCellGoal()
+        {
+            AStarHelper a = AStarHelper.Instances;
+            string grid = "111111" + "100001" + "122221" + "100101" + "111111";
+            a.InitMapInfo(5, 6, grid);
+            List<StarPoint> path = a.FindWayForAll(new StarPoint(1, 1), new StarPoint(3, 4));
+            Assert.All(path, p => Assert.NotEqual('1', grid[p.x * 6 + p.y]));
+            Assert.Equal((2, 4), (path.Last().x, path.Last().y));
+            path = a.FindWayForAll(new StarPoint(1, 1), new StarPoint(3, 3));
+            Assert.Equal((3, 3), (path.Last().x, path.Last().y));
+            Assert.DoesNotContain(path.Skip(1), p => (p.x, p.y) == (1, 1));
+        }
+
+        [Fact]
+        public void TheMapOverTheGuideShowsRouteImagesAndZooms()
+        {
+            GuideForm form = Localise();
+            form.OnClickPointItem(new GameObject("Noodle Bar"));
+            form.OnClickGoMapWin();
+            Assert.True(Scene.StepUntil(() => Form<MapGuideForm>() != null));
+            MapGuideForm map = Form<MapGuideForm>();
+            Assert.Equal(new Vector2(160, 100), map.imgMap.GetComponent<RectTransform>().sizeDelta);
+            map.OnClickAdd();
+            map.OnClickAdd();
+            Assert.Equal(2f, map.imgMap.transform.localScale.x);
+            map.OnClickReduce();
+            Assert.Equal(1f, map.imgMap.transform.localScale.x);
+            map.OnClickBtnCommend();
+            Assert.True(Scene.StepUntil(() => Form<CommendForm>() != null));
+        }
+
+        [Fact]
+        public void TheOtherButtonsOpenTheirFormsAndPanels()
+        {
+            GuideForm form = Localise();
+            Program.Run("click GuideForm/goBtnBackToVuf");
+            Assert.False(form.goArWorld.activeSelf);
+            Vuforia.VuforiaHost.See(null);
+            Localise("Fountain");
+            form.OnClickOpenLight();
+            Assert.True(Vuforia.CameraDevice.Instance.FlashTorch);
+            form.OnClickSaoShenMe();
+            Assert.Equal(2, form.shibietuParent.transform.childCount);
+            form.OnClickSaoShenMeCloseBtn();
+            form.OnClickSchedule();
+            Assert.True(Scene.StepUntil(() => Form<ScheduleForm>() != null));
+            form.OnClickShopBtn();
+            Assert.True(Scene.StepUntil(() => Screen().Contains("该功能暂未开放")));
         }
     }
 }
