@@ -94,6 +94,19 @@ public sealed class GameScene
         singletons.AddComponent<PayCheck>().url = scene.ServerUrl + "payserver/wwpay.txt";
         singletons.AddComponent<AssetBundleLoadModel>();
         singletons.SetActive(true);
+        // The image-target group prefab (missing) holds under its child 4 an image target per data-set target, named
+        // "locimage" + target name, with a cube (MeshRenderer, CubeCheck) on it: the targets Vuforia makes are put there.
+        Vuforia.VuforiaHost.TargetCreated = t =>
+        {
+            GameObject group = GameEntityCompment.Instances.goLocalImageTarger;
+            if (group == null) return;
+            t.gameObject.name = "locimage" + t.TrackableName;
+            t.transform.SetParent(group.transform, false);
+            var cube = new GameObject("Cube");
+            cube.transform.SetParent(t.transform, false);
+            cube.AddComponent<MeshRenderer>();
+            cube.AddComponent<CubeCheck>();
+        };
         scene.Step(0.2f);
         return scene;
     }

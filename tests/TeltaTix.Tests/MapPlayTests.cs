@@ -7,18 +7,14 @@ namespace TeltaTix.Tests
 {
     public class MapPlayTests : SceneTest
     {
-        // Enters venue 17 (only paid packages) through MainForm, which opens MapPlayForm on the ios setting
-        // (DoEnterVuforiaScane sets android first; see the report); the map play then runs on the gyro (android) path.
+        // Enters venue 17 (only paid packages) through MainForm, which opens MapPlayForm on the android (gyro) build.
         MapPlayForm EnterMapPlay(int venue = 17)
         {
-            GameConfig.plantform = PlantForm.ios;
+            GameConfig.plantform = PlantForm.android;
             Form<LoginForm>().TouristButtonClick();
             Assert.True(Scene.StepUntil(() => Form<MainForm>() != null && GameEntry.GameData.cityMarketMaps != null && GameEntry.GameData.needBuyNavePackage != null));
             Form<MainForm>().EnterMarket(GameEntry.GameData.cityMarketMaps.First(m => m.id == venue));
-            Assert.True(Scene.StepUntil(() => GameConfig.plantform == PlantForm.android));
-            GameConfig.plantform = PlantForm.ios;
             Assert.True(Scene.StepUntil(() => Form<MapPlayForm>() != null));
-            GameConfig.plantform = PlantForm.android;
             return Form<MapPlayForm>();
         }
 

@@ -14,7 +14,11 @@ namespace TeltaTix.Tests
     {
         protected readonly GameScene Scene = GameScene.Start();
 
-        public void Dispose() => Scene.Stop();
+        public void Dispose()
+        {
+            Scene.Stop();
+            GameConfig.plantform = PlantForm.ios;
+        }
 
         protected static T Form<T>() where T : UGuiForm =>
             UGF.GameEntry.GetComponent<UGF.UIComponent>().GetAllLoadedUIForms().Select(f => f.Logic).OfType<T>().FirstOrDefault(f => f.gameObject.activeInHierarchy);

@@ -52,17 +52,17 @@ namespace Vuforia
         internal readonly List<string> Targets = new List<string>();
         internal readonly List<TrackableBehaviour> Behaviours = new List<TrackableBehaviour>();
         internal readonly List<TrackableBehaviour> Created = new List<TrackableBehaviour>();
-        internal bool Active;
+        internal bool Active, Destroyed;
 
         public string Path { get; private set; }
 
-        // Reads the data set's .xml (<ImageTarget name="..."/> elements); false when it is missing or unreadable.
+        // Reads the data set's .xml (<ImageTarget name="..."/> elements); false when it is missing or unreadable, or the set was destroyed.
         public bool Load(string path, VuforiaUnity.StorageType storageType)
         {
             string file = storageType == VuforiaUnity.StorageType.STORAGE_ABSOLUTE ? path
                 : System.IO.Path.Combine(storageType == VuforiaUnity.StorageType.STORAGE_APPRESOURCE
                     ? Application.streamingAssetsPath : Application.persistentDataPath, path);
-            if (string.IsNullOrEmpty(path) || !File.Exists(file)) return false;
+            if (Destroyed || string.IsNullOrEmpty(path) || !File.Exists(file)) return false;
             var names = new List<string>();
             try
             {
@@ -138,6 +138,7 @@ namespace Vuforia
                     foreach (TrackableBehaviour t in d.Created)
                         if (t != null) UnityEngine.Object.Destroy(t.gameObject);
                 d.Created.Clear();
+                d.Destroyed = true;
             }
             dataSets.Clear();
             return true;
@@ -182,8 +183,17 @@ namespace Vuforia
             TrackableBehaviour t = string.IsNullOrEmpty(targetName) ? null : Find(targetName, true);
             if (seen != null && seen != t) seen.SetTracked(false);
             seen = t;
-            if (t != null) t.SetTracked(true);
+            if (t != null) { PoseCamera(t); t.SetTracked(true); }
             return t != null;
+        }
+
+        // Vuforia poses the AR camera (the enabled camera of the target's group) from the tracked target: head-on above it.
+        static void PoseCamera(TrackableBehaviour t)
+        {
+            Camera camera = Array.Find(t.transform.root.GetComponentsInChildren<Camera>(), c => c.enabled);
+            if (camera == null) return;
+            camera.transform.position = t.transform.position + Vector3.up * 0.5f;
+            camera.transform.rotation = Quaternion.Euler(90, 0, 0);
         }
 
         [System.Runtime.CompilerServices.ModuleInitializer]

@@ -1,0 +1,174 @@
+using System.Collections.Generic;
+using System.Linq;
+using TeltaTix;
+using UnityEngine;
+using UnityEngine.XR.iOS;
+using Xunit;
+
+namespace TeltaTix.Tests
+{
+    // The indoor AR guide (iOS build: GameConfig.plantform ios), entered from MainForm as a tourist in Central Mall.
+    public class GuideTests : SceneTest
+    {
+        GuideForm Enter()
+        {
+            GameConfig.plantform = PlantForm.ios;
+            Form<LoginForm>().TouristButtonClick();
+            Assert.True(Scene.StepUntil(() => Form<MainForm>() != null && GameEntry.GameData.cityMarketMaps != null));
+            Form<MainForm>().EnterMarket(GameEntry.GameData.cityMarketMaps.First(m => m.id == 15));
+            Assert.True(Scene.StepUntil(() => Form<GuideForm>() != null && Object.FindObjectsOfType<CubeCheck>().Length > 0));
+            return Form<GuideForm>();
+        }
+
+        // The camera sees the target; the AR world of its map opens.
+        GuideForm Localise(string target = "MallEntrance")
+        {
+            GuideForm form = Form<GuideForm>() ?? Enter();
+            Assert.True(Vuforia.VuforiaHost.See(target));
+            Assert.True(Scene.StepUntil(() => form.goArWorld.activeSelf, 15));
+            return form;
+        }
+
+        static void Pose(float x, float z) => ArKitHost.SetPose(new Vector3(x, 0, z), Quaternion.identity);
+
+        static IEnumerable<string> Names(GameObject parent) =>
+            parent.GetComponentsInChildren<Transform>().Where(t => t.parent == parent.transform && t.gameObject.activeSelf).Select(t => t.name);
+
+        MyDialogsDownForm Dialog()
+        {
+            Assert.True(Scene.StepUntil(() => Form<MyDialogsDownForm>() != null));
+            return Form<MyDialogsDownForm>();
+        }
+
+        void Confirm()
+        {
+            Dialog().OnConfirmButtonClick();
+            Scene.Step(0.1f);
+        }
+
+        [Fact]
+        public void SeeingAnImageLocalisesAndOpensTheArWorldOfItsMap()
+        {
+            GuideForm form = Enter();
+            var fired = new List<int>();
+            GameEntry.Event.Subscribe(MissionOriginEventArgs.EventId, (s, e) => fired.Add(1));
+            GameEntry.Event.Subscribe(GuideNewImageEventArgs.EventId, (s, e) => fired.Add(2));
+            Vuforia.VuforiaHost.See("MallEntrance");
+            Assert.True(Scene.StepUntil(() => form.progressTiao.fillAmount > 0));
+            Assert.Equal(form.progressText.text, (form.progressTiao.fillAmount * 100).ToString("f0") + "%");
+            Assert.True(Scene.StepUntil(() => form.goArWorld.activeSelf, 15));
+            Assert.Equal(new[] { 1, 2 }, fired);
+            Assert.Equal(new Vector3(8, 0, 4), GameEntry.GameData.arAnchorImagePosition);
+            StarPoint here = form.GetStartPoint();
+            Assert.Equal((4, 8), (here.x, here.y));
+            Assert.Contains("AreaShowPointList15011", Names(GameEntityCompment.Instances.tempSignParent));
+            Assert.Contains("ThingInfoList1551", Names(GameEntityCompment.Instances.tempSignParent));
+            Assert.Equal(new Vector2(160, 100), form.rawMap.GetComponent<RectTransform>().sizeDelta);
+            Assert.Contains("GuideForm/txtMarketTitle \"Central Mall\"", Screen());
+        }
+
+        static GameObject Item(GuideForm form, string name) =>
+            form.goListParent.GetComponentsInChildren<Transform>().Last(t => t.name == name).gameObject;
+
+        [Fact]
+        public void SearchingAPlaceGuidesThereByTheLiftOnAnotherFloorAndTheEndIsRated()
+        {
+            GuideForm form = Localise();
+            form.OnClickSearchBar();
+            Assert.Equal(new[] { "全部", "Food", "Fashion", "Service" }, Names(form.menuParent));
+            form.inputField.text = "cine";
+            form.OnTextValueChange();
+            Scene.Step(0.1f);
+            Assert.Equal(new[] { "AREA1601_2", "Cinema_2" }, Names(form.goListParent));
+            form.inputField.text = "zzz";
+            form.OnTextValueChange();
+            Scene.Step(0.1f);
+            Assert.Contains("\"No place found.\"", Screen());
+
+            form.inputField.text = "";
+            form.OnTextValueChange();
+            Scene.Step(0.1f);
+            form.OnClickPointItem(Item(form, "AREA1504"));
+            Assert.True(GameEntityCompment.Instances.tempCubeParent.transform.childCount > 0);
+            Assert.Equal("7 m", form.goGuideingTipLenth.text);
+            Pose(-3, 0);
+            Scene.Step(1.2f);
+            Assert.Equal("5 m", form.goGuideingTipLenth.text);
+
+            form.OnClickPointItem(new GameObject("Cinema_2"));
+            Assert.Equal("Please take the lift to floor 2.", Dialog().messageText.text);
+            Confirm();
+            StarPoint lift = form.GetWayPoint().Last();
+            Assert.Equal((6, 14), (lift.x, lift.y)); // A* ends beside its goal (the lift at 7,14)
+
+            form.OnClickPointItem(Item(form, "AREA1504"));
+            Pose(-6, -4);
+            Scene.Step(1.2f);
+            Assert.Equal("You have arrived. How was the guide?", Dialog().messageText.text);
+            Confirm();
+            Assert.True(Scene.StepUntil(() => form.evaluatePanel.activeSelf));
+            Assert.Equal(6, Names(form.remarkParent).Count());
+            form.sliderPackagePingjia.value = 0.8f;
+            form.onClickCommit();
+            Assert.True(Scene.StepUntil(() => Scene.Server.RequestsNamed("userComment/save").Count == 1));
+            var sent = Scene.Server.RequestsNamed("userComment/save")[0].Fields;
+            Assert.Equal(("3", "0.8", "8-2"), (sent["typeFlag"], sent["starLevel"], sent["endPlace"]));
+
+            form.OnClickApperceive();
+            Confirm();
+            Assert.True(form.goStartGuide.activeSelf);
+            Assert.Single(form.GetWayPoint());
+        }
+
+        [Fact]
+        public void AStarRoutesOverWalkableCellsAndIntoAWallCellGoal()
+        {
+            AStarHelper a = AStarHelper.Instances;
+            string grid = "111111" + "100001" + "122221" + "100101" + "111111";
+            a.InitMapInfo(5, 6, grid);
+            List<StarPoint> path = a.FindWayForAll(new StarPoint(1, 1), new StarPoint(3, 4));
+            Assert.All(path, p => Assert.NotEqual('1', grid[p.x * 6 + p.y]));
+            Assert.Equal((2, 4), (path.Last().x, path.Last().y));
+            path = a.FindWayForAll(new StarPoint(1, 1), new StarPoint(3, 3));
+            Assert.Equal((3, 3), (path.Last().x, path.Last().y));
+            Assert.DoesNotContain(path.Skip(1), p => (p.x, p.y) == (1, 1));
+        }
+
+        [Fact]
+        public void TheMapOverTheGuideShowsRouteImagesAndZooms()
+        {
+            GuideForm form = Localise();
+            form.OnClickPointItem(new GameObject("Noodle Bar"));
+            form.OnClickGoMapWin();
+            Assert.True(Scene.StepUntil(() => Form<MapGuideForm>() != null));
+            MapGuideForm map = Form<MapGuideForm>();
+            Assert.Equal(new Vector2(160, 100), map.imgMap.GetComponent<RectTransform>().sizeDelta);
+            map.OnClickAdd();
+            map.OnClickAdd();
+            Assert.Equal(2f, map.imgMap.transform.localScale.x);
+            map.OnClickReduce();
+            Assert.Equal(1f, map.imgMap.transform.localScale.x);
+            map.OnClickBtnCommend();
+            Assert.True(Scene.StepUntil(() => Form<CommendForm>() != null));
+        }
+
+        [Fact]
+        public void TheOtherButtonsOpenTheirFormsAndPanels()
+        {
+            GuideForm form = Localise();
+            Program.Run("click GuideForm/goBtnBackToVuf");
+            Assert.False(form.goArWorld.activeSelf);
+            Vuforia.VuforiaHost.See(null);
+            Localise("Fountain");
+            form.OnClickOpenLight();
+            Assert.True(Vuforia.CameraDevice.Instance.FlashTorch);
+            form.OnClickSaoShenMe();
+            Assert.Equal(2, form.shibietuParent.transform.childCount);
+            form.OnClickSaoShenMeCloseBtn();
+            form.OnClickSchedule();
+            Assert.True(Scene.StepUntil(() => Form<ScheduleForm>() != null));
+            form.OnClickShopBtn();
+            Assert.True(Scene.StepUntil(() => Screen().Contains("该功能暂未开放")));
+        }
+    }
+}
