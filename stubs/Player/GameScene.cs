@@ -77,12 +77,21 @@ public sealed class GameScene
         var singletons = new GameObject("Singletons");
         singletons.SetActive(false);
         singletons.AddComponent<GameEntityCompment>();
-        singletons.AddComponent<CameraControllerByGyro>();
+        var gyroCamera = new GameObject("AndroidCamera");
+        gyroCamera.transform.SetParent(singletons.transform);
+        gyroCamera.AddComponent<Camera>();
+        gyroCamera.AddComponent<CameraControllerByGyro>();
         singletons.AddComponent<AssetBundleDownLoadFiles>();
         singletons.AddComponent<BundleDownLoadHelper>().serverURL = scene.ServerUrl + "StreamingAssets/";
         singletons.AddComponent<VuforiaDataDownLoadHelper>().serverURL = scene.ServerUrl + "StreamingAssets/";
         singletons.AddComponent<PayCheck>().url = scene.ServerUrl + "payserver/wwpay.txt";
         singletons.SetActive(true);
+        // MainForm's prefab: the venue detail panel holds its tabs (named "1".."3") and its three lists, each in its own scroll view;
+        // the bottom tabs are named Toggle1..3; the detail panel and the review-mode mark (goAppStoreCheck) start off.
+        foreach (var part in new[] { "goMarketDetailToggle1=goMarketDetailsPanel/1", "goMarketDetailToggle2=goMarketDetailsPanel/2", "goMarketDetailToggle3=goMarketDetailsPanel/3",
+            "goMarketDetailsGridParent=goMarketDetailsPanel/childList/goMarketDetailsGridParent", "goMarketVufImageGridParent=goMarketDetailsPanel/scanImageList/goMarketVufImageGridParent",
+            "goMarketPackageGridParent=goMarketDetailsPanel/packageList/goMarketPackageGridParent", "toggleMainPage=Toggle1", "toggleMyPayPage=Toggle3", "goAppStoreCheck=goAppStoreCheck!", "goMarketDetailsPanel=goMarketDetailsPanel!" })
+            Placeholder.Parts["MainForm." + part.Split('=')[0]] = part.Split('=')[1];
         scene.Step(0.2f);
         return scene;
     }

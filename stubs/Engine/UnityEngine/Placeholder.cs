@@ -14,6 +14,9 @@ namespace UnityEngine
         internal const int MaxDepth = 4;
         static readonly Dictionary<string, Type> behaviours = new Dictionary<string, Type>();
         static readonly Assembly engine = typeof(Object).Assembly;
+        // Facts of the game's prefabs that no code states, given by the host: "OwnerType.field" -> "[path/]name[@index][:Component]"
+        // (the object's name and place in the prefab, or, with ":Component", the item prefab asset the field refers to).
+        public static readonly Dictionary<string, string> Parts = new Dictionary<string, string>();
 
         public static GameObject Create(string assetPath) => Create(assetPath, false);
         internal static GameObject Asset(string assetPath) => Create(assetPath, true);
@@ -70,9 +73,33 @@ namespace UnityEngine
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (!Serialized(f) || !typeof(Object).IsAssignableFrom(f.FieldType) || !(f.GetValue(c) is null)) continue;
-                    var v = Blank(f.FieldType, f.Name, go);
+                    var v = Parts.TryGetValue(t.Name + "." + f.Name, out var spec) ? Part(spec, f, go) : Blank(f.FieldType, f.Name, go);
                     if (v != null) f.SetValue(c, v);
                 }
+        }
+
+        static Object Part(string spec, FieldInfo f, GameObject owner)
+        {
+            string[] kind = spec.Split(':'), at = kind[0].Split('@');
+            string name = at[0].Length > 0 ? at[0] : f.Name;
+            if (kind.Length > 1)
+            {
+                var asset = new GameObject(name, true, true) { placeholder = true };
+                asset.AddComponent(Behaviour(kind[1]));
+                return f.FieldType == typeof(GameObject) ? asset : (Object)asset.GetComponent(f.FieldType);
+            }
+            int slash = name.LastIndexOf('/');
+            if (slash > 0) { owner = owner.transform.Find(name.Substring(0, slash)).gameObject; name = name.Substring(slash + 1); }
+            bool off = name.EndsWith("!"); // "name!": the object is inactive in the prefab
+            var v = Blank(f.FieldType, name.TrimEnd('!'), owner);
+            if (off && v is GameObject og) og.SetActive(false);
+            if (at.Length > 1 && v != null)
+            {
+                int index = int.Parse(at[1]);
+                while (owner.transform.childCount <= index) Child(owner.transform, owner.name + "_" + owner.transform.childCount);
+                (v is GameObject g ? g.transform : ((Component)v).transform).SetSiblingIndex(index);
+            }
+            return v;
         }
 
         internal static Object Blank(Type type, string name, GameObject owner)
