@@ -227,7 +227,7 @@ namespace TeltaTix
                     }
                 }
 
-                SetMarketpGridWeight(odds, goMarketpGridParent);
+                SetMarketpGridWeight(newShop, goMarketpGridParent);
                 marketScrollbar.value = 0.001f;
                 marketScrollbar.value = 0;
                 if (newShop == 0)

@@ -92,6 +92,7 @@ public sealed class GameScene
             "goMarketDetailsGridParent=goMarketDetailsPanel/childList/goMarketDetailsGridParent", "goMarketVufImageGridParent=goMarketDetailsPanel/scanImageList/goMarketVufImageGridParent",
             "goMarketPackageGridParent=goMarketDetailsPanel/packageList/goMarketPackageGridParent", "toggleMainPage=Toggle1", "toggleMyPayPage=Toggle3", "goAppStoreCheck=goAppStoreCheck!", "goMarketDetailsPanel=goMarketDetailsPanel!" })
             Placeholder.Parts["MainForm." + part.Split('=')[0]] = part.Split('=')[1];
+        Placeholder.Parts["PlaceForm.item"] = ":CommonPlaceItem";
         scene.Step(0.2f);
         return scene;
     }
