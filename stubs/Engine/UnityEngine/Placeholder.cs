@@ -102,7 +102,9 @@ namespace UnityEngine
             }
             int slash = name.LastIndexOf('/');
             if (slash > 0) { owner = owner.transform.Find(name.Substring(0, slash)).gameObject; name = name.Substring(slash + 1); }
-            var v = Blank(f.FieldType, name, owner);
+            bool off = name.EndsWith("!"); // "name!": the object is inactive in the prefab
+            var v = Blank(f.FieldType, name.TrimEnd('!'), owner);
+            if (off && v is GameObject og) og.SetActive(false);
             if (at.Length > 1 && v != null)
             {
                 int index = int.Parse(at[1]);
