@@ -80,7 +80,9 @@ public sealed class GameScene
 
         new GameObject("GameEntry").AddComponent<TeltaTix.GameEntry>();
         new GameObject("CmSDKPageInterface").AddComponent<CmSDKPageInterface>();
-        new GameObject("Location").AddComponent<LocationTest>();
+        var location = new GameObject("Location");
+        location.AddComponent<LocationTest>();
+        location.AddComponent<cn.sharesdk.unity3d.ShareSDK>();
         var singletons = new GameObject("Singletons");
         singletons.SetActive(false);
         singletons.AddComponent<GameEntityCompment>();
@@ -114,6 +116,9 @@ public sealed class GameScene
             "goMarketPackageGridParent=goMarketDetailsPanel/packageList/goMarketPackageGridParent", "toggleMainPage=Toggle1", "toggleMyPayPage=Toggle3", "goAppStoreCheck=goAppStoreCheck!", "goMarketDetailsPanel=goMarketDetailsPanel!" })
             Placeholder.Parts["MainForm." + part.Split('=')[0]] = part.Split('=')[1];
         Placeholder.Parts["PlaceForm.item"] = ":CommonPlaceItem";
+        // GuideForm's photo prefab; the AR sign item's owner, which the code sets (empty in the prefab).
+        Placeholder.Parts["GuideForm.photoForm"] = "PhotoForm:PhotoForm";
+        Placeholder.Parts["UIAimPlaceInfoSignT1.mapSCommon"] = "-";
         scene.Step(0.2f);
         return scene;
     }

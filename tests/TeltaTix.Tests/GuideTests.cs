@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using TeltaTix;
 using UnityEngine;
@@ -169,6 +170,36 @@ namespace TeltaTix.Tests
             Assert.True(Scene.StepUntil(() => Form<ScheduleForm>() != null));
             form.OnClickShopBtn();
             Assert.True(Scene.StepUntil(() => Screen().Contains("该功能暂未开放")));
+        }
+
+        [Fact]
+        public void APhotoIsSavedUnderPersistentDataPreviewedSharedAndClosed()
+        {
+            Localise().OnClickScreenShot();
+            Scene.Step(0.1f);
+            Assert.False(GameEntry.UI.GetInstanceRoot().gameObject.activeSelf);
+            PhotoForm photo = Object.FindObjectsOfType<PhotoForm>().Single();
+            GameObject shoot = photo.transform.GetChild(0).gameObject, preview = photo.transform.GetChild(1).gameObject;
+            Assert.False(preview.activeSelf);
+            string saved = null;
+            GameEntry.Event.Subscribe(PhotoSuccessEventArgs.EventId, (s, e) => saved = ((PhotoSuccessEventArgs)e)._imgname);
+            photo.OnClickPhoto();
+            Assert.True(Scene.StepUntil(() => photo.img.sprite != null));
+            Assert.Equal(Path.Combine(Application.persistentDataPath, "Photos"), Path.GetDirectoryName(saved));
+            Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, File.ReadAllBytes(saved).Take(4));
+            Assert.True(preview.activeSelf && !shoot.activeSelf);
+            var sdk = Object.FindObjectOfType<cn.sharesdk.unity3d.ShareSDK>();
+            var answers = new List<cn.sharesdk.unity3d.ResponseState>();
+            var game = sdk.shareHandler;
+            sdk.shareHandler = (id, state, type, data) => { answers.Add(state); game(id, state, type, data); };
+            photo.OnClickShare();
+            Assert.Equal(new[] { cn.sharesdk.unity3d.ResponseState.Cancel }, answers);
+            photo.onClickCancle();
+            Assert.True(shoot.activeSelf && !preview.activeSelf);
+            photo.OnClickShowUI();
+            Scene.Step(0.1f);
+            Assert.True(GameEntry.UI.GetInstanceRoot().gameObject.activeSelf);
+            Assert.Empty(Object.FindObjectsOfType<PhotoForm>());
         }
     }
 }

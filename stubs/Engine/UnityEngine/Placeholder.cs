@@ -15,7 +15,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Type> behaviours = new Dictionary<string, Type>();
         static readonly Assembly engine = typeof(Object).Assembly;
         // Facts of the game's prefabs that no code states, given by the host: "OwnerType.field" -> "[path/]name[@index][:Component]"
-        // (the object's name and place in the prefab, or, with ":Component", the item prefab asset the field refers to).
+        // (the object's name and place in the prefab, or, with ":Component", the item prefab asset the field refers to; "-": none).
         public static readonly Dictionary<string, string> Parts = new Dictionary<string, string>();
 
         public static GameObject Create(string assetPath) => Create(assetPath, false);
@@ -92,6 +92,7 @@ namespace UnityEngine
 
         static Object Part(string spec, FieldInfo f, GameObject owner)
         {
+            if (spec == "-") return null; // "-": the field is empty in the prefab
             string[] kind = spec.Split(':'), at = kind[0].Split('@');
             string name = at[0].Length > 0 ? at[0] : f.Name;
             if (kind.Length > 1)
