@@ -73,7 +73,8 @@ namespace TeltaTix
             marketMapThingCommons.Clear();
             this.areaMapThingCommons.Clear();
             this.mapAreaShowPointCommons.Clear();
-            GameEntry.Event.Unsubscribe(GetAreaIdEventArgs.EventId, this.OnAreaIdEvent);
+            if (GameEntry.Event.Check(GetAreaIdEventArgs.EventId, this.OnAreaIdEvent)) // only the ARKit world subscribed it
+                GameEntry.Event.Unsubscribe(GetAreaIdEventArgs.EventId, this.OnAreaIdEvent);
             Debug.Log("------------StopAugmentedRealityWorld");
         }
 

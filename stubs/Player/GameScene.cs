@@ -21,7 +21,11 @@ public sealed class GameScene
         foreach (var part in new[] { "ScheduleForm.itemObj=:ScheduleItem", "ScheduleForm.dataItem=:DataItem", "ScheduleAddForm.scheduleItem=:ScheduleAddItem",
             "ScheduleAddItem.itemToggle=@4", "MissionForm.missionItem=:MissionItem", "ShopForm.shopItem=:ShopItem", "LocalShopForm.shopItem=:ShopItem",
             "MatchForm.bet1Text=startPlanel/long1/bet1", "MatchForm.bet2Text=startPlanel/long2/bet2", "MatchForm.bet3Text=startPlanel/long3/bet3", "MatchForm.bet4Text=startPlanel/long4/bet4",
-            "BagForm.shouqiItem=shouQiGoodsItem", "StoreForm.shouqiItem=shouQiGoodsItem", "BagForm.kindsToogle=kind1,kind2,kind3", "StoreForm.kindsToogle=kind1,kind2,kind3" })
+            "BagForm.shouqiItem=shouQiGoodsItem", "StoreForm.shouqiItem=shouQiGoodsItem", "BagForm.kindsToogle=kind1,kind2,kind3", "StoreForm.kindsToogle=kind1,kind2,kind3",
+            // Back-references the code sets at run time (empty in the prefabs): a blank outside the scene, whose Start never runs.
+            "UIThingSignT1.mapSCommon=:MapThingCommon", "UIAimPlaceInfoSignT1.mapSCommon=:MapAreaShowPointCommon", "UIImageItemT10.mapSCommon=:mapSignCommon",
+            "AimPlaceInfoPanel1.uIThingSignT=:UIThingSignT1", "AimPlaceInfoPanel2.uIThingSignT=:UIThingSignT1", "AimPlaceInfoPanel3.uIThingSignT=:UIThingSignT1",
+            "AimPlaceInfoPanel4.uIThingSignT=:UIThingSignT1", "AimPlaceInfoListPanel1.uIThingSignT=:UIThingSignT1" })
             Placeholder.Parts[part.Split('=')[0]] = part.Split('=')[1];
         var scene = new GameScene();
         if (serverUrl == null)

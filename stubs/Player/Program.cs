@@ -28,7 +28,7 @@ public static class Program
         Debug.Quiet = true;
         Debug.Listener = (type, message) => { if (type == LogType.Error || type == LogType.Exception) Console.WriteLine("[" + type + "] " + message); };
         scene = GameScene.Start(server, data);
-        Console.WriteLine("TeltaTix player, server " + scene.ServerUrl + " (commands: screen, type, click, call, key, wait, see, pose, locate, quit)");
+        Console.WriteLine("TeltaTix player, server " + scene.ServerUrl + " (commands: screen, type, click, call, tap, key, wait, see, pose, locate, quit)");
         TextReader input = script != null ? new StringReader(File.ReadAllText(script)) : Console.In;
         string line;
         while ((line = input.ReadLine()) != null)
@@ -61,6 +61,7 @@ public static class Program
                 foreach (var h in go.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>()) h.OnPointerClick(null);
                 return "";
             case "call": return Call(words[1], words.Skip(2).ToArray());
+            case "tap": Find(words[1]).SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver); return "";
             case "key": Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); return "";
             case "wait": Wait(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture)); return "";
             case "see": return Vuforia.VuforiaHost.See(words[1]) ? "" : "no such target: " + words[1] + "\n";
@@ -112,6 +113,15 @@ public static class Program
             sb.AppendLine("[" + form.gameObject.name + "]" + (form.gameObject.activeInHierarchy ? "" : " (hidden)"));
             Describe(form.transform, form.gameObject.name, sb);
         }
+        // The 2-D signs of things in the world: UI items beside the forms in their group.
+        var groups = TeltaTix.UIExtension.GetInstanceRoot(UGF.GameEntry.GetComponent<UGF.UIComponent>());
+        for (int g = 0; g < groups.childCount; g++)
+            foreach (Transform item in groups.GetChild(g).GetComponentsInChildren<Transform>().Where(t => t.parent == groups.GetChild(g)))
+                if (item.gameObject.activeSelf && Has<UGF.UIForm>(item) == null)
+                {
+                    sb.AppendLine("[" + item.name + "] (sign)");
+                    Describe(item, item.name, sb);
+                }
         return sb.ToString();
     }
 
