@@ -134,6 +134,24 @@ namespace TeltaTix.Tests
         }
 
         [Fact]
+        public void NextStepTipsSendTheGuideToTheirPointUnlessItHasNone()
+        {
+            EnterMapPlay(15);
+            var points = new List<StarPoint>();
+            GameEntry.Event.Subscribe(GuideNextPointEventArgs.EventId, (s, e) => points.Add(((GuideNextPointEventArgs)e)._pointend));
+            foreach (var (x, y) in new[] { ("0", "0"), ("3", "5") })
+            {
+                GameEntry.UI.OpenUIForm(UIFormId.Tips10Form, new TipsGuideNextParams { title = "Next: the lift", btnText = "Go", imagename = "", posx = x, posy = y });
+                Assert.True(Scene.StepUntil(() => Form<Tips10Form>() != null));
+                Assert.Contains("\"Next: the lift\"", Screen());
+                Form<Tips10Form>().OnClickBtnGo();
+                Assert.True(Scene.StepUntil(() => Form<Tips10Form>() == null));
+                Scene.Step(0.1f);
+            }
+            Assert.Equal(new[] { (3, 5) }, points.Select(p => (p.x, p.y)));
+        }
+
+        [Fact]
         public void VoicePlaysForTheClipsLengthThenTellsItsEnd()
         {
             // A one-second WAV (8 kHz, 8-bit mono) served by the server stand-in.
