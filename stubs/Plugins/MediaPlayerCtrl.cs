@@ -12,13 +12,6 @@ public class MediaPlayerCtrl : MedialLoadBase
 
     public MEDIAPLAYER_STATE GetCurrentState() { return state; }
 
-    public void Load(string fileName)
-    {
-        m_strFileName = fileName;
-        loadedFile = null;
-        state = MEDIAPLAYER_STATE.NOT_READY;
-        mediaResourcDownLoadSuccess = false;
-    }
 
     // A newly named file becomes ready on the next frame (and plays at once when m_bAutoPlay is set).
     void Update()
@@ -40,8 +33,4 @@ public class MediaPlayerCtrl : MedialLoadBase
         if (state == MEDIAPLAYER_STATE.PLAYING) state = MEDIAPLAYER_STATE.PAUSED;
     }
 
-    public void Stop()
-    {
-        if (state == MEDIAPLAYER_STATE.PLAYING || state == MEDIAPLAYER_STATE.PAUSED) state = MEDIAPLAYER_STATE.STOPPED;
-    }
 }

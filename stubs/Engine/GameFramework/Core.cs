@@ -117,7 +117,6 @@ namespace GameFramework.Resource
 
     public sealed class LoadAssetCallbacks
     {
-        public LoadAssetCallbacks(LoadAssetSuccessCallback loadAssetSuccessCallback) : this(loadAssetSuccessCallback, null) { }
         public LoadAssetCallbacks(LoadAssetSuccessCallback loadAssetSuccessCallback, LoadAssetFailureCallback loadAssetFailureCallback)
         {
             LoadAssetSuccessCallback = loadAssetSuccessCallback ?? throw new GameFrameworkException("Load asset success callback is invalid.");
@@ -182,12 +181,6 @@ namespace GameFramework.Fsm
         protected internal virtual void OnUpdate(IFsm<T> fsm, float elapseSeconds, float realElapseSeconds) { }
         protected internal virtual void OnLeave(IFsm<T> fsm, bool isShutdown) { }
         protected internal virtual void OnDestroy(IFsm<T> fsm) { }
-        protected void ChangeState<TState>(IFsm<T> fsm) where TState : FsmState<T> => ChangeState(fsm, typeof(TState));
-        protected void ChangeState(IFsm<T> fsm, Type stateType)
-        {
-            if (!(fsm is Fsm<T> f)) throw new GameFrameworkException("FSM is invalid.");
-            f.ChangeState(stateType);
-        }
     }
 
     // One running state machine: states are created on first use, entered and left in order.
@@ -228,15 +221,6 @@ namespace GameFramework.Fsm
             state.OnEnter(this);
         }
 
-        public void ChangeState(Type stateType)
-        {
-            if (CurrentState == null) throw new GameFrameworkException("Current state is invalid.");
-            FsmState<T> state = GetState(stateType);
-            CurrentState.OnLeave(this, false);
-            CurrentStateTime = 0f;
-            CurrentState = state;
-            state.OnEnter(this);
-        }
 
         public void Update(float elapseSeconds, float realElapseSeconds)
         {

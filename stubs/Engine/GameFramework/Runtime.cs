@@ -79,8 +79,6 @@ namespace UnityGameFramework.Runtime
         private readonly Dictionary<int, List<EventHandler<GameEventArgs>>> handlers = new Dictionary<int, List<EventHandler<GameEventArgs>>>();
         private readonly Queue<(object sender, GameEventArgs e)> events = new Queue<(object, GameEventArgs)>();
 
-        public int Count(int id) => handlers.TryGetValue(id, out var list) ? list.Count : 0;
-        public bool Check(int id, EventHandler<GameEventArgs> handler) => handlers.TryGetValue(id, out var list) && list.Contains(handler);
 
         public void Subscribe(int id, EventHandler<GameEventArgs> handler)
         {
@@ -103,11 +101,6 @@ namespace UnityGameFramework.Runtime
             lock (events) events.Enqueue((sender, e));
         }
 
-        public void FireNow(object sender, GameEventArgs e)
-        {
-            if (e == null) throw new GameFrameworkException("Event is invalid.");
-            Handle(sender, e);
-        }
 
         private void Handle(object sender, GameEventArgs e)
         {
@@ -135,7 +128,6 @@ namespace UnityGameFramework.Runtime
     {
         private readonly Dictionary<Type, object> tables = new Dictionary<Type, object>();
 
-        public int Count => tables.Count;
         public bool HasDataTable<T>() where T : IDataRow => tables.ContainsKey(typeof(T));
         public IDataTable<T> GetDataTable<T>() where T : IDataRow => tables.TryGetValue(typeof(T), out object t) ? (IDataTable<T>)t : null;
 
@@ -169,7 +161,6 @@ namespace UnityGameFramework.Runtime
             get => language;
             set { if (value == Language.Unspecified) throw new GameFrameworkException("Language is invalid."); language = value; }
         }
-        public int DictionaryCount => strings.Count;
 
         public void LoadDictionary(string dictionaryName, string dictionaryAssetName, object userData = null)
         {
@@ -204,10 +195,7 @@ namespace UnityGameFramework.Runtime
             catch (Exception ex) { Log.Warning("Can not parse dictionary: " + ex.Message); return false; }
         }
 
-        public bool HasRawString(string key) => key != null && strings.ContainsKey(key);
         public string GetRawString(string key) => key != null && strings.TryGetValue(key, out string v) ? v : null;
-        public bool AddRawString(string key, string value) { if (key == null || strings.ContainsKey(key)) return false; strings.Add(key, value ?? ""); return true; }
-        public void RemoveAllRawStrings() => strings.Clear();
 
         public string GetString(string key, params object[] args)
         {
@@ -222,12 +210,7 @@ namespace UnityGameFramework.Runtime
     // Settings live in PlayerPrefs, as GF's default setting helper keeps them.
     public sealed class SettingComponent : GameFrameworkComponent
     {
-        public bool HasSetting(string settingName) => PlayerPrefs.HasKey(settingName);
         public int GetInt(string settingName, int defaultValue = 0) => PlayerPrefs.GetInt(settingName, defaultValue);
-        public void SetInt(string settingName, int value) => PlayerPrefs.SetInt(settingName, value);
-        public string GetString(string settingName, string defaultValue = "") => PlayerPrefs.GetString(settingName, defaultValue);
-        public void SetString(string settingName, string value) => PlayerPrefs.SetString(settingName, value);
-        public void Save() => PlayerPrefs.Save();
     }
 
     public sealed class DownloadSuccessEventArgs : GameEventArgs
@@ -259,8 +242,6 @@ namespace UnityGameFramework.Runtime
         private readonly List<(int id, string path, string uri, object userData, Task<byte[]> task)> tasks = new List<(int, string, string, object, Task<byte[]>)>();
         private int serial;
 
-        public int TotalAgentCount => 1;
-        public int WaitingTaskCount => tasks.Count;
 
         public int AddDownload(string downloadPath, string downloadUri, object userData = null)
         {
@@ -328,7 +309,6 @@ namespace UnityGameFramework.Runtime
             });
         }
 
-        public void UnloadAsset(object asset) { }
 
         private void Update()
         {
@@ -365,7 +345,6 @@ namespace UnityGameFramework.Runtime
         private bool pendingStart;
 
         public ProcedureBase CurrentProcedure => (ProcedureBase)fsm?.CurrentState;
-        public float CurrentProcedureTime => fsm?.CurrentStateTime ?? 0f;
 
         // The entrance is entered on the first Update after Start, once every component's Start has run.
         private void Start() { pendingStart = true; }

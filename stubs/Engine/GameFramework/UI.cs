@@ -41,7 +41,6 @@ namespace UnityGameFramework.Runtime
         public bool HasUIForm(string uiFormAssetName) => infos.Any(i => i.Form.UIFormAssetName == uiFormAssetName);
         public IUIForm GetUIForm(int serialId) => infos.FirstOrDefault(i => i.Form.SerialId == serialId)?.Form;
         public IUIForm GetUIForm(string uiFormAssetName) => infos.FirstOrDefault(i => i.Form.UIFormAssetName == uiFormAssetName)?.Form;
-        public IUIForm[] GetUIForms(string uiFormAssetName) => infos.Where(i => i.Form.UIFormAssetName == uiFormAssetName).Select(i => (IUIForm)i.Form).ToArray();
         public IUIForm[] GetAllUIForms() => infos.Select(i => (IUIForm)i.Form).ToArray();
 
         private Info Find(UIForm form) => infos.FirstOrDefault(i => i.Form == (object)form)
@@ -57,12 +56,6 @@ namespace UnityGameFramework.Runtime
             infos.Remove(info);
         }
 
-        internal void RefocusUIForm(UIForm form)
-        {
-            Info info = Find(form);
-            infos.Remove(info);
-            infos.AddFirst(info);
-        }
 
         internal void Refresh()
         {
@@ -121,9 +114,7 @@ namespace UnityGameFramework.Runtime
             instanceRoot.localScale = Vector3.one;
         }
 
-        public int UIGroupCount => groups.Count;
         public bool HasUIGroup(string uiGroupName) => groups.Any(g => g.Name == uiGroupName);
-        public IUIGroup GetUIGroup(string uiGroupName) => groups.FirstOrDefault(g => g.Name == uiGroupName);
         public IUIGroup[] GetAllUIGroups() => groups.ToArray();
 
         public bool AddUIGroup(string uiGroupName, int depth = 0)
@@ -140,9 +131,7 @@ namespace UnityGameFramework.Runtime
         }
 
         public int OpenUIForm(string uiFormAssetName, string uiGroupName) => OpenUIForm(uiFormAssetName, uiGroupName, 0, false, null);
-        public int OpenUIForm(string uiFormAssetName, string uiGroupName, object userData) => OpenUIForm(uiFormAssetName, uiGroupName, 0, false, userData);
         public int OpenUIForm(string uiFormAssetName, string uiGroupName, bool pauseCoveredUIForm, object userData = null) => OpenUIForm(uiFormAssetName, uiGroupName, 0, pauseCoveredUIForm, userData);
-        public int OpenUIForm(string uiFormAssetName, string uiGroupName, int priority, object userData = null) => OpenUIForm(uiFormAssetName, uiGroupName, priority, false, userData);
 
         // A free instance of the asset is reused at once (no OnInit); a new one is loaded and opened on the next frame.
         public int OpenUIForm(string uiFormAssetName, string uiGroupName, int priority, bool pauseCoveredUIForm, object userData)
@@ -173,21 +162,10 @@ namespace UnityGameFramework.Runtime
             group.Refresh();
         }
 
-        public bool IsLoadingUIForm(int serialId) => loading.Any(l => l.SerialId == serialId);
         public bool IsLoadingUIForm(string uiFormAssetName) => loading.Any(l => l.AssetName == uiFormAssetName);
-        public bool HasUIForm(int serialId) => groups.Any(g => g.HasUIForm(serialId));
         public bool HasUIForm(string uiFormAssetName) => groups.Any(g => g.HasUIForm(uiFormAssetName));
-        public UIForm GetUIForm(int serialId) => groups.Select(g => (UIForm)g.GetUIForm(serialId)).FirstOrDefault(f => f != null);
-        public UIForm GetUIForm(string uiFormAssetName) => groups.Select(g => (UIForm)g.GetUIForm(uiFormAssetName)).FirstOrDefault(f => f != null);
-        public UIForm[] GetUIForms(string uiFormAssetName) => groups.SelectMany(g => g.GetUIForms(uiFormAssetName)).Cast<UIForm>().ToArray();
         public UIForm[] GetAllLoadedUIForms() => groups.SelectMany(g => g.GetAllUIForms()).Cast<UIForm>().ToArray();
-        public bool IsValidUIForm(UIForm uiForm) => uiForm != null && HasUIForm(uiForm.SerialId);
 
-        public void CloseUIForm(int serialId, object userData = null)
-        {
-            if (loading.RemoveAll(l => l.SerialId == serialId) > 0) return;
-            CloseUIForm(GetUIForm(serialId) ?? throw new GameFrameworkException($"Can not find UI form '{serialId}'."), userData);
-        }
 
         public void CloseUIForm(UIForm uiForm, object userData = null)
         {
@@ -199,14 +177,6 @@ namespace UnityGameFramework.Runtime
             freeInstances.Add(uiForm);
         }
 
-        public void RefocusUIForm(UIForm uiForm, object userData = null)
-        {
-            if (uiForm == null) throw new GameFrameworkException("UI form is invalid.");
-            UIGroup group = (UIGroup)uiForm.UIGroup ?? throw new GameFrameworkException("UI group is invalid.");
-            group.RefocusUIForm(uiForm);
-            group.Refresh();
-            uiForm.OnRefocus(userData);
-        }
 
         internal void LoadPending()
         {
@@ -262,7 +232,6 @@ namespace UnityGameFramework.Runtime
         internal void OnResume() => Call("OnResume", l => l.OnResume());
         internal void OnCover() => Call("OnCover", l => l.OnCover());
         internal void OnReveal() => Call("OnReveal", l => l.OnReveal());
-        internal void OnRefocus(object userData) => Call("OnRefocus", l => l.OnRefocus(userData));
         internal void OnUpdate(float elapseSeconds, float realElapseSeconds) => Call("OnUpdate", l => l.OnUpdate(elapseSeconds, realElapseSeconds));
         internal void OnDepthChanged(int uiGroupDepth, int depthInUIGroup)
         {
@@ -279,8 +248,6 @@ namespace UnityGameFramework.Runtime
 
         public UIForm UIForm { get; internal set; }
         public string Name { get => gameObject.name; set => gameObject.name = value; }
-        public bool Available => available;
-        public Transform CachedTransform => cachedTransform;
 
         public bool Visible
         {

@@ -22,12 +22,7 @@ namespace Vuforia
         public string TrackableName { get { return mTrackableName; } }
         public Status CurrentStatus { get; private set; }
 
-        public void RegisterTrackableEventHandler(ITrackableEventHandler handler)
-        {
-            if (!handlers.Contains(handler)) handlers.Add(handler);
-        }
 
-        public bool UnregisterTrackableEventHandler(ITrackableEventHandler handler) { return handlers.Remove(handler); }
 
         // Tracked: the renderers under the target are shown (the engine then sends OnBecameVisible); lost: hidden.
         internal void SetTracked(bool tracked)

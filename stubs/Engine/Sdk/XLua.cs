@@ -27,7 +27,6 @@ namespace XLua
 
         public LuaTable NewTable() { return new LuaTable(this, new Table(Script)); }
 
-        public void Tick() { }
 
         public void Dispose() { }
     }
@@ -72,13 +71,8 @@ namespace XLua
 
         public void Get<TKey, TValue>(TKey key, out TValue value) { value = Get<TKey, TValue>(key); }
         public TValue Get<TKey, TValue>(TKey key) { return (TValue)FromLua(Table.Get(ToLua(key)), typeof(TValue)); }
-        public TValue Get<TValue>(string key) { return Get<string, TValue>(key); }
         public void Set<TKey, TValue>(TKey key, TValue value) { Table.Set(ToLua(key), ToLua(value)); }
-        public bool ContainsKey<TKey>(TKey key) { return !Table.Get(ToLua(key)).IsNil(); }
         public void SetMetaTable(LuaTable metaTable) { Table.MetaTable = metaTable == null ? null : metaTable.Table; }
-        public LuaTable GetMetaTable() { return Table.MetaTable == null ? null : new LuaTable(luaEnv, Table.MetaTable); }
-        public int Length { get { return Table.Length; } }
-        public List<TKey> GetKeys<TKey>() { return Table.Keys.Select(k => (TKey)FromLua(k, typeof(TKey))).ToList(); }
         public override string ToString() { return "table :" + Table.ReferenceID; }
     }
 
@@ -87,12 +81,7 @@ namespace XLua
         internal readonly DynValue Function;
         internal LuaFunction(LuaEnv env, DynValue function) : base(env) { Function = function; }
 
-        public object[] Call(params object[] args)
-        {
-            return ToObjects(luaEnv.Script.Call(Function, (args ?? new object[0]).Select(ToLua).ToArray()));
-        }
 
-        public T Cast<T>() { return (T)(object)Cast(typeof(T)); }
 
         internal object Invoke(object[] args, Type returnType)
         {

@@ -9,7 +9,6 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         private bool m_Interactable = true;
-        public bool interactable { get => m_Interactable; set => m_Interactable = value; }
         public virtual bool IsInteractable() { return m_Interactable; }
         // A press selects the control, as the input module does before the click.
         internal bool Press()

@@ -11,7 +11,6 @@ namespace UnityEngine.Events
         private readonly List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) { calls.Add(call); }
         public void Invoke() { foreach (var c in calls.ToArray()) c(); }
-        internal int ListenerCount => calls.Count;
     }
 
     public class UnityEvent<T0>
@@ -19,6 +18,5 @@ namespace UnityEngine.Events
         private readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { calls.Add(call); }
         public void Invoke(T0 arg0) { foreach (var c in calls.ToArray()) c(arg0); }
-        internal int ListenerCount => calls.Count;
     }
 }

@@ -20,13 +20,6 @@ namespace UnityEngine.UI
         public virtual Color color { get => m_Color; set => m_Color = value; }
 
         // Builds the mesh the graphic would draw and lets the mesh effects on the object modify it.
-        internal VertexHelper BuildMesh()
-        {
-            var vh = new VertexHelper();
-            OnPopulateMesh(vh);
-            foreach (var effect in GetComponents<BaseMeshEffect>()) effect.ModifyMesh(vh);
-            return vh;
-        }
         internal virtual void OnPopulateMesh(VertexHelper vh) { }
     }
 

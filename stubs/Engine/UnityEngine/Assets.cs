@@ -35,22 +35,4 @@ namespace UnityEngine
     }
 }
 
-namespace UnityEngine.SceneManagement
-{
-    public struct Scene
-    {
-        public string name { get; internal set; }
-        public GameObject[] GetRootGameObjects() => EngineLoop.Roots.ToArray();
-    }
-    public static class SceneManager
-    {
-        static Scene active = new Scene { name = "Main" };
-        public static Scene GetActiveScene() => active;
-        // No scene files: loading destroys every root not kept by DontDestroyOnLoad; the new scene starts empty.
-        public static void LoadScene(string name)
-        {
-            foreach (var g in EngineLoop.Roots) if (!g.keep) Object.Destroy(g);
-            active = new Scene { name = name };
-        }
-    }
-}
+namespace UnityEngine.SceneManagement { internal static class Imported { } }

@@ -20,8 +20,6 @@ namespace UnityEngine
     {
         public Type m_Type0, m_Type1, m_Type2;
         public RequireComponent(Type t) { m_Type0 = t; }
-        public RequireComponent(Type t, Type t2) { m_Type0 = t; m_Type1 = t2; }
-        public RequireComponent(Type t, Type t2, Type t3) { m_Type0 = t; m_Type1 = t2; m_Type2 = t3; }
     }
 
     public class UnityException : Exception { public UnityException() { } public UnityException(string message) : base(message) { } }
@@ -41,11 +39,8 @@ namespace UnityEngine
             if (!Quiet) Console.WriteLine(type == LogType.Log ? s : "[" + type + "] " + s);
         }
         public static void Log(object message) => Write(LogType.Log, message);
-        public static void Log(object message, Object context) => Write(LogType.Log, message);
         public static void LogWarning(object message) => Write(LogType.Warning, message);
-        public static void LogWarning(object message, Object context) => Write(LogType.Warning, message);
         public static void LogError(object message) => Write(LogType.Error, message);
-        public static void LogError(object message, Object context) => Write(LogType.Error, message);
         public static void LogException(Exception e) { Exceptions.Add(e); Write(LogType.Exception, e); }
     }
 
@@ -186,7 +181,6 @@ namespace UnityEngine
         readonly byte[] data;
         internal TextAsset(byte[] bytes, string name = "") { data = bytes; this.name = name; }
         public string text => System.Text.Encoding.UTF8.GetString(data);
-        public byte[] bytes => data;
         public override string ToString() => text;
     }
 
@@ -208,11 +202,6 @@ namespace UnityEngine
         public AndroidJavaClass(string className) { this.className = className; }
         object Do(string method, object[] args) => Handlers.TryGetValue(className, out var h) ? h(method, args) : null;
         public void CallStatic(string method, params object[] args) => Do(method, args);
-        public T CallStatic<T>(string method, params object[] args)
-        {
-            var r = Do(method, args);
-            return r is T t ? t : r == null ? default : (T)Convert.ChangeType(r, typeof(T), CultureInfo.InvariantCulture);
-        }
         public void Dispose() { }
     }
 }

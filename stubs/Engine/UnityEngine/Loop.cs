@@ -1,4 +1,4 @@
-// Stand-in for Unity's player loop: frames, Time, coroutines and yield instructions, Invoke timers, deferred Destroy.
+// Stand-in for Unity's player loop: frames, Time, coroutines and yield instructions, deferred Destroy.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,11 +8,9 @@ namespace UnityEngine
 {
     public static class EngineLoop
     {
-        internal class Invocation { public MonoBehaviour owner; public string method; public float due, repeat; }
         internal static readonly List<Object> pendingDestroys = new List<Object>();
         internal static readonly List<(Object obj, float at)> timedDestroys = new List<(Object, float)>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal static readonly List<Invocation> invokes = new List<Invocation>();
         internal static readonly List<MonoBehaviour> startQueue = new List<MonoBehaviour>();
         internal static event Action OnReset;
 
@@ -26,15 +24,6 @@ namespace UnityEngine
             foreach (var (obj, at) in timedDestroys.ToArray())
                 if (Time.time >= at) { timedDestroys.Remove((obj, at)); Object.Destroy(obj); }
             foreach (var mb in Behaviours()) if (mb.started && mb.isActiveAndEnabled) Messages.Call(mb, "Update");
-            foreach (var inv in invokes.ToArray())
-            {
-                if (inv.owner == null) { invokes.Remove(inv); continue; }
-                if (Time.time < inv.due || !invokes.Contains(inv)) continue;
-                if (inv.repeat < 0) invokes.Remove(inv); else inv.due += Math.Max(inv.repeat, 0.0001f);
-                var m = Messages.Find(inv.owner.GetType(), inv.method, 0);
-                if (m == null) Debug.LogError("Trying to Invoke method: " + inv.owner.GetType().Name + "." + inv.method + " couldn't be called.");
-                else Messages.Invoke(inv.owner, m, null);
-            }
             AsyncOperation.Poll();
             Tick(false);
             foreach (var mb in Behaviours()) if (mb.started && mb.isActiveAndEnabled) Messages.Call(mb, "LateUpdate");
@@ -134,7 +123,6 @@ namespace UnityEngine
             if (c is MonoBehaviour mb)
             {
                 mb.StopAllCoroutines();
-                invokes.RemoveAll(i => i.owner == (object)mb);
                 if (mb.awoken) Messages.Call(mb, "OnDestroy");
             }
             c.destroyed = true;
@@ -150,7 +138,7 @@ namespace UnityEngine
         {
             foreach (var g in GameObject.all) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
             GameObject.all.Clear();
-            pendingDestroys.Clear(); timedDestroys.Clear(); coroutines.Clear(); invokes.Clear(); startQueue.Clear(); AsyncOperation.live.Clear(); AssetBundle.loaded.Clear();
+            pendingDestroys.Clear(); timedDestroys.Clear(); coroutines.Clear(); startQueue.Clear(); AsyncOperation.live.Clear(); AssetBundle.loaded.Clear();
             Time.Reset(); Input.Reset(); Debug.Exceptions.Clear();
             Application.Reset(); PlayerPrefs.Reload();
             OnReset?.Invoke();
@@ -199,31 +187,21 @@ namespace UnityEngine
     {
         internal static readonly List<AsyncOperation> live = new List<AsyncOperation>();
         internal Func<bool> doneCheck = () => true;
-        bool fired;
         public AsyncOperation() { live.Add(this); }
         internal static void Poll() { foreach (var a in live.ToArray()) if (a.isDone) live.Remove(a); }
-        Action<AsyncOperation> onDone;
-        public bool isDone { get { bool d = doneCheck(); if (d && !fired) { fired = true; onDone?.Invoke(this); } return d; } }
-        public float progress => isDone ? 1f : 0f;
-        public event Action<AsyncOperation> completed
-        {
-            add { if (fired) value(this); else onDone += value; }
-            remove { onDone -= value; }
-        }
+        public bool isDone => doneCheck();
     }
 
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator root;
-        internal string method;
         internal bool done;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         object waiting;
         int frame;
         float until;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; root = routine; stack.Push(routine); }
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); }
 
         internal bool Ready(bool endOfFrame)
         {

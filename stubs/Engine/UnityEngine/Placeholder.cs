@@ -135,7 +135,6 @@ namespace UnityEngine
 
     static class Cloner
     {
-        static readonly Assembly engine = typeof(Object).Assembly;
 
         internal static Object Clone(Object original, Transform parent, bool worldStays, (Vector3 pos, Quaternion rot)? at)
         {

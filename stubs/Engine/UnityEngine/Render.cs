@@ -78,7 +78,6 @@ namespace UnityEngine
     {
         readonly Dictionary<string, int> ints = new Dictionary<string, int>();
         public void SetInteger(string name, int value) => ints[name] = value;
-        public int GetInteger(string name) => ints.TryGetValue(name, out var v) ? v : 0;
     }
 
     public class AudioClip : Object { public float length { get; internal set; } }
@@ -223,7 +222,6 @@ namespace UnityEngine
 
     public class RenderTexture : Texture
     {
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
     }
 
     public class Sprite : Object

@@ -94,9 +94,7 @@ namespace UnityEngine
             }
             return t;
         }
-        public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null, true); }
 
-        public int GetSiblingIndex() => par == null ? GameObject.all.Where(g => g.transform.par == null).ToList().IndexOf(gameObject) : par.children.IndexOf(this);
         public void SetSiblingIndex(int index)
         {
             if (par == null) return;
@@ -149,13 +147,6 @@ namespace UnityEngine
             else rotation = q * rotation;
         }
         public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
-        public void Rotate(float x, float y, float z, Space space) => Rotate(new Vector3(x, y, z), space);
-        public void Rotate(Vector3 axis, float angle, Space space)
-        {
-            var q = Quaternion.AngleAxis(angle, axis);
-            if (space == Space.Self) localRotation = lrot * q;
-            else rotation = q * rotation;
-        }
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
             var q = Quaternion.AngleAxis(angle, axis);
@@ -163,7 +154,6 @@ namespace UnityEngine
             rotation = q * rotation;
         }
         public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-        public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
         public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {
@@ -174,7 +164,6 @@ namespace UnityEngine
 
     public class RectTransform : Transform
     {
-        public enum Edge { Left, Right, Top, Bottom }
         public enum Axis { Horizontal, Vertical }
         public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
@@ -198,11 +187,6 @@ namespace UnityEngine
             get => new Vector2(localPosition.x, localPosition.y);
             set => localPosition = new Vector3(value.x, value.y, localPosition.z);
         }
-        public Vector3 anchoredPosition3D
-        {
-            get => localPosition;
-            set => localPosition = value;
-        }
         public Vector2 offsetMin
         {
             get => anchoredPosition - Vector2.Scale(sizeDelta, pivot);
@@ -220,30 +204,6 @@ namespace UnityEngine
             if (axis == Axis.Horizontal) s.x = size - ps.x * (anchorMax.x - anchorMin.x);
             else s.y = size - ps.y * (anchorMax.y - anchorMin.y);
             sizeDelta = s;
-        }
-        public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
-        {
-            bool h = edge == Edge.Left || edge == Edge.Right;
-            float a = edge == Edge.Right || edge == Edge.Top ? 1 : 0;
-            var ps = ParentSize;
-            if (h) { anchorMin = new Vector2(a, anchorMin.y); anchorMax = new Vector2(a, anchorMax.y); sizeDelta = new Vector2(size, sizeDelta.y); }
-            else { anchorMin = new Vector2(anchorMin.x, a); anchorMax = new Vector2(anchorMax.x, a); sizeDelta = new Vector2(sizeDelta.x, size); }
-            float off = (a == 0 ? inset + size * (h ? pivot.x : pivot.y) : -inset - size * (1 - (h ? pivot.x : pivot.y)));
-            float center = ((h ? ps.x : ps.y) * (a - 0.5f));
-            var p = anchoredPosition;
-            if (h) p.x = center + off; else p.y = center + off;
-            anchoredPosition = p;
-        }
-        public void GetLocalCorners(Vector3[] corners)
-        {
-            var r = rect;
-            corners[0] = new Vector3(r.xMin, r.yMin); corners[1] = new Vector3(r.xMin, r.yMax);
-            corners[2] = new Vector3(r.xMax, r.yMax); corners[3] = new Vector3(r.xMax, r.yMin);
-        }
-        public void GetWorldCorners(Vector3[] corners)
-        {
-            GetLocalCorners(corners);
-            for (int i = 0; i < 4; i++) corners[i] = TransformPoint(corners[i]);
         }
     }
 }

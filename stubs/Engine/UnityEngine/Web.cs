@@ -14,7 +14,6 @@ namespace UnityEngine
     {
         readonly List<(string name, string value)> fields = new List<(string, string)>();
         public void AddField(string fieldName, string value) => fields.Add((fieldName, value ?? ""));
-        public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
         public byte[] data => Encoding.UTF8.GetBytes(string.Join("&", fields.Select(f => Uri.EscapeDataString(f.name) + "=" + Uri.EscapeDataString(f.value))));
     }
 
@@ -57,7 +56,6 @@ namespace UnityEngine
 
         public string url { get; }
         public bool isDone => task.IsCompleted;
-        public float progress => isDone ? 1f : 0f;
         public override bool keepWaiting => !isDone;
         public string error => isDone ? task.Result.error : null;
         public byte[] bytes => isDone ? task.Result.bytes : new byte[0];
