@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 namespace DG.Tweening
 {
-    public enum Ease { Linear, OutQuad, OutSine }
+    public enum Ease { OutQuad = 1, OutSine }
     public enum RotateMode { Fast, FastBeyond360 }
     public delegate void TweenCallback();
 

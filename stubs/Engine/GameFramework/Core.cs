@@ -8,7 +8,6 @@ namespace GameFramework
     public delegate void GameFrameworkAction();
     public delegate void GameFrameworkAction<in T>(T obj);
     public delegate void GameFrameworkAction<in T1, in T2>(T1 arg1, T2 arg2);
-    public delegate void GameFrameworkAction<in T1, in T2, in T3>(T1 arg1, T2 arg2, T3 arg3);
 
     public class GameFrameworkException : Exception
     {
@@ -27,12 +26,7 @@ namespace GameFramework
     {
         public static partial class Json
         {
-            public interface IJsonHelper
-            {
-                string ToJson(object obj);
-                T ToObject<T>(string json);
-                object ToObject(Type objectType, string json);
-            }
+            public interface IJsonHelper { }
         }
     }
 }
@@ -58,34 +52,19 @@ namespace GameFramework.DataTable
 
     public interface IDataTable<T> : IEnumerable<T> where T : IDataRow
     {
-        string Name { get; }
-        Type Type { get; }
-        int Count { get; }
-        bool HasDataRow(int id);
         T GetDataRow(int id);
         T[] GetAllDataRows();
-        T[] GetDataRows(Predicate<T> condition);
     }
 
-    internal interface IDataTableBase { Type Type { get; } string Name { get; } }
+    internal interface IDataTableBase { }
 
     internal sealed class DataTable<T> : IDataTable<T>, IDataTableBase where T : IDataRow
     {
         private readonly SortedDictionary<int, T> rows = new SortedDictionary<int, T>();
         public DataTable(string name) { Name = name ?? ""; }
         public string Name { get; }
-        public Type Type => typeof(T);
-        public int Count => rows.Count;
-        public bool HasDataRow(int id) => rows.ContainsKey(id);
         public T GetDataRow(int id) => rows.TryGetValue(id, out T row) ? row : default(T);
         public T[] GetAllDataRows() => new List<T>(rows.Values).ToArray();
-        public T[] GetDataRows(Predicate<T> condition)
-        {
-            if (condition == null) throw new GameFrameworkException("Condition is invalid.");
-            List<T> list = new List<T>();
-            foreach (T row in rows.Values) if (condition(row)) list.Add(row);
-            return list.ToArray();
-        }
         internal void AddDataRow(T row)
         {
             if (rows.ContainsKey(row.Id)) throw new GameFrameworkException($"Already exist '{row.Id}' in data table '{typeof(T).FullName}'.");
@@ -100,17 +79,13 @@ namespace GameFramework.Localization
 {
     public enum Language
     {
-        Unspecified = 0, Afrikaans, Albanian, Arabic, Basque, Belarusian, Bulgarian, Catalan, ChineseSimplified, ChineseTraditional,
-        Croatian, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, Georgian, German, Greek, Hebrew, Hungarian,
-        Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Macedonian, Malayalam, Norwegian, Persian, Polish,
-        PortugueseBrazil, PortuguesePortugal, Romanian, Russian, SerboCroatian, SerbianCyrillic, SerbianLatin, Slovak, Slovenian,
-        Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese
+        Unspecified = 0, English = 14
     }
 }
 
 namespace GameFramework.Resource
 {
-    public enum LoadResourceStatus { Success = 0, NotExist, NotReady, DependencyError, TypeError, AssetError }
+    public enum LoadResourceStatus { Success = 0, NotExist }
 
     public delegate void LoadAssetSuccessCallback(string assetName, object asset, float duration, object userData);
     public delegate void LoadAssetFailureCallback(string assetName, LoadResourceStatus status, string errorMessage, object userData);
@@ -134,45 +109,18 @@ namespace GameFramework.UI
         void SetDepth(int depth);
     }
 
-    public interface IUIForm
-    {
-        int SerialId { get; }
-        string UIFormAssetName { get; }
-        object Handle { get; }
-        IUIGroup UIGroup { get; }
-        int DepthInUIGroup { get; }
-        bool PauseCoveredUIForm { get; }
-    }
+    public interface IUIForm { }
 
     public interface IUIGroup
     {
-        string Name { get; }
         int Depth { get; set; }
-        bool Pause { get; set; }
-        int UIFormCount { get; }
-        IUIForm CurrentUIForm { get; }
-        IUIGroupHelper Helper { get; }
-        bool HasUIForm(int serialId);
-        bool HasUIForm(string uiFormAssetName);
-        IUIForm GetUIForm(int serialId);
-        IUIForm GetUIForm(string uiFormAssetName);
         IUIForm[] GetAllUIForms();
     }
 }
 
 namespace GameFramework.Fsm
 {
-    public interface IFsm<T> where T : class
-    {
-        string Name { get; }
-        T Owner { get; }
-        FsmState<T> CurrentState { get; }
-        float CurrentStateTime { get; }
-        bool HasData(string name);
-        object GetData(string name);
-        void SetData(string name, object data);
-        bool RemoveData(string name);
-    }
+    public interface IFsm<T> where T : class { }
 
     public abstract class FsmState<T> where T : class
     {
@@ -187,17 +135,12 @@ namespace GameFramework.Fsm
     internal sealed class Fsm<T> : IFsm<T> where T : class
     {
         private readonly Dictionary<Type, FsmState<T>> states = new Dictionary<Type, FsmState<T>>();
-        private readonly Dictionary<string, object> data = new Dictionary<string, object>();
         public Fsm(string name, T owner) { Name = name ?? ""; Owner = owner; }
         public string Name { get; }
         public T Owner { get; }
         public FsmState<T> CurrentState { get; private set; }
         public float CurrentStateTime { get; private set; }
         public bool IsDestroyed { get; private set; }
-        public bool HasData(string name) => data.ContainsKey(name);
-        public object GetData(string name) => data.TryGetValue(name, out object v) ? v : null;
-        public void SetData(string name, object value) => data[name] = value;
-        public bool RemoveData(string name) => data.Remove(name);
 
         public FsmState<T> GetState(Type stateType)
         {
@@ -242,10 +185,7 @@ namespace GameFramework.Fsm
 
 namespace GameFramework.Procedure
 {
-    public interface IProcedureManager
-    {
-        ProcedureBase CurrentProcedure { get; }
-    }
+    public interface IProcedureManager { }
 
     public abstract class ProcedureBase : Fsm.FsmState<IProcedureManager> { }
 }

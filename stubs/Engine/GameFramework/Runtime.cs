@@ -18,7 +18,7 @@ using Object = UnityEngine.Object;
 
 namespace UnityGameFramework.Runtime
 {
-    public enum ShutdownType { None = 0, Restart, Quit }
+    public enum ShutdownType { None = 0, Quit = 2 }
 
     public static class GameEntry
     {
@@ -181,7 +181,7 @@ namespace UnityGameFramework.Runtime
                 foreach (XmlNode dict in root.ChildNodes)
                 {
                     if (dict.Name != "Dictionary" || dict.Attributes?["Language"] == null) continue;
-                    if ((Language)Enum.Parse(typeof(Language), dict.Attributes["Language"].Value) != language) continue;
+                    if (!Enum.TryParse(dict.Attributes["Language"].Value, out Language l) || l != language) continue;
                     foreach (XmlNode s in dict.ChildNodes)
                     {
                         if (s.Name != "String") continue;
@@ -343,8 +343,6 @@ namespace UnityGameFramework.Runtime
         public string EntranceProcedureTypeName;
         private Fsm<IProcedureManager> fsm;
         private bool pendingStart;
-
-        public ProcedureBase CurrentProcedure => (ProcedureBase)fsm?.CurrentState;
 
         // The entrance is entered on the first Update after Start, once every component's Start has run.
         private void Start() { pendingStart = true; }

@@ -25,7 +25,6 @@ namespace UnityGameFramework.Runtime
         private sealed class Info { public UIForm Form; public bool Paused = true, Covered = true; }
         private readonly LinkedList<Info> infos = new LinkedList<Info>();
         private int depth;
-        private bool pause;
 
         internal UIGroup(string name, int depth, UIGroupHelperBase helper) { Name = name; Helper = helper; this.depth = depth; helper.SetDepth(depth); }
 
@@ -33,14 +32,8 @@ namespace UnityGameFramework.Runtime
         public IUIGroupHelper Helper { get; }
         internal Transform Root => ((UIGroupHelperBase)Helper).transform;
         public int Depth { get => depth; set { if (depth == value) return; depth = value; Helper.SetDepth(depth); Refresh(); } }
-        public bool Pause { get => pause; set { if (pause == value) return; pause = value; Refresh(); } }
-        public int UIFormCount => infos.Count;
-        public IUIForm CurrentUIForm => infos.First?.Value.Form;
 
-        public bool HasUIForm(int serialId) => infos.Any(i => i.Form.SerialId == serialId);
         public bool HasUIForm(string uiFormAssetName) => infos.Any(i => i.Form.UIFormAssetName == uiFormAssetName);
-        public IUIForm GetUIForm(int serialId) => infos.FirstOrDefault(i => i.Form.SerialId == serialId)?.Form;
-        public IUIForm GetUIForm(string uiFormAssetName) => infos.FirstOrDefault(i => i.Form.UIFormAssetName == uiFormAssetName)?.Form;
         public IUIForm[] GetAllUIForms() => infos.Select(i => (IUIForm)i.Form).ToArray();
 
         private Info Find(UIForm form) => infos.FirstOrDefault(i => i.Form == (object)form)
@@ -59,7 +52,7 @@ namespace UnityGameFramework.Runtime
 
         internal void Refresh()
         {
-            bool pauseBelow = pause, cover = false;
+            bool pauseBelow = false, cover = false;
             int d = infos.Count;
             foreach (Info info in infos.ToArray())
             {
@@ -198,7 +191,6 @@ namespace UnityGameFramework.Runtime
     {
         public int SerialId { get; private set; }
         public string UIFormAssetName { get; private set; }
-        public object Handle => gameObject;
         public IUIGroup UIGroup { get; private set; }
         public int DepthInUIGroup { get; private set; }
         public bool PauseCoveredUIForm { get; private set; }

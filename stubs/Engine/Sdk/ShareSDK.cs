@@ -11,9 +11,9 @@ namespace cn.sharesdk.unity3d
         Telegram, Mix, Buffer, Reddit, VKontakte, Renren, Bluetooth, Yixin, YixinMoments, Mingdao, Line, QZone, Dropbox, Instapaper
     }
 
-    public enum ContentType { Auto = 0, Text = 1, Image = 2 }
+    public enum ContentType { Image = 2 }
 
-    public enum ResponseState { Begin, Success, Fail, Cancel }
+    public enum ResponseState { Success = 1, Fail, Cancel }
 
     public class ShareContent
     {

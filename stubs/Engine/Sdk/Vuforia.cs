@@ -14,7 +14,7 @@ namespace Vuforia
 
     public class TrackableBehaviour : MonoBehaviour
     {
-        public enum Status { NO_POSE, LIMITED, DETECTED, TRACKED, EXTENDED_TRACKED }
+        public enum Status { NO_POSE, TRACKED = 3 }
 
         readonly List<ITrackableEventHandler> handlers = new List<ITrackableEventHandler>();
         internal string mTrackableName = string.Empty;
@@ -39,7 +39,7 @@ namespace Vuforia
 
     public static class VuforiaUnity
     {
-        public enum StorageType { STORAGE_APP, STORAGE_APPRESOURCE, STORAGE_ABSOLUTE }
+        public enum StorageType { STORAGE_APPRESOURCE = 1, STORAGE_ABSOLUTE }
     }
 
     public class DataSet

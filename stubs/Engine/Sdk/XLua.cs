@@ -7,7 +7,7 @@ using MoonSharp.Interpreter;
 
 namespace XLua
 {
-    public class LuaEnv : IDisposable
+    public class LuaEnv
     {
         internal readonly Script Script;
 
@@ -28,7 +28,6 @@ namespace XLua
         public LuaTable NewTable() { return new LuaTable(this, new Table(Script)); }
 
 
-        public void Dispose() { }
     }
 
     public abstract class LuaBase : IDisposable
@@ -102,7 +101,4 @@ namespace XLua
         }
     }
 
-    [AttributeUsage(AttributeTargets.All)] public class LuaCallCSharpAttribute : Attribute { }
-    [AttributeUsage(AttributeTargets.All)] public class CSharpCallLuaAttribute : Attribute { }
-    [AttributeUsage(AttributeTargets.All)] public class HotfixAttribute : Attribute { }
 }

@@ -14,7 +14,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } public AddComponentMenu(string menuName, int order) { } }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
@@ -24,7 +24,7 @@ namespace UnityEngine
 
     public class UnityException : Exception { public UnityException() { } public UnityException(string message) : base(message) { } }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning = 2, Log, Exception }
 
     public static class Debug
     {
@@ -44,7 +44,7 @@ namespace UnityEngine
         public static void LogException(Exception e) { Exceptions.Add(e); Write(LogType.Exception, e); }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }
+    public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class Application
@@ -194,7 +194,7 @@ namespace UnityEngine
     }
 
     // AndroidJavaClass: the host registers a handler per Java class name, called with (method name, args) -> result.
-    public class AndroidJavaClass : IDisposable
+    public class AndroidJavaClass
     {
         internal static readonly Dictionary<string, Func<string, object[], object>> Handlers = new Dictionary<string, Func<string, object[], object>>();
         internal static void Register(string className, Func<string, object[], object> handler) => Handlers[className] = handler;
@@ -202,6 +202,5 @@ namespace UnityEngine
         public AndroidJavaClass(string className) { this.className = className; }
         object Do(string method, object[] args) => Handlers.TryGetValue(className, out var h) ? h(method, args) : null;
         public void CallStatic(string method, params object[] args) => Do(method, args);
-        public void Dispose() { }
     }
 }

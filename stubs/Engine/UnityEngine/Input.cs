@@ -4,8 +4,8 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Mouse0 = 323, Mouse1, Mouse2 }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum KeyCode { Escape = 27, Mouse0 = 323 }
+    public enum TouchPhase { Began }
 
     public struct Touch
     {

@@ -235,8 +235,6 @@ namespace UnityEngine
         public float x, y, width, height;
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
         public Vector2 size { get => new Vector2(width, height); set { width = value.x; height = value.y; } }
-        public float xMax { get => Math.Max(x, x + width); set => width = value - x; }
-        public float yMax { get => Math.Max(y, y + height); set => height = value - y; }
         public bool Equals(Rect o) => x == o.x && y == o.y && width == o.width && height == o.height;
         public override bool Equals(object o) => o is Rect r && Equals(r);
         public override int GetHashCode() => HashCode.Combine(x, y, width, height);

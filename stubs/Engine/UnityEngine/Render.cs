@@ -238,7 +238,7 @@ namespace UnityEngine
         public Texture mainTexture { get; set; }
     }
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera }
     public class Canvas : Behaviour
     {
         public RenderMode renderMode { get; set; }
