@@ -20,7 +20,7 @@ namespace GameServer
     public class User { public string Id, Phone, Username, Nickname, PasswordHash; }
     public class CodeSession { public string SessionId, Phone, Code; public bool Verified; }
     public class Comment { public string Id; public Dictionary<string, string> Fields; }
-    public class RequestRecord { public string MsgName, Method; public Dictionary<string, string> Fields; }
+    public class RequestRecord { public string MsgName; public Dictionary<string, string> Fields; }
 
     public class Order
     {
@@ -131,7 +131,7 @@ namespace GameServer
                 string type = "application/json; charset=utf-8";
                 lock (Sync)
                 {
-                    Requests.Add(new RequestRecord { MsgName = path, Method = ctx.Request.HttpMethod, Fields = fields });
+                    Requests.Add(new RequestRecord { MsgName = path, Fields = fields });
                     Log(ctx.Request.HttpMethod + " /" + path + (fields.Count > 0 ? " " + string.Join("&", fields.Select(kv => kv.Key + "=" + (kv.Key == "password" ? "***" : kv.Value))) : ""));
                     JsonNode reply = Dispatch(path, fields, ref status);
                     if (reply != null)

@@ -61,8 +61,6 @@ namespace GameFramework.DataTable
     internal sealed class DataTable<T> : IDataTable<T>, IDataTableBase where T : IDataRow
     {
         private readonly SortedDictionary<int, T> rows = new SortedDictionary<int, T>();
-        public DataTable(string name) { Name = name ?? ""; }
-        public string Name { get; }
         public T GetDataRow(int id) => rows.TryGetValue(id, out T row) ? row : default(T);
         public T[] GetAllDataRows() => new List<T>(rows.Values).ToArray();
         internal void AddDataRow(T row)
@@ -135,9 +133,6 @@ namespace GameFramework.Fsm
     internal sealed class Fsm<T> : IFsm<T> where T : class
     {
         private readonly Dictionary<Type, FsmState<T>> states = new Dictionary<Type, FsmState<T>>();
-        public Fsm(string name, T owner) { Name = name ?? ""; Owner = owner; }
-        public string Name { get; }
-        public T Owner { get; }
         public FsmState<T> CurrentState { get; private set; }
         public float CurrentStateTime { get; private set; }
         public bool IsDestroyed { get; private set; }

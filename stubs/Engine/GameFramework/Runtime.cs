@@ -137,7 +137,7 @@ namespace UnityGameFramework.Runtime
             if (HasDataTable<T>()) throw new GameFrameworkException($"Already exist data table '{typeof(T).FullName}'.");
             string path = GameEntry.AssetPath(dataTableAssetName);
             if (!File.Exists(path)) throw new GameFrameworkException($"Load data table '{dataTableName}' failure: asset '{dataTableAssetName}' does not exist.");
-            DataTable<T> table = new DataTable<T>(dataTableName);
+            DataTable<T> table = new DataTable<T>();
             foreach (string raw in File.ReadAllText(path).Split('\n'))
             {
                 string line = raw.TrimEnd('\r');
@@ -217,10 +217,7 @@ namespace UnityGameFramework.Runtime
     {
         public static readonly int EventId = typeof(DownloadSuccessEventArgs).GetHashCode();
         public override int Id => EventId;
-        public int SerialId { get; internal set; }
-        public string DownloadPath { get; internal set; }
         public string DownloadUri { get; internal set; }
-        public int CurrentLength { get; internal set; }
         public object UserData { get; internal set; }
     }
 
@@ -228,11 +225,6 @@ namespace UnityGameFramework.Runtime
     {
         public static readonly int EventId = typeof(DownloadFailureEventArgs).GetHashCode();
         public override int Id => EventId;
-        public int SerialId { get; internal set; }
-        public string DownloadPath { get; internal set; }
-        public string DownloadUri { get; internal set; }
-        public string ErrorMessage { get; internal set; }
-        public object UserData { get; internal set; }
     }
 
     // Real downloads over loopback HTTP (or file://), written to downloadPath; results are fired as events from Update.
@@ -279,8 +271,8 @@ namespace UnityGameFramework.Runtime
                 }
                 else error = t.task.Exception?.GetBaseException().Message ?? "Download canceled.";
                 GameEventArgs e = error == null
-                    ? new DownloadSuccessEventArgs { SerialId = t.id, DownloadPath = t.path, DownloadUri = t.uri, CurrentLength = t.task.Result.Length, UserData = t.userData }
-                    : new DownloadFailureEventArgs { SerialId = t.id, DownloadPath = t.path, DownloadUri = t.uri, ErrorMessage = error, UserData = t.userData };
+                    ? new DownloadSuccessEventArgs { DownloadUri = t.uri, UserData = t.userData }
+                    : new DownloadFailureEventArgs();
                 if (error != null) Log.Warning($"Download '{t.uri}' failure: {error}");
                 events?.Fire(this, e);
             }
@@ -355,7 +347,7 @@ namespace UnityGameFramework.Runtime
                 if (string.IsNullOrEmpty(EntranceProcedureTypeName)) { Log.Error("Entrance procedure is invalid."); return; }
                 Type type = FindType(EntranceProcedureTypeName);
                 if (type == null || !typeof(ProcedureBase).IsAssignableFrom(type)) { Log.Error($"Can not find procedure type '{EntranceProcedureTypeName}'."); return; }
-                fsm = new Fsm<IProcedureManager>("Procedure", this);
+                fsm = new Fsm<IProcedureManager>();
                 fsm.Start(type);
                 return;
             }

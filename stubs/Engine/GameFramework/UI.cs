@@ -192,7 +192,6 @@ namespace UnityGameFramework.Runtime
         public int SerialId { get; private set; }
         public string UIFormAssetName { get; private set; }
         public IUIGroup UIGroup { get; private set; }
-        public int DepthInUIGroup { get; private set; }
         public bool PauseCoveredUIForm { get; private set; }
         public UIFormLogic Logic { get; private set; }
 
@@ -209,7 +208,6 @@ namespace UnityGameFramework.Runtime
             SerialId = serialId;
             UIFormAssetName = uiFormAssetName;
             UIGroup = uiGroup;
-            DepthInUIGroup = 0;
             PauseCoveredUIForm = pauseCoveredUIForm;
             if (!isNewInstance) return;
             Logic = GetComponents<UIFormLogic>().FirstOrDefault();
@@ -227,7 +225,6 @@ namespace UnityGameFramework.Runtime
         internal void OnUpdate(float elapseSeconds, float realElapseSeconds) => Call("OnUpdate", l => l.OnUpdate(elapseSeconds, realElapseSeconds));
         internal void OnDepthChanged(int uiGroupDepth, int depthInUIGroup)
         {
-            DepthInUIGroup = depthInUIGroup;
             Call("OnDepthChanged", l => l.OnDepthChanged(uiGroupDepth, depthInUIGroup));
         }
     }

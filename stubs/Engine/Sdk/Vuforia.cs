@@ -49,8 +49,6 @@ namespace Vuforia
         internal readonly List<TrackableBehaviour> Created = new List<TrackableBehaviour>();
         internal bool Active, Destroyed;
 
-        public string Path { get; private set; }
-
         // Reads the data set's .xml (<ImageTarget name="..."/> elements); false when it is missing or unreadable, or the set was destroyed.
         public bool Load(string path, VuforiaUnity.StorageType storageType)
         {
@@ -69,16 +67,14 @@ namespace Vuforia
             catch (XmlException) { return false; }
             Targets.Clear();
             Targets.AddRange(names);
-            Path = file;
             return true;
         }
     }
 
     public abstract class Tracker
     {
-        public bool IsActive { get; private set; }
-        public virtual bool Start() { IsActive = true; return true; }
-        public virtual void Stop() { IsActive = false; }
+        public virtual bool Start() { return true; }
+        public virtual void Stop() { }
     }
 
     public class ObjectTracker : Tracker

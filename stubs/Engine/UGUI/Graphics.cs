@@ -34,7 +34,7 @@ namespace UnityEngine.UI
 
         public TextGenerationSettings GetGenerationSettings(Vector2 extents)
         {
-            return new TextGenerationSettings { fontSize = m_FontSize, color = color, generationExtents = extents, lineSpacing = 1 };
+            return new TextGenerationSettings { fontSize = m_FontSize, generationExtents = extents, lineSpacing = 1 };
         }
 
         // Sizes and glyphs use the TextGenerator's fixed metrics; lines wrap at the rect's width.

@@ -5,13 +5,10 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum KeyCode { Escape = 27, Mouse0 = 323 }
-    public enum TouchPhase { Began }
 
     public struct Touch
     {
         public int fingerId { get; set; }
-        public Vector2 position { get; set; }
-        public TouchPhase phase { get; set; }
     }
 
     public class Gyroscope
@@ -45,7 +42,7 @@ namespace UnityEngine
             if (queued.Contains(KeyCode.Mouse0) && touchList.Count == 0)
             {
                 autoTouch = true;
-                touchList.Add(new Touch { fingerId = 0, position = mousePosition, phase = TouchPhase.Began });
+                touchList.Add(new Touch { fingerId = 0 });
             }
             queued.Clear();
         }

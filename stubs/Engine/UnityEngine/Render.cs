@@ -228,9 +228,8 @@ namespace UnityEngine
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
-            new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), name = texture != null ? texture.name : "" };
+            new Sprite { texture = texture, rect = rect, name = texture != null ? texture.name : "" };
     }
 
     public class Material : Object
@@ -252,7 +251,6 @@ namespace UnityEngine
 
     public struct TextGenerationSettings
     {
-        public Color color;
         public int fontSize;
         public float lineSpacing;
         public Vector2 generationExtents;
