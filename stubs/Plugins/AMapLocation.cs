@@ -41,14 +41,13 @@ public class AMapLocation : MonoBehaviour
         if (GameEntry.Event != null) GameEntry.Event.Fire(Instance, new LocationSuccessEventArgs(address));
     }
 
-    // Host side: the phone's position fix (address defaults to the city; aoi is the named place, "" when none).
-    internal static void SetLocation(double lat, double lon, string cityName, string fullAddress = null, string aoiName = "")
+    // Host side: the phone's position fix (the address is the city; no named place).
+    internal static void SetLocation(double lat, double lon, string cityName)
     {
         latitude = lat;
         longitude = lon;
         city = cityName ?? string.Empty;
-        address = fullAddress ?? city;
-        aoi = aoiName ?? string.Empty;
+        address = city;
         known = true;
         if (started) Report();
     }

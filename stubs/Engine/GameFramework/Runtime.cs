@@ -132,7 +132,7 @@ namespace UnityGameFramework.Runtime
         public IDataTable<T> GetDataTable<T>() where T : IDataRow => tables.TryGetValue(typeof(T), out object t) ? (IDataTable<T>)t : null;
 
         // Reads the tab-separated text file synchronously; '#' lines and blank lines are skipped, every other line is one row.
-        public void LoadDataTable<T>(string dataTableName, string dataTableAssetName, object userData = null) where T : IDataRow, new()
+        public void LoadDataTable<T>(string dataTableName, string dataTableAssetName) where T : IDataRow, new()
         {
             if (HasDataTable<T>()) throw new GameFrameworkException($"Already exist data table '{typeof(T).FullName}'.");
             string path = GameEntry.AssetPath(dataTableAssetName);
@@ -162,7 +162,7 @@ namespace UnityGameFramework.Runtime
             set { if (value == Language.Unspecified) throw new GameFrameworkException("Language is invalid."); language = value; }
         }
 
-        public void LoadDictionary(string dictionaryName, string dictionaryAssetName, object userData = null)
+        public void LoadDictionary(string dictionaryName, string dictionaryAssetName)
         {
             string path = GameEntry.AssetPath(dictionaryAssetName);
             if (!File.Exists(path)) throw new GameFrameworkException($"Load dictionary '{dictionaryName}' failure: asset '{dictionaryAssetName}' does not exist.");
@@ -210,7 +210,7 @@ namespace UnityGameFramework.Runtime
     // Settings live in PlayerPrefs, as GF's default setting helper keeps them.
     public sealed class SettingComponent : GameFrameworkComponent
     {
-        public int GetInt(string settingName, int defaultValue = 0) => PlayerPrefs.GetInt(settingName, defaultValue);
+        public int GetInt(string settingName) => PlayerPrefs.GetInt(settingName, 0);
     }
 
     public sealed class DownloadSuccessEventArgs : GameEventArgs
@@ -231,16 +231,14 @@ namespace UnityGameFramework.Runtime
     public sealed class DownloadComponent : GameFrameworkComponent
     {
         private static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
-        private readonly List<(int id, string path, string uri, object userData, Task<byte[]> task)> tasks = new List<(int, string, string, object, Task<byte[]>)>();
-        private int serial;
+        private readonly List<(string path, string uri, object userData, Task<byte[]> task)> tasks = new List<(string, string, object, Task<byte[]>)>();
 
 
-        public int AddDownload(string downloadPath, string downloadUri, object userData = null)
+        public void AddDownload(string downloadPath, string downloadUri, object userData)
         {
             if (string.IsNullOrEmpty(downloadPath)) throw new GameFrameworkException("Download path is invalid.");
             if (string.IsNullOrEmpty(downloadUri)) throw new GameFrameworkException("Download uri is invalid.");
-            tasks.Add((++serial, downloadPath, downloadUri, userData, Fetch(downloadUri)));
-            return serial;
+            tasks.Add((downloadPath, downloadUri, userData, Fetch(downloadUri)));
         }
 
         private static async Task<byte[]> Fetch(string uri)

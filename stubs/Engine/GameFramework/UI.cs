@@ -160,12 +160,12 @@ namespace UnityGameFramework.Runtime
         public UIForm[] GetAllLoadedUIForms() => groups.SelectMany(g => g.GetAllUIForms()).Cast<UIForm>().ToArray();
 
 
-        public void CloseUIForm(UIForm uiForm, object userData = null)
+        public void CloseUIForm(UIForm uiForm)
         {
             if (uiForm == null) throw new GameFrameworkException("UI form is invalid.");
             UIGroup group = (UIGroup)uiForm.UIGroup ?? throw new GameFrameworkException("UI group is invalid.");
             group.RemoveUIForm(uiForm);
-            uiForm.OnClose(userData);
+            uiForm.OnClose(null);
             group.Refresh();
             freeInstances.Add(uiForm);
         }

@@ -128,10 +128,10 @@ namespace UnityEngine
             c.destroyed = true;
         }
 
-        internal static void SendToAll(string message, object arg = null)
+        internal static void SendToAll(string message)
         {
             foreach (var mb in Behaviours())
-                if (mb.isActiveAndEnabled) Messages.Send(mb, message, arg);
+                if (mb.isActiveAndEnabled) Messages.Send(mb, message, null);
         }
 
         public static void Reset()
