@@ -284,15 +284,13 @@ namespace UnityGameFramework.Runtime
         private readonly List<Action> pending = new List<Action>();
         private readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 
-        public void LoadAsset(string assetName, LoadAssetCallbacks loadAssetCallbacks, object userData = null) => LoadAsset(assetName, null, loadAssetCallbacks, userData);
-
-        public void LoadAsset(string assetName, Type assetType, LoadAssetCallbacks loadAssetCallbacks, object userData = null)
+        public void LoadAsset(string assetName, LoadAssetCallbacks loadAssetCallbacks, object userData = null)
         {
             if (string.IsNullOrEmpty(assetName)) throw new GameFrameworkException("Asset name is invalid.");
             if (loadAssetCallbacks == null) throw new GameFrameworkException("Load asset callbacks is invalid.");
             pending.Add(() =>
             {
-                object asset = LoadAssetNow(assetName, assetType, out LoadResourceStatus status, out string error);
+                object asset = LoadAssetNow(assetName, out LoadResourceStatus status, out string error);
                 if (asset != null) loadAssetCallbacks.LoadAssetSuccessCallback(assetName, asset, 0f, userData);
                 else if (loadAssetCallbacks.LoadAssetFailureCallback != null) loadAssetCallbacks.LoadAssetFailureCallback(assetName, status, error, userData);
                 else Log.Warning($"Load asset '{assetName}' failure: {error}");
@@ -307,7 +305,7 @@ namespace UnityGameFramework.Runtime
             foreach (Action a in now) a();
         }
 
-        private object LoadAssetNow(string assetName, Type assetType, out LoadResourceStatus status, out string error)
+        private object LoadAssetNow(string assetName, out LoadResourceStatus status, out string error)
         {
             status = LoadResourceStatus.Success; error = null;
             string path = GameEntry.AssetPath(assetName);
@@ -320,7 +318,6 @@ namespace UnityGameFramework.Runtime
                     Texture2D tex = new Texture2D(2, 2);
                     if (File.Exists(path)) tex.LoadImage(File.ReadAllBytes(path));
                     tex.name = Path.GetFileNameWithoutExtension(assetName);
-                    if (assetType == typeof(Sprite)) return Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
                     return tex;
             }
             if (!File.Exists(path)) { status = LoadResourceStatus.NotExist; error = $"Asset '{assetName}' is not exist."; return null; }

@@ -9,7 +9,6 @@ namespace UnityEngine
     public static class EngineLoop
     {
         internal static readonly List<Object> pendingDestroys = new List<Object>();
-        internal static readonly List<(Object obj, float at)> timedDestroys = new List<(Object, float)>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<MonoBehaviour> startQueue = new List<MonoBehaviour>();
         internal static event Action OnReset;
@@ -21,8 +20,6 @@ namespace UnityEngine
             Time.Advance(deltaTime);
             Input.BeginFrame();
             RunStarts();
-            foreach (var (obj, at) in timedDestroys.ToArray())
-                if (Time.time >= at) { timedDestroys.Remove((obj, at)); Object.Destroy(obj); }
             foreach (var mb in Behaviours()) if (mb.started && mb.isActiveAndEnabled) Messages.Call(mb, "Update");
             AsyncOperation.Poll();
             Tick(false);
@@ -138,7 +135,7 @@ namespace UnityEngine
         {
             foreach (var g in GameObject.all) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
             GameObject.all.Clear();
-            pendingDestroys.Clear(); timedDestroys.Clear(); coroutines.Clear(); startQueue.Clear(); AsyncOperation.live.Clear(); AssetBundle.loaded.Clear();
+            pendingDestroys.Clear(); coroutines.Clear(); startQueue.Clear(); AsyncOperation.live.Clear(); AssetBundle.loaded.Clear();
             Time.Reset(); Input.Reset(); Debug.Exceptions.Clear();
             Application.Reset(); PlayerPrefs.Reload();
             OnReset?.Invoke();

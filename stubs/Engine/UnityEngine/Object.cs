@@ -26,14 +26,12 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => !Dead(o);
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false, null);
+        public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent);
 
-        public static void Destroy(Object obj) => Destroy(obj, 0f);
-        public static void Destroy(Object obj, float t)
+        public static void Destroy(Object obj)
         {
             if (Dead(obj)) return;
-            if (t > 0) { EngineLoop.timedDestroys.Add((obj, Time.time + t)); return; }
             if (obj is Transform) { Debug.LogError("Destroying the transform component is not permitted."); return; }
             if (!EngineLoop.pendingDestroys.Contains(obj)) EngineLoop.pendingDestroys.Add(obj);
         }
@@ -153,20 +151,16 @@ namespace UnityEngine
             foreach (var ch in tr.children.ToArray())
                 foreach (var g in ch.gameObject.Descendants(includeInactive)) yield return g;
         }
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-        public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-        Component GetComponentInChildren(Type type, bool includeInactive) =>
-            GetComponentsInChildren(type, includeInactive).FirstOrDefault() ?? (placeholder && !destroyed ? Grow(type) : null);
+        public T GetComponentInChildren<T>() =>
+            (T)(object)(GetComponentsInChildren(typeof(T)).FirstOrDefault() ?? (placeholder && !destroyed ? Grow(typeof(T)) : null));
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => Descendants(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => Descendants(includeInactive).SelectMany(g => g.GetComponents(type)).ToArray();
-        public T GetComponentInParent<T>() => GetComponentsInParent<T>(false).FirstOrDefault();
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
+        Component[] GetComponentsInChildren(Type type) => Descendants(false).SelectMany(g => g.GetComponents(type)).ToArray();
+        public T GetComponentInParent<T>()
         {
-            var list = new List<T>();
             for (var t = tr; t != null; t = t.parent)
-                if (includeInactive || t.gameObject.activeInHierarchy) list.AddRange(t.gameObject.GetComponents<T>());
-            return list.ToArray();
+                if (t.gameObject.activeInHierarchy) foreach (var c in t.gameObject.GetComponents<T>()) return c;
+            return default;
         }
 
         public void SendMessage(string methodName, object value)

@@ -136,7 +136,7 @@ namespace UnityEngine
     static class Cloner
     {
 
-        internal static Object Clone(Object original, Transform parent, bool worldStays, (Vector3 pos, Quaternion rot)? at)
+        internal static Object Clone(Object original, Transform parent)
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
             var srcGo = original as GameObject ?? (original as Component)?.gameObject;
@@ -153,13 +153,7 @@ namespace UnityEngine
             root.name = srcGo.name + "(Clone)";
             foreach (var (s, d) in pairs) CopyFields(s, d, map);
             foreach (var g in order) { g.asset = false; GameObject.all.Add(g); }
-            var rt = root.transform;
-            if (parent != null)
-            {
-                if (worldStays) { var (p, r) = (srcGo.transform.position, srcGo.transform.rotation); rt.SetParentRaw(parent); rt.position = p; rt.rotation = r; }
-                else rt.SetParentRaw(parent);
-            }
-            if (at != null) { rt.position = at.Value.pos; rt.rotation = at.Value.rot; }
+            if (parent != null) root.transform.SetParentRaw(parent);
             foreach (var g in order)
                 foreach (var c in g.components.ToArray())
                     if (!c.destroyed && g.Live) EngineLoop.Activate(c);

@@ -135,10 +135,10 @@ namespace UnityEngine
     static class Png
     {
         static readonly byte[] Sig = { 137, 80, 78, 71, 13, 10, 26, 10 };
-        static uint Crc(byte[] d, int o, int n)
+        static uint Crc(byte[] d)
         {
             uint c = 0xffffffff;
-            for (int i = o; i < o + n; i++) { c ^= d[i]; for (int k = 0; k < 8; k++) c = (c & 1) != 0 ? 0xedb88320 ^ (c >> 1) : c >> 1; }
+            foreach (byte x in d) { c ^= x; for (int k = 0; k < 8; k++) c = (c & 1) != 0 ? 0xedb88320 ^ (c >> 1) : c >> 1; }
             return ~c;
         }
         static void Chunk(Stream s, string type, byte[] data)
@@ -146,7 +146,7 @@ namespace UnityEngine
             var b = new byte[data.Length + 4];
             for (int i = 0; i < 4; i++) b[i] = (byte)type[i];
             data.CopyTo(b, 4);
-            Be(s, (uint)data.Length); s.Write(b, 0, b.Length); Be(s, Crc(b, 0, b.Length));
+            Be(s, (uint)data.Length); s.Write(b, 0, b.Length); Be(s, Crc(b));
         }
         static void Be(Stream s, uint v) { s.WriteByte((byte)(v >> 24)); s.WriteByte((byte)(v >> 16)); s.WriteByte((byte)(v >> 8)); s.WriteByte((byte)v); }
         static uint Be(byte[] d, int o) => (uint)(d[o] << 24 | d[o + 1] << 16 | d[o + 2] << 8 | d[o + 3]);
