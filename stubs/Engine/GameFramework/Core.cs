@@ -77,7 +77,7 @@ namespace GameFramework.Localization
 {
     public enum Language
     {
-        Unspecified = 0, English = 14
+        English = 14
     }
 }
 
@@ -102,16 +102,13 @@ namespace GameFramework.Resource
 
 namespace GameFramework.UI
 {
-    public interface IUIGroupHelper
-    {
-        void SetDepth(int depth);
-    }
+    public interface IUIGroupHelper { }
 
     public interface IUIForm { }
 
     public interface IUIGroup
     {
-        int Depth { get; set; }
+        int Depth { get; }
         IUIForm[] GetAllUIForms();
     }
 }

@@ -18,7 +18,7 @@ using Object = UnityEngine.Object;
 
 namespace UnityGameFramework.Runtime
 {
-    public enum ShutdownType { None = 0, Quit = 2 }
+    public enum ShutdownType { Quit = 2 }
 
     public static class GameEntry
     {
@@ -42,12 +42,11 @@ namespace UnityGameFramework.Runtime
         public static void Shutdown(ShutdownType shutdownType)
         {
             Log.Info($"Shutdown Game Framework ({shutdownType})...");
-            if (shutdownType == ShutdownType.None) return;
             HashSet<GameObject> roots = new HashSet<GameObject>();
             foreach (GameFrameworkComponent c in components) if (c != null) roots.Add(c.transform.root.gameObject);
             components.Clear();
             foreach (GameObject root in roots) Object.Destroy(root);
-            if (shutdownType == ShutdownType.Quit) Application.Quit();
+            Application.Quit();
         }
 
         // Repo root: the folder holding Assets/ (asset names such as "Assets/GameMain/..." are relative to it).
@@ -61,7 +60,7 @@ namespace UnityGameFramework.Runtime
 
     public sealed class BaseComponent : GameFrameworkComponent
     {
-        public bool EditorResourceMode { get; set; }
+        public bool EditorResourceMode { get; }
     }
 
     public sealed class DataNodeComponent : GameFrameworkComponent { }
@@ -154,13 +153,7 @@ namespace UnityGameFramework.Runtime
     public sealed class LocalizationComponent : GameFrameworkComponent
     {
         private readonly Dictionary<string, string> strings = new Dictionary<string, string>();
-        private Language language = Language.English;
-
-        public Language Language
-        {
-            get => language;
-            set { if (value == Language.Unspecified) throw new GameFrameworkException("Language is invalid."); language = value; }
-        }
+        public Language Language { get; } = Language.English;
 
         public void LoadDictionary(string dictionaryName, string dictionaryAssetName)
         {
@@ -181,7 +174,7 @@ namespace UnityGameFramework.Runtime
                 foreach (XmlNode dict in root.ChildNodes)
                 {
                     if (dict.Name != "Dictionary" || dict.Attributes?["Language"] == null) continue;
-                    if (!Enum.TryParse(dict.Attributes["Language"].Value, out Language l) || l != language) continue;
+                    if (!Enum.TryParse(dict.Attributes["Language"].Value, out Language l) || l != Language) continue;
                     foreach (XmlNode s in dict.ChildNodes)
                     {
                         if (s.Name != "String") continue;

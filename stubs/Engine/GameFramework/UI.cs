@@ -31,7 +31,7 @@ namespace UnityGameFramework.Runtime
         public string Name { get; }
         public IUIGroupHelper Helper { get; }
         internal Transform Root => ((UIGroupHelperBase)Helper).transform;
-        public int Depth { get => depth; set { if (depth == value) return; depth = value; Helper.SetDepth(depth); Refresh(); } }
+        public int Depth => depth;
 
         public bool HasUIForm(string uiFormAssetName) => infos.Any(i => i.Form.UIFormAssetName == uiFormAssetName);
         public IUIForm[] GetAllUIForms() => infos.Select(i => (IUIForm)i.Form).ToArray();
@@ -236,7 +236,7 @@ namespace UnityGameFramework.Runtime
         private int originalLayer;
 
         public UIForm UIForm { get; internal set; }
-        public string Name { get => gameObject.name; set => gameObject.name = value; }
+        public string Name => gameObject.name;
 
         public bool Visible
         {

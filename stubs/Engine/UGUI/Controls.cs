@@ -68,7 +68,7 @@ namespace UnityEngine.UI
     public class ToggleGroup : UIBehaviour
     {
         internal readonly List<Toggle> toggles = new List<Toggle>();
-        public bool allowSwitchOff { get; set; }
+        public bool allowSwitchOff { get; }
 
         internal void NotifyToggleOn(Toggle on, bool sendCallback)
         {
@@ -119,9 +119,9 @@ namespace UnityEngine.UI
         public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged { get; } = new SliderEvent();
         private float m_Value;
-        public float minValue { get; set; } = 0f;
+        public float minValue { get; } = 0f;
         public float maxValue { get; set; } = 1f;
-        public bool wholeNumbers { get; set; }
+        public bool wholeNumbers { get; }
 
         public float value
         {

@@ -19,7 +19,6 @@ namespace UnityEngine.EventSystems
                 if (s_Current == null) s_Current = new GameObject("EventSystem").AddComponent<EventSystem>();
                 return s_Current;
             }
-            set { s_Current = value; }
         }
 
         public GameObject currentSelectedGameObject => selected;
@@ -40,7 +39,7 @@ namespace UnityEngine.EventSystems
     {
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public Vector2 position { get; set; }
-        public Vector2 pressPosition { get; set; }
+        public Vector2 pressPosition { get; }
     }
 
     public interface IEventSystemHandler { }

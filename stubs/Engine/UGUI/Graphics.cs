@@ -122,8 +122,8 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform))]
     public class GridLayoutGroup : UIBehaviour
     {
-        public Vector2 cellSize { get; set; } = new Vector2(100, 100);
-        public Vector2 spacing { get; set; } = Vector2.zero;
+        public Vector2 cellSize { get; } = new Vector2(100, 100);
+        public Vector2 spacing { get; } = Vector2.zero;
     }
 
     [RequireComponent(typeof(RectTransform))]

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.AssetBundle/AssetBundleManifest and UnityEngine.SceneManagement (no bundle or scene files:
-// a bundle file that exists opens, its assets are placeholders named after the asset; a scene load clears the scene).
+// Stand-in for UnityEngine.AssetBundle/AssetBundleManifest and the UnityEngine.SceneManagement namespace (no bundle files:
+// a bundle file that exists opens, its assets are placeholders named after the asset).
 using System;
 using System.Collections.Generic;
 using System.IO;

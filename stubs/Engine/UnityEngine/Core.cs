@@ -49,7 +49,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        static string data, persistent, streaming;
+        static string data, persistent;
         public static string dataPath { get => data ??= FindDataPath(); internal set => data = value; }
         public static string persistentDataPath
         {
@@ -64,10 +64,10 @@ namespace UnityEngine
             }
             internal set { persistent = value; if (value != null) Directory.CreateDirectory(value); PlayerPrefs.Reload(); }
         }
-        public static string streamingAssetsPath { get => streaming ?? Path.Combine(dataPath, "StreamingAssets"); internal set => streaming = value; }
+        public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
         public static RuntimePlatform platform { get; internal set; } = RuntimePlatform.Android;
         public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
-        public static NetworkReachability internetReachability { get; internal set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+        public static NetworkReachability internetReachability { get; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         // Host hooks: Quit sends OnApplicationQuit and raises QuitRequested; OpenURL records the address.
         internal static bool QuitRequested;
         internal static readonly List<string> OpenedUrls = new List<string>();
@@ -87,8 +87,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; internal set; } = 1080;
-        public static int height { get; internal set; } = 1920;
+        public static int width { get; } = 1080;
+        public static int height { get; } = 1920;
         public static int sleepTimeout { get; set; } = -2;
     }
 

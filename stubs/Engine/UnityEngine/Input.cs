@@ -15,13 +15,13 @@ namespace UnityEngine
     {
         public bool enabled { get; set; }
         public float updateInterval { get; set; } = 0.0167f;
-        public Quaternion attitude { get; internal set; } = Quaternion.identity;
+        public Quaternion attitude { get; } = Quaternion.identity;
     }
 
     public class Compass
     {
         public bool enabled { get; set; }
-        public float trueHeading { get; internal set; }
+        public float trueHeading { get; }
     }
 
     public static class Input
@@ -34,7 +34,7 @@ namespace UnityEngine
         public static Compass compass { get; private set; } = new Compass();
         public static Vector3 mousePosition { get; internal set; }
 
-        // Host hooks: Press makes GetKeyDown/GetKey(/GetMouseButtonDown for Mouse0-2) true for the next frame, then released.
+        // Host hooks: Press makes GetKeyDown/GetKey(/GetMouseButtonDown for Mouse0) true for the next frame, then released.
         internal static void Press(KeyCode key) => queued.Add(key);
         internal static void BeginFrame()
         {

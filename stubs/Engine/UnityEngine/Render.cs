@@ -31,7 +31,7 @@ namespace UnityEngine
         }
         internal override void OnActiveChanged(bool nowActive) { if (!nowActive && isVisible) Visible(false); }
         Material mat;
-        public Material material { get => mat ??= new Material(); set => mat = value; }
+        public Material material => mat ??= new Material();
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
     }
@@ -42,8 +42,8 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float fieldOfView { get; set; } = 60f;
-        public RenderTexture targetTexture { get; set; }
+        public float fieldOfView { get; } = 60f;
+        public RenderTexture targetTexture { get; }
         public int pixelWidth => targetTexture != null ? targetTexture.width : Screen.width;
         public int pixelHeight => targetTexture != null ? targetTexture.height : Screen.height;
         float Focal => pixelHeight / 2f / MathF.Tan(fieldOfView * Mathf.Deg2Rad / 2);
@@ -63,8 +63,8 @@ namespace UnityEngine
     // Physics: nothing is simulated, so a raycast hits nothing.
     public struct RaycastHit
     {
-        public Vector3 point { get; set; }
-        public Collider collider { get; set; }
+        public Vector3 point { get; }
+        public Collider collider { get; }
         public Transform transform => collider?.transform;
     }
     public static class Physics
@@ -86,7 +86,7 @@ namespace UnityEngine
     {
         float endAt = -1;
         public AudioClip clip { get; set; }
-        public bool loop { get; set; }
+        public bool loop { get; }
         public bool isPlaying => endAt >= 0 && (loop || Time.time < endAt);
         public void Play() => endAt = Time.time + (clip != null ? clip.length : 0);
         public void Stop() => endAt = -1;
@@ -97,8 +97,8 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
+        public virtual int width { get; }
+        public virtual int height { get; }
     }
 
     // Texture2D: a real pixel array (blank = transparent black); PNG encode/decode of plain 8-bit images.
@@ -108,8 +108,8 @@ namespace UnityEngine
         int w, h;
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
         public Texture2D(int width, int height, TextureFormat format, bool mipChain) { SetAll(Math.Max(0, width), Math.Max(0, height), null); }
-        public override int width { get => w; set { } }
-        public override int height { get => h; set { } }
+        public override int width => w;
+        public override int height => h;
         public Color GetPixel(int x, int y) => pixels[Math.Clamp(y, 0, h - 1) * w + Math.Clamp(x, 0, w - 1)];
         public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < w && y < h) pixels[y * w + x] = c; }
         public Color[] GetPixels() => (Color[])pixels.Clone();
