@@ -12,7 +12,6 @@ public class MediaPlayerCtrl : MedialLoadBase
 
     public MEDIAPLAYER_STATE GetCurrentState() { return state; }
 
-
     // A newly named file becomes ready on the next frame (and plays at once when m_bAutoPlay is set).
     void Update()
     {
@@ -32,5 +31,4 @@ public class MediaPlayerCtrl : MedialLoadBase
     {
         if (state == MEDIAPLAYER_STATE.PLAYING) state = MEDIAPLAYER_STATE.PAUSED;
     }
-
 }

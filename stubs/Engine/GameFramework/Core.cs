@@ -156,7 +156,6 @@ namespace GameFramework.Fsm
             state.OnEnter(this);
         }
 
-
         public void Update(float elapseSeconds, float realElapseSeconds)
         {
             if (CurrentState == null || IsDestroyed) return;

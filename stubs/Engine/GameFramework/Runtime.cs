@@ -78,7 +78,6 @@ namespace UnityGameFramework.Runtime
         private readonly Dictionary<int, List<EventHandler<GameEventArgs>>> handlers = new Dictionary<int, List<EventHandler<GameEventArgs>>>();
         private readonly Queue<(object sender, GameEventArgs e)> events = new Queue<(object, GameEventArgs)>();
 
-
         public void Subscribe(int id, EventHandler<GameEventArgs> handler)
         {
             if (handler == null) throw new GameFrameworkException("Event handler is invalid.");
@@ -99,7 +98,6 @@ namespace UnityGameFramework.Runtime
             if (e == null) throw new GameFrameworkException("Event is invalid.");
             lock (events) events.Enqueue((sender, e));
         }
-
 
         private void Handle(object sender, GameEventArgs e)
         {
@@ -226,7 +224,6 @@ namespace UnityGameFramework.Runtime
         private static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         private readonly List<(string path, string uri, object userData, Task<byte[]> task)> tasks = new List<(string, string, object, Task<byte[]>)>();
 
-
         public void AddDownload(string downloadPath, string downloadUri, object userData)
         {
             if (string.IsNullOrEmpty(downloadPath)) throw new GameFrameworkException("Download path is invalid.");
@@ -289,7 +286,6 @@ namespace UnityGameFramework.Runtime
                 else Log.Warning($"Load asset '{assetName}' failure: {error}");
             });
         }
-
 
         private void Update()
         {

@@ -49,7 +49,6 @@ namespace UnityGameFramework.Runtime
             infos.Remove(info);
         }
 
-
         internal void Refresh()
         {
             bool pauseBelow = false, cover = false;
@@ -159,7 +158,6 @@ namespace UnityGameFramework.Runtime
         public bool HasUIForm(string uiFormAssetName) => groups.Any(g => g.HasUIForm(uiFormAssetName));
         public UIForm[] GetAllLoadedUIForms() => groups.SelectMany(g => g.GetAllUIForms()).Cast<UIForm>().ToArray();
 
-
         public void CloseUIForm(UIForm uiForm)
         {
             if (uiForm == null) throw new GameFrameworkException("UI form is invalid.");
@@ -169,7 +167,6 @@ namespace UnityGameFramework.Runtime
             group.Refresh();
             freeInstances.Add(uiForm);
         }
-
 
         internal void LoadPending()
         {

@@ -22,8 +22,6 @@ namespace Vuforia
         public string TrackableName { get { return mTrackableName; } }
         public Status CurrentStatus { get; private set; }
 
-
-
         // Tracked: the renderers under the target are shown (the engine then sends OnBecameVisible); lost: hidden.
         internal void SetTracked(bool tracked)
         {

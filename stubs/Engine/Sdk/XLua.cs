@@ -26,8 +26,6 @@ namespace XLua
         }
 
         public LuaTable NewTable() { return new LuaTable(this, new Table(Script)); }
-
-
     }
 
     public abstract class LuaBase : IDisposable
@@ -80,8 +78,6 @@ namespace XLua
         internal readonly DynValue Function;
         internal LuaFunction(LuaEnv env, DynValue function) : base(env) { Function = function; }
 
-
-
         internal object Invoke(object[] args, Type returnType)
         {
             DynValue r = luaEnv.Script.Call(Function, args.Select(ToLua).ToArray());
@@ -100,5 +96,4 @@ namespace XLua
             return Expression.Lambda(delegateType, body, ps).Compile();
         }
     }
-
 }

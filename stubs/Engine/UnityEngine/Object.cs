@@ -55,7 +55,6 @@ namespace UnityEngine
         }
     }
 
-
     public sealed class GameObject : Object
     {
         internal static readonly List<GameObject> all = new List<GameObject>();
@@ -264,7 +263,6 @@ namespace UnityEngine
             return co;
         }
         public void StopAllCoroutines() { foreach (var c in coroutines.ToArray()) c.Stop(); }
-
     }
 
     // Reflection-based message dispatch (Awake, Start, Update, SendMessage...), as the engine finds methods by name.
