@@ -1,5 +1,4 @@
 // Stand-in for the EasyMovieTexture video player (MediaPlayerCtrl): it shows no video, but its player states work.
-using UnityEngine;
 
 public class MediaPlayerCtrl : MedialLoadBase
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using GameFramework;
 using GameFramework.UI;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 namespace UnityGameFramework.Runtime
 {

@@ -1,6 +1,5 @@
 // Stand-in for XLua (Lua scripting for Unity): hands the Lua code to the MoonSharp interpreter.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using MoonSharp.Interpreter;

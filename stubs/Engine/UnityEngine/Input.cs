@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Input: keys, mouse and touches pushed by the host; gyro and compass with host-set readings.
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
