@@ -1,5 +1,4 @@
 // Stand-in for the EasyMovieTexture video player (MediaPlayerCtrl): it shows no video, but its player states work.
-using UnityEngine;
 
 public class MediaPlayerCtrl : MedialLoadBase
 {
@@ -11,14 +10,6 @@ public class MediaPlayerCtrl : MedialLoadBase
     string loadedFile;
 
     public MEDIAPLAYER_STATE GetCurrentState() { return state; }
-
-    public void Load(string fileName)
-    {
-        m_strFileName = fileName;
-        loadedFile = null;
-        state = MEDIAPLAYER_STATE.NOT_READY;
-        mediaResourcDownLoadSuccess = false;
-    }
 
     // A newly named file becomes ready on the next frame (and plays at once when m_bAutoPlay is set).
     void Update()
@@ -38,10 +29,5 @@ public class MediaPlayerCtrl : MedialLoadBase
     public void Pause()
     {
         if (state == MEDIAPLAYER_STATE.PLAYING) state = MEDIAPLAYER_STATE.PAUSED;
-    }
-
-    public void Stop()
-    {
-        if (state == MEDIAPLAYER_STATE.PLAYING || state == MEDIAPLAYER_STATE.PAUSED) state = MEDIAPLAYER_STATE.STOPPED;
     }
 }

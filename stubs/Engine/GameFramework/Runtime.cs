@@ -18,7 +18,7 @@ using Object = UnityEngine.Object;
 
 namespace UnityGameFramework.Runtime
 {
-    public enum ShutdownType { None = 0, Restart, Quit }
+    public enum ShutdownType { Quit = 2 }
 
     public static class GameEntry
     {
@@ -42,12 +42,11 @@ namespace UnityGameFramework.Runtime
         public static void Shutdown(ShutdownType shutdownType)
         {
             Log.Info($"Shutdown Game Framework ({shutdownType})...");
-            if (shutdownType == ShutdownType.None) return;
             HashSet<GameObject> roots = new HashSet<GameObject>();
             foreach (GameFrameworkComponent c in components) if (c != null) roots.Add(c.transform.root.gameObject);
             components.Clear();
             foreach (GameObject root in roots) Object.Destroy(root);
-            if (shutdownType == ShutdownType.Quit) Application.Quit();
+            Application.Quit();
         }
 
         // Repo root: the folder holding Assets/ (asset names such as "Assets/GameMain/..." are relative to it).
@@ -61,7 +60,7 @@ namespace UnityGameFramework.Runtime
 
     public sealed class BaseComponent : GameFrameworkComponent
     {
-        public bool EditorResourceMode { get; set; }
+        public bool EditorResourceMode { get; }
     }
 
     public sealed class DataNodeComponent : GameFrameworkComponent { }
@@ -78,9 +77,6 @@ namespace UnityGameFramework.Runtime
     {
         private readonly Dictionary<int, List<EventHandler<GameEventArgs>>> handlers = new Dictionary<int, List<EventHandler<GameEventArgs>>>();
         private readonly Queue<(object sender, GameEventArgs e)> events = new Queue<(object, GameEventArgs)>();
-
-        public int Count(int id) => handlers.TryGetValue(id, out var list) ? list.Count : 0;
-        public bool Check(int id, EventHandler<GameEventArgs> handler) => handlers.TryGetValue(id, out var list) && list.Contains(handler);
 
         public void Subscribe(int id, EventHandler<GameEventArgs> handler)
         {
@@ -101,12 +97,6 @@ namespace UnityGameFramework.Runtime
         {
             if (e == null) throw new GameFrameworkException("Event is invalid.");
             lock (events) events.Enqueue((sender, e));
-        }
-
-        public void FireNow(object sender, GameEventArgs e)
-        {
-            if (e == null) throw new GameFrameworkException("Event is invalid.");
-            Handle(sender, e);
         }
 
         private void Handle(object sender, GameEventArgs e)
@@ -135,17 +125,16 @@ namespace UnityGameFramework.Runtime
     {
         private readonly Dictionary<Type, object> tables = new Dictionary<Type, object>();
 
-        public int Count => tables.Count;
         public bool HasDataTable<T>() where T : IDataRow => tables.ContainsKey(typeof(T));
         public IDataTable<T> GetDataTable<T>() where T : IDataRow => tables.TryGetValue(typeof(T), out object t) ? (IDataTable<T>)t : null;
 
         // Reads the tab-separated text file synchronously; '#' lines and blank lines are skipped, every other line is one row.
-        public void LoadDataTable<T>(string dataTableName, string dataTableAssetName, object userData = null) where T : IDataRow, new()
+        public void LoadDataTable<T>(string dataTableName, string dataTableAssetName) where T : IDataRow, new()
         {
             if (HasDataTable<T>()) throw new GameFrameworkException($"Already exist data table '{typeof(T).FullName}'.");
             string path = GameEntry.AssetPath(dataTableAssetName);
             if (!File.Exists(path)) throw new GameFrameworkException($"Load data table '{dataTableName}' failure: asset '{dataTableAssetName}' does not exist.");
-            DataTable<T> table = new DataTable<T>(dataTableName);
+            DataTable<T> table = new DataTable<T>();
             foreach (string raw in File.ReadAllText(path).Split('\n'))
             {
                 string line = raw.TrimEnd('\r');
@@ -162,16 +151,9 @@ namespace UnityGameFramework.Runtime
     public sealed class LocalizationComponent : GameFrameworkComponent
     {
         private readonly Dictionary<string, string> strings = new Dictionary<string, string>();
-        private Language language = Language.English;
+        public Language Language { get; } = Language.English;
 
-        public Language Language
-        {
-            get => language;
-            set { if (value == Language.Unspecified) throw new GameFrameworkException("Language is invalid."); language = value; }
-        }
-        public int DictionaryCount => strings.Count;
-
-        public void LoadDictionary(string dictionaryName, string dictionaryAssetName, object userData = null)
+        public void LoadDictionary(string dictionaryName, string dictionaryAssetName)
         {
             string path = GameEntry.AssetPath(dictionaryAssetName);
             if (!File.Exists(path)) throw new GameFrameworkException($"Load dictionary '{dictionaryName}' failure: asset '{dictionaryAssetName}' does not exist.");
@@ -190,7 +172,7 @@ namespace UnityGameFramework.Runtime
                 foreach (XmlNode dict in root.ChildNodes)
                 {
                     if (dict.Name != "Dictionary" || dict.Attributes?["Language"] == null) continue;
-                    if ((Language)Enum.Parse(typeof(Language), dict.Attributes["Language"].Value) != language) continue;
+                    if (!Enum.TryParse(dict.Attributes["Language"].Value, out Language l) || l != Language) continue;
                     foreach (XmlNode s in dict.ChildNodes)
                     {
                         if (s.Name != "String") continue;
@@ -204,10 +186,7 @@ namespace UnityGameFramework.Runtime
             catch (Exception ex) { Log.Warning("Can not parse dictionary: " + ex.Message); return false; }
         }
 
-        public bool HasRawString(string key) => key != null && strings.ContainsKey(key);
         public string GetRawString(string key) => key != null && strings.TryGetValue(key, out string v) ? v : null;
-        public bool AddRawString(string key, string value) { if (key == null || strings.ContainsKey(key)) return false; strings.Add(key, value ?? ""); return true; }
-        public void RemoveAllRawStrings() => strings.Clear();
 
         public string GetString(string key, params object[] args)
         {
@@ -222,22 +201,14 @@ namespace UnityGameFramework.Runtime
     // Settings live in PlayerPrefs, as GF's default setting helper keeps them.
     public sealed class SettingComponent : GameFrameworkComponent
     {
-        public bool HasSetting(string settingName) => PlayerPrefs.HasKey(settingName);
-        public int GetInt(string settingName, int defaultValue = 0) => PlayerPrefs.GetInt(settingName, defaultValue);
-        public void SetInt(string settingName, int value) => PlayerPrefs.SetInt(settingName, value);
-        public string GetString(string settingName, string defaultValue = "") => PlayerPrefs.GetString(settingName, defaultValue);
-        public void SetString(string settingName, string value) => PlayerPrefs.SetString(settingName, value);
-        public void Save() => PlayerPrefs.Save();
+        public int GetInt(string settingName) => PlayerPrefs.GetInt(settingName, 0);
     }
 
     public sealed class DownloadSuccessEventArgs : GameEventArgs
     {
         public static readonly int EventId = typeof(DownloadSuccessEventArgs).GetHashCode();
         public override int Id => EventId;
-        public int SerialId { get; internal set; }
-        public string DownloadPath { get; internal set; }
         public string DownloadUri { get; internal set; }
-        public int CurrentLength { get; internal set; }
         public object UserData { get; internal set; }
     }
 
@@ -245,29 +216,19 @@ namespace UnityGameFramework.Runtime
     {
         public static readonly int EventId = typeof(DownloadFailureEventArgs).GetHashCode();
         public override int Id => EventId;
-        public int SerialId { get; internal set; }
-        public string DownloadPath { get; internal set; }
-        public string DownloadUri { get; internal set; }
-        public string ErrorMessage { get; internal set; }
-        public object UserData { get; internal set; }
     }
 
     // Real downloads over loopback HTTP (or file://), written to downloadPath; results are fired as events from Update.
     public sealed class DownloadComponent : GameFrameworkComponent
     {
         private static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
-        private readonly List<(int id, string path, string uri, object userData, Task<byte[]> task)> tasks = new List<(int, string, string, object, Task<byte[]>)>();
-        private int serial;
+        private readonly List<(string path, string uri, object userData, Task<byte[]> task)> tasks = new List<(string, string, object, Task<byte[]>)>();
 
-        public int TotalAgentCount => 1;
-        public int WaitingTaskCount => tasks.Count;
-
-        public int AddDownload(string downloadPath, string downloadUri, object userData = null)
+        public void AddDownload(string downloadPath, string downloadUri, object userData)
         {
             if (string.IsNullOrEmpty(downloadPath)) throw new GameFrameworkException("Download path is invalid.");
             if (string.IsNullOrEmpty(downloadUri)) throw new GameFrameworkException("Download uri is invalid.");
-            tasks.Add((++serial, downloadPath, downloadUri, userData, Fetch(downloadUri)));
-            return serial;
+            tasks.Add((downloadPath, downloadUri, userData, Fetch(downloadUri)));
         }
 
         private static async Task<byte[]> Fetch(string uri)
@@ -298,8 +259,8 @@ namespace UnityGameFramework.Runtime
                 }
                 else error = t.task.Exception?.GetBaseException().Message ?? "Download canceled.";
                 GameEventArgs e = error == null
-                    ? new DownloadSuccessEventArgs { SerialId = t.id, DownloadPath = t.path, DownloadUri = t.uri, CurrentLength = t.task.Result.Length, UserData = t.userData }
-                    : new DownloadFailureEventArgs { SerialId = t.id, DownloadPath = t.path, DownloadUri = t.uri, ErrorMessage = error, UserData = t.userData };
+                    ? new DownloadSuccessEventArgs { DownloadUri = t.uri, UserData = t.userData }
+                    : new DownloadFailureEventArgs();
                 if (error != null) Log.Warning($"Download '{t.uri}' failure: {error}");
                 events?.Fire(this, e);
             }
@@ -313,22 +274,18 @@ namespace UnityGameFramework.Runtime
         private readonly List<Action> pending = new List<Action>();
         private readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 
-        public void LoadAsset(string assetName, LoadAssetCallbacks loadAssetCallbacks, object userData = null) => LoadAsset(assetName, null, loadAssetCallbacks, userData);
-
-        public void LoadAsset(string assetName, Type assetType, LoadAssetCallbacks loadAssetCallbacks, object userData = null)
+        public void LoadAsset(string assetName, LoadAssetCallbacks loadAssetCallbacks, object userData = null)
         {
             if (string.IsNullOrEmpty(assetName)) throw new GameFrameworkException("Asset name is invalid.");
             if (loadAssetCallbacks == null) throw new GameFrameworkException("Load asset callbacks is invalid.");
             pending.Add(() =>
             {
-                object asset = LoadAssetNow(assetName, assetType, out LoadResourceStatus status, out string error);
+                object asset = LoadAssetNow(assetName, out LoadResourceStatus status, out string error);
                 if (asset != null) loadAssetCallbacks.LoadAssetSuccessCallback(assetName, asset, 0f, userData);
                 else if (loadAssetCallbacks.LoadAssetFailureCallback != null) loadAssetCallbacks.LoadAssetFailureCallback(assetName, status, error, userData);
                 else Log.Warning($"Load asset '{assetName}' failure: {error}");
             });
         }
-
-        public void UnloadAsset(object asset) { }
 
         private void Update()
         {
@@ -337,7 +294,7 @@ namespace UnityGameFramework.Runtime
             foreach (Action a in now) a();
         }
 
-        private object LoadAssetNow(string assetName, Type assetType, out LoadResourceStatus status, out string error)
+        private object LoadAssetNow(string assetName, out LoadResourceStatus status, out string error)
         {
             status = LoadResourceStatus.Success; error = null;
             string path = GameEntry.AssetPath(assetName);
@@ -350,7 +307,6 @@ namespace UnityGameFramework.Runtime
                     Texture2D tex = new Texture2D(2, 2);
                     if (File.Exists(path)) tex.LoadImage(File.ReadAllBytes(path));
                     tex.name = Path.GetFileNameWithoutExtension(assetName);
-                    if (assetType == typeof(Sprite)) return Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
                     return tex;
             }
             if (!File.Exists(path)) { status = LoadResourceStatus.NotExist; error = $"Asset '{assetName}' is not exist."; return null; }
@@ -364,9 +320,6 @@ namespace UnityGameFramework.Runtime
         private Fsm<IProcedureManager> fsm;
         private bool pendingStart;
 
-        public ProcedureBase CurrentProcedure => (ProcedureBase)fsm?.CurrentState;
-        public float CurrentProcedureTime => fsm?.CurrentStateTime ?? 0f;
-
         // The entrance is entered on the first Update after Start, once every component's Start has run.
         private void Start() { pendingStart = true; }
 
@@ -378,7 +331,7 @@ namespace UnityGameFramework.Runtime
                 if (string.IsNullOrEmpty(EntranceProcedureTypeName)) { Log.Error("Entrance procedure is invalid."); return; }
                 Type type = FindType(EntranceProcedureTypeName);
                 if (type == null || !typeof(ProcedureBase).IsAssignableFrom(type)) { Log.Error($"Can not find procedure type '{EntranceProcedureTypeName}'."); return; }
-                fsm = new Fsm<IProcedureManager>("Procedure", this);
+                fsm = new Fsm<IProcedureManager>();
                 fsm.Start(type);
                 return;
             }

@@ -5,7 +5,6 @@ using System.Linq;
 using GameFramework;
 using GameFramework.UI;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 namespace UnityGameFramework.Runtime
 {
@@ -25,23 +24,15 @@ namespace UnityGameFramework.Runtime
         private sealed class Info { public UIForm Form; public bool Paused = true, Covered = true; }
         private readonly LinkedList<Info> infos = new LinkedList<Info>();
         private int depth;
-        private bool pause;
 
         internal UIGroup(string name, int depth, UIGroupHelperBase helper) { Name = name; Helper = helper; this.depth = depth; helper.SetDepth(depth); }
 
         public string Name { get; }
         public IUIGroupHelper Helper { get; }
         internal Transform Root => ((UIGroupHelperBase)Helper).transform;
-        public int Depth { get => depth; set { if (depth == value) return; depth = value; Helper.SetDepth(depth); Refresh(); } }
-        public bool Pause { get => pause; set { if (pause == value) return; pause = value; Refresh(); } }
-        public int UIFormCount => infos.Count;
-        public IUIForm CurrentUIForm => infos.First?.Value.Form;
+        public int Depth => depth;
 
-        public bool HasUIForm(int serialId) => infos.Any(i => i.Form.SerialId == serialId);
         public bool HasUIForm(string uiFormAssetName) => infos.Any(i => i.Form.UIFormAssetName == uiFormAssetName);
-        public IUIForm GetUIForm(int serialId) => infos.FirstOrDefault(i => i.Form.SerialId == serialId)?.Form;
-        public IUIForm GetUIForm(string uiFormAssetName) => infos.FirstOrDefault(i => i.Form.UIFormAssetName == uiFormAssetName)?.Form;
-        public IUIForm[] GetUIForms(string uiFormAssetName) => infos.Where(i => i.Form.UIFormAssetName == uiFormAssetName).Select(i => (IUIForm)i.Form).ToArray();
         public IUIForm[] GetAllUIForms() => infos.Select(i => (IUIForm)i.Form).ToArray();
 
         private Info Find(UIForm form) => infos.FirstOrDefault(i => i.Form == (object)form)
@@ -57,16 +48,9 @@ namespace UnityGameFramework.Runtime
             infos.Remove(info);
         }
 
-        internal void RefocusUIForm(UIForm form)
-        {
-            Info info = Find(form);
-            infos.Remove(info);
-            infos.AddFirst(info);
-        }
-
         internal void Refresh()
         {
-            bool pauseBelow = pause, cover = false;
+            bool pauseBelow = false, cover = false;
             int d = infos.Count;
             foreach (Info info in infos.ToArray())
             {
@@ -121,9 +105,7 @@ namespace UnityGameFramework.Runtime
             instanceRoot.localScale = Vector3.one;
         }
 
-        public int UIGroupCount => groups.Count;
         public bool HasUIGroup(string uiGroupName) => groups.Any(g => g.Name == uiGroupName);
-        public IUIGroup GetUIGroup(string uiGroupName) => groups.FirstOrDefault(g => g.Name == uiGroupName);
         public IUIGroup[] GetAllUIGroups() => groups.ToArray();
 
         public bool AddUIGroup(string uiGroupName, int depth = 0)
@@ -140,9 +122,7 @@ namespace UnityGameFramework.Runtime
         }
 
         public int OpenUIForm(string uiFormAssetName, string uiGroupName) => OpenUIForm(uiFormAssetName, uiGroupName, 0, false, null);
-        public int OpenUIForm(string uiFormAssetName, string uiGroupName, object userData) => OpenUIForm(uiFormAssetName, uiGroupName, 0, false, userData);
         public int OpenUIForm(string uiFormAssetName, string uiGroupName, bool pauseCoveredUIForm, object userData = null) => OpenUIForm(uiFormAssetName, uiGroupName, 0, pauseCoveredUIForm, userData);
-        public int OpenUIForm(string uiFormAssetName, string uiGroupName, int priority, object userData = null) => OpenUIForm(uiFormAssetName, uiGroupName, priority, false, userData);
 
         // A free instance of the asset is reused at once (no OnInit); a new one is loaded and opened on the next frame.
         public int OpenUIForm(string uiFormAssetName, string uiGroupName, int priority, bool pauseCoveredUIForm, object userData)
@@ -173,39 +153,18 @@ namespace UnityGameFramework.Runtime
             group.Refresh();
         }
 
-        public bool IsLoadingUIForm(int serialId) => loading.Any(l => l.SerialId == serialId);
         public bool IsLoadingUIForm(string uiFormAssetName) => loading.Any(l => l.AssetName == uiFormAssetName);
-        public bool HasUIForm(int serialId) => groups.Any(g => g.HasUIForm(serialId));
         public bool HasUIForm(string uiFormAssetName) => groups.Any(g => g.HasUIForm(uiFormAssetName));
-        public UIForm GetUIForm(int serialId) => groups.Select(g => (UIForm)g.GetUIForm(serialId)).FirstOrDefault(f => f != null);
-        public UIForm GetUIForm(string uiFormAssetName) => groups.Select(g => (UIForm)g.GetUIForm(uiFormAssetName)).FirstOrDefault(f => f != null);
-        public UIForm[] GetUIForms(string uiFormAssetName) => groups.SelectMany(g => g.GetUIForms(uiFormAssetName)).Cast<UIForm>().ToArray();
         public UIForm[] GetAllLoadedUIForms() => groups.SelectMany(g => g.GetAllUIForms()).Cast<UIForm>().ToArray();
-        public bool IsValidUIForm(UIForm uiForm) => uiForm != null && HasUIForm(uiForm.SerialId);
 
-        public void CloseUIForm(int serialId, object userData = null)
-        {
-            if (loading.RemoveAll(l => l.SerialId == serialId) > 0) return;
-            CloseUIForm(GetUIForm(serialId) ?? throw new GameFrameworkException($"Can not find UI form '{serialId}'."), userData);
-        }
-
-        public void CloseUIForm(UIForm uiForm, object userData = null)
+        public void CloseUIForm(UIForm uiForm)
         {
             if (uiForm == null) throw new GameFrameworkException("UI form is invalid.");
             UIGroup group = (UIGroup)uiForm.UIGroup ?? throw new GameFrameworkException("UI group is invalid.");
             group.RemoveUIForm(uiForm);
-            uiForm.OnClose(userData);
+            uiForm.OnClose(null);
             group.Refresh();
             freeInstances.Add(uiForm);
-        }
-
-        public void RefocusUIForm(UIForm uiForm, object userData = null)
-        {
-            if (uiForm == null) throw new GameFrameworkException("UI form is invalid.");
-            UIGroup group = (UIGroup)uiForm.UIGroup ?? throw new GameFrameworkException("UI group is invalid.");
-            group.RefocusUIForm(uiForm);
-            group.Refresh();
-            uiForm.OnRefocus(userData);
         }
 
         internal void LoadPending()
@@ -228,9 +187,7 @@ namespace UnityGameFramework.Runtime
     {
         public int SerialId { get; private set; }
         public string UIFormAssetName { get; private set; }
-        public object Handle => gameObject;
         public IUIGroup UIGroup { get; private set; }
-        public int DepthInUIGroup { get; private set; }
         public bool PauseCoveredUIForm { get; private set; }
         public UIFormLogic Logic { get; private set; }
 
@@ -247,7 +204,6 @@ namespace UnityGameFramework.Runtime
             SerialId = serialId;
             UIFormAssetName = uiFormAssetName;
             UIGroup = uiGroup;
-            DepthInUIGroup = 0;
             PauseCoveredUIForm = pauseCoveredUIForm;
             if (!isNewInstance) return;
             Logic = GetComponents<UIFormLogic>().FirstOrDefault();
@@ -262,11 +218,9 @@ namespace UnityGameFramework.Runtime
         internal void OnResume() => Call("OnResume", l => l.OnResume());
         internal void OnCover() => Call("OnCover", l => l.OnCover());
         internal void OnReveal() => Call("OnReveal", l => l.OnReveal());
-        internal void OnRefocus(object userData) => Call("OnRefocus", l => l.OnRefocus(userData));
         internal void OnUpdate(float elapseSeconds, float realElapseSeconds) => Call("OnUpdate", l => l.OnUpdate(elapseSeconds, realElapseSeconds));
         internal void OnDepthChanged(int uiGroupDepth, int depthInUIGroup)
         {
-            DepthInUIGroup = depthInUIGroup;
             Call("OnDepthChanged", l => l.OnDepthChanged(uiGroupDepth, depthInUIGroup));
         }
     }
@@ -278,9 +232,7 @@ namespace UnityGameFramework.Runtime
         private int originalLayer;
 
         public UIForm UIForm { get; internal set; }
-        public string Name { get => gameObject.name; set => gameObject.name = value; }
-        public bool Available => available;
-        public Transform CachedTransform => cachedTransform;
+        public string Name => gameObject.name;
 
         public bool Visible
         {

@@ -14,20 +14,13 @@ namespace Vuforia
 
     public class TrackableBehaviour : MonoBehaviour
     {
-        public enum Status { NO_POSE, LIMITED, DETECTED, TRACKED, EXTENDED_TRACKED }
+        public enum Status { NO_POSE, TRACKED = 3 }
 
         readonly List<ITrackableEventHandler> handlers = new List<ITrackableEventHandler>();
         internal string mTrackableName = string.Empty;
 
         public string TrackableName { get { return mTrackableName; } }
         public Status CurrentStatus { get; private set; }
-
-        public void RegisterTrackableEventHandler(ITrackableEventHandler handler)
-        {
-            if (!handlers.Contains(handler)) handlers.Add(handler);
-        }
-
-        public bool UnregisterTrackableEventHandler(ITrackableEventHandler handler) { return handlers.Remove(handler); }
 
         // Tracked: the renderers under the target are shown (the engine then sends OnBecameVisible); lost: hidden.
         internal void SetTracked(bool tracked)
@@ -44,7 +37,7 @@ namespace Vuforia
 
     public static class VuforiaUnity
     {
-        public enum StorageType { STORAGE_APP, STORAGE_APPRESOURCE, STORAGE_ABSOLUTE }
+        public enum StorageType { STORAGE_APPRESOURCE = 1, STORAGE_ABSOLUTE }
     }
 
     public class DataSet
@@ -53,8 +46,6 @@ namespace Vuforia
         internal readonly List<TrackableBehaviour> Behaviours = new List<TrackableBehaviour>();
         internal readonly List<TrackableBehaviour> Created = new List<TrackableBehaviour>();
         internal bool Active, Destroyed;
-
-        public string Path { get; private set; }
 
         // Reads the data set's .xml (<ImageTarget name="..."/> elements); false when it is missing or unreadable, or the set was destroyed.
         public bool Load(string path, VuforiaUnity.StorageType storageType)
@@ -74,16 +65,14 @@ namespace Vuforia
             catch (XmlException) { return false; }
             Targets.Clear();
             Targets.AddRange(names);
-            Path = file;
             return true;
         }
     }
 
     public abstract class Tracker
     {
-        public bool IsActive { get; private set; }
-        public virtual bool Start() { IsActive = true; return true; }
-        public virtual void Stop() { IsActive = false; }
+        public virtual bool Start() { return true; }
+        public virtual void Stop() { }
     }
 
     public class ObjectTracker : Tracker

@@ -9,7 +9,6 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         private bool m_Interactable = true;
-        public bool interactable { get => m_Interactable; set => m_Interactable = value; }
         public virtual bool IsInteractable() { return m_Interactable; }
         // A press selects the control, as the input module does before the click.
         internal bool Press()
@@ -69,7 +68,7 @@ namespace UnityEngine.UI
     public class ToggleGroup : UIBehaviour
     {
         internal readonly List<Toggle> toggles = new List<Toggle>();
-        public bool allowSwitchOff { get; set; }
+        public bool allowSwitchOff { get; }
 
         internal void NotifyToggleOn(Toggle on, bool sendCallback)
         {
@@ -120,9 +119,9 @@ namespace UnityEngine.UI
         public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged { get; } = new SliderEvent();
         private float m_Value;
-        public float minValue { get; set; } = 0f;
+        public float minValue { get; } = 0f;
         public float maxValue { get; set; } = 1f;
-        public bool wholeNumbers { get; set; }
+        public bool wholeNumbers { get; }
 
         public float value
         {

@@ -20,13 +20,6 @@ namespace UnityEngine.UI
         public virtual Color color { get => m_Color; set => m_Color = value; }
 
         // Builds the mesh the graphic would draw and lets the mesh effects on the object modify it.
-        internal VertexHelper BuildMesh()
-        {
-            var vh = new VertexHelper();
-            OnPopulateMesh(vh);
-            foreach (var effect in GetComponents<BaseMeshEffect>()) effect.ModifyMesh(vh);
-            return vh;
-        }
         internal virtual void OnPopulateMesh(VertexHelper vh) { }
     }
 
@@ -41,7 +34,7 @@ namespace UnityEngine.UI
 
         public TextGenerationSettings GetGenerationSettings(Vector2 extents)
         {
-            return new TextGenerationSettings { fontSize = m_FontSize, color = color, generationExtents = extents, lineSpacing = 1 };
+            return new TextGenerationSettings { fontSize = m_FontSize, generationExtents = extents, lineSpacing = 1 };
         }
 
         // Sizes and glyphs use the TextGenerator's fixed metrics; lines wrap at the rect's width.
@@ -129,8 +122,8 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform))]
     public class GridLayoutGroup : UIBehaviour
     {
-        public Vector2 cellSize { get; set; } = new Vector2(100, 100);
-        public Vector2 spacing { get; set; } = Vector2.zero;
+        public Vector2 cellSize { get; } = new Vector2(100, 100);
+        public Vector2 spacing { get; } = Vector2.zero;
     }
 
     [RequireComponent(typeof(RectTransform))]
@@ -140,8 +133,8 @@ namespace UnityEngine.UI
 
     public class CanvasScaler : UIBehaviour
     {
-        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-        public enum ScreenMatchMode { MatchWidthOrHeight, Expand, Shrink }
+        public enum ScaleMode { ScaleWithScreenSize = 1 }
+        public enum ScreenMatchMode { MatchWidthOrHeight }
         public ScaleMode uiScaleMode { get; set; }
         public Vector2 referenceResolution { get; set; } = new Vector2(800, 600);
         public ScreenMatchMode screenMatchMode { get; set; }

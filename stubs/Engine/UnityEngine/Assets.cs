@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.AssetBundle/AssetBundleManifest and UnityEngine.SceneManagement (no bundle or scene files:
-// a bundle file that exists opens, its assets are placeholders named after the asset; a scene load clears the scene).
+// Stand-in for UnityEngine.AssetBundle/AssetBundleManifest and the UnityEngine.SceneManagement namespace (no bundle files:
+// a bundle file that exists opens, its assets are placeholders named after the asset).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -35,22 +35,4 @@ namespace UnityEngine
     }
 }
 
-namespace UnityEngine.SceneManagement
-{
-    public struct Scene
-    {
-        public string name { get; internal set; }
-        public GameObject[] GetRootGameObjects() => EngineLoop.Roots.ToArray();
-    }
-    public static class SceneManager
-    {
-        static Scene active = new Scene { name = "Main" };
-        public static Scene GetActiveScene() => active;
-        // No scene files: loading destroys every root not kept by DontDestroyOnLoad; the new scene starts empty.
-        public static void LoadScene(string name)
-        {
-            foreach (var g in EngineLoop.Roots) if (!g.keep) Object.Destroy(g);
-            active = new Scene { name = name };
-        }
-    }
-}
+namespace UnityEngine.SceneManagement { internal static class Imported { } }

@@ -14,19 +14,17 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } public AddComponentMenu(string menuName, int order) { } }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
         public Type m_Type0, m_Type1, m_Type2;
         public RequireComponent(Type t) { m_Type0 = t; }
-        public RequireComponent(Type t, Type t2) { m_Type0 = t; m_Type1 = t2; }
-        public RequireComponent(Type t, Type t2, Type t3) { m_Type0 = t; m_Type1 = t2; m_Type2 = t3; }
     }
 
     public class UnityException : Exception { public UnityException() { } public UnityException(string message) : base(message) { } }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning = 2, Log, Exception }
 
     public static class Debug
     {
@@ -41,20 +39,17 @@ namespace UnityEngine
             if (!Quiet) Console.WriteLine(type == LogType.Log ? s : "[" + type + "] " + s);
         }
         public static void Log(object message) => Write(LogType.Log, message);
-        public static void Log(object message, Object context) => Write(LogType.Log, message);
         public static void LogWarning(object message) => Write(LogType.Warning, message);
-        public static void LogWarning(object message, Object context) => Write(LogType.Warning, message);
         public static void LogError(object message) => Write(LogType.Error, message);
-        public static void LogError(object message, Object context) => Write(LogType.Error, message);
         public static void LogException(Exception e) { Exceptions.Add(e); Write(LogType.Exception, e); }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }
+    public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
-        static string data, persistent, streaming;
+        static string data, persistent;
         public static string dataPath { get => data ??= FindDataPath(); internal set => data = value; }
         public static string persistentDataPath
         {
@@ -69,10 +64,10 @@ namespace UnityEngine
             }
             internal set { persistent = value; if (value != null) Directory.CreateDirectory(value); PlayerPrefs.Reload(); }
         }
-        public static string streamingAssetsPath { get => streaming ?? Path.Combine(dataPath, "StreamingAssets"); internal set => streaming = value; }
+        public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
         public static RuntimePlatform platform { get; internal set; } = RuntimePlatform.Android;
         public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
-        public static NetworkReachability internetReachability { get; internal set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+        public static NetworkReachability internetReachability { get; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         // Host hooks: Quit sends OnApplicationQuit and raises QuitRequested; OpenURL records the address.
         internal static bool QuitRequested;
         internal static readonly List<string> OpenedUrls = new List<string>();
@@ -92,8 +87,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; internal set; } = 1080;
-        public static int height { get; internal set; } = 1920;
+        public static int width { get; } = 1080;
+        public static int height { get; } = 1920;
         public static int sleepTimeout { get; set; } = -2;
     }
 
@@ -186,7 +181,6 @@ namespace UnityEngine
         readonly byte[] data;
         internal TextAsset(byte[] bytes, string name = "") { data = bytes; this.name = name; }
         public string text => System.Text.Encoding.UTF8.GetString(data);
-        public byte[] bytes => data;
         public override string ToString() => text;
     }
 
@@ -200,7 +194,7 @@ namespace UnityEngine
     }
 
     // AndroidJavaClass: the host registers a handler per Java class name, called with (method name, args) -> result.
-    public class AndroidJavaClass : IDisposable
+    public class AndroidJavaClass
     {
         internal static readonly Dictionary<string, Func<string, object[], object>> Handlers = new Dictionary<string, Func<string, object[], object>>();
         internal static void Register(string className, Func<string, object[], object> handler) => Handlers[className] = handler;
@@ -208,11 +202,5 @@ namespace UnityEngine
         public AndroidJavaClass(string className) { this.className = className; }
         object Do(string method, object[] args) => Handlers.TryGetValue(className, out var h) ? h(method, args) : null;
         public void CallStatic(string method, params object[] args) => Do(method, args);
-        public T CallStatic<T>(string method, params object[] args)
-        {
-            var r = Do(method, args);
-            return r is T t ? t : r == null ? default : (T)Convert.ChangeType(r, typeof(T), CultureInfo.InvariantCulture);
-        }
-        public void Dispose() { }
     }
 }

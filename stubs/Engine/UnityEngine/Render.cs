@@ -31,7 +31,7 @@ namespace UnityEngine
         }
         internal override void OnActiveChanged(bool nowActive) { if (!nowActive && isVisible) Visible(false); }
         Material mat;
-        public Material material { get => mat ??= new Material(); set => mat = value; }
+        public Material material => mat ??= new Material();
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
     }
@@ -42,8 +42,8 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float fieldOfView { get; set; } = 60f;
-        public RenderTexture targetTexture { get; set; }
+        public float fieldOfView { get; } = 60f;
+        public RenderTexture targetTexture { get; }
         public int pixelWidth => targetTexture != null ? targetTexture.width : Screen.width;
         public int pixelHeight => targetTexture != null ? targetTexture.height : Screen.height;
         float Focal => pixelHeight / 2f / MathF.Tan(fieldOfView * Mathf.Deg2Rad / 2);
@@ -63,8 +63,8 @@ namespace UnityEngine
     // Physics: nothing is simulated, so a raycast hits nothing.
     public struct RaycastHit
     {
-        public Vector3 point { get; set; }
-        public Collider collider { get; set; }
+        public Vector3 point { get; }
+        public Collider collider { get; }
         public Transform transform => collider?.transform;
     }
     public static class Physics
@@ -78,7 +78,6 @@ namespace UnityEngine
     {
         readonly Dictionary<string, int> ints = new Dictionary<string, int>();
         public void SetInteger(string name, int value) => ints[name] = value;
-        public int GetInteger(string name) => ints.TryGetValue(name, out var v) ? v : 0;
     }
 
     public class AudioClip : Object { public float length { get; internal set; } }
@@ -87,7 +86,7 @@ namespace UnityEngine
     {
         float endAt = -1;
         public AudioClip clip { get; set; }
-        public bool loop { get; set; }
+        public bool loop { get; }
         public bool isPlaying => endAt >= 0 && (loop || Time.time < endAt);
         public void Play() => endAt = Time.time + (clip != null ? clip.length : 0);
         public void Stop() => endAt = -1;
@@ -98,8 +97,8 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
+        public virtual int width { get; }
+        public virtual int height { get; }
     }
 
     // Texture2D: a real pixel array (blank = transparent black); PNG encode/decode of plain 8-bit images.
@@ -109,8 +108,8 @@ namespace UnityEngine
         int w, h;
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
         public Texture2D(int width, int height, TextureFormat format, bool mipChain) { SetAll(Math.Max(0, width), Math.Max(0, height), null); }
-        public override int width { get => w; set { } }
-        public override int height { get => h; set { } }
+        public override int width => w;
+        public override int height => h;
         public Color GetPixel(int x, int y) => pixels[Math.Clamp(y, 0, h - 1) * w + Math.Clamp(x, 0, w - 1)];
         public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < w && y < h) pixels[y * w + x] = c; }
         public Color[] GetPixels() => (Color[])pixels.Clone();
@@ -136,10 +135,10 @@ namespace UnityEngine
     static class Png
     {
         static readonly byte[] Sig = { 137, 80, 78, 71, 13, 10, 26, 10 };
-        static uint Crc(byte[] d, int o, int n)
+        static uint Crc(byte[] d)
         {
             uint c = 0xffffffff;
-            for (int i = o; i < o + n; i++) { c ^= d[i]; for (int k = 0; k < 8; k++) c = (c & 1) != 0 ? 0xedb88320 ^ (c >> 1) : c >> 1; }
+            foreach (byte x in d) { c ^= x; for (int k = 0; k < 8; k++) c = (c & 1) != 0 ? 0xedb88320 ^ (c >> 1) : c >> 1; }
             return ~c;
         }
         static void Chunk(Stream s, string type, byte[] data)
@@ -147,7 +146,7 @@ namespace UnityEngine
             var b = new byte[data.Length + 4];
             for (int i = 0; i < 4; i++) b[i] = (byte)type[i];
             data.CopyTo(b, 4);
-            Be(s, (uint)data.Length); s.Write(b, 0, b.Length); Be(s, Crc(b, 0, b.Length));
+            Be(s, (uint)data.Length); s.Write(b, 0, b.Length); Be(s, Crc(b));
         }
         static void Be(Stream s, uint v) { s.WriteByte((byte)(v >> 24)); s.WriteByte((byte)(v >> 16)); s.WriteByte((byte)(v >> 8)); s.WriteByte((byte)v); }
         static uint Be(byte[] d, int o) => (uint)(d[o] << 24 | d[o + 1] << 16 | d[o + 2] << 8 | d[o + 3]);
@@ -223,16 +222,14 @@ namespace UnityEngine
 
     public class RenderTexture : Texture
     {
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
     }
 
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
-            new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), name = texture != null ? texture.name : "" };
+            new Sprite { texture = texture, rect = rect, name = texture != null ? texture.name : "" };
     }
 
     public class Material : Object
@@ -240,7 +237,7 @@ namespace UnityEngine
         public Texture mainTexture { get; set; }
     }
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera }
     public class Canvas : Behaviour
     {
         public RenderMode renderMode { get; set; }
@@ -254,7 +251,6 @@ namespace UnityEngine
 
     public struct TextGenerationSettings
     {
-        public Color color;
         public int fontSize;
         public float lineSpacing;
         public Vector2 generationExtents;
