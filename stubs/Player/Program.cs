@@ -61,7 +61,7 @@ public static class Program
                 foreach (var h in go.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>()) h.OnPointerClick(null);
                 return "";
             case "call": return Call(words[1], words.Skip(2).ToArray());
-            case "tap": Find(words[1]).SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver); return "";
+            case "tap": Find(words[1]).SendMessage("OnMouseDown", null); return "";
             case "key": Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); return "";
             case "wait": Wait(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture)); return "";
             case "see": return Vuforia.VuforiaHost.See(words[1]) ? "" : "no such target: " + words[1] + "\n";

@@ -13,7 +13,7 @@ namespace TeltaTix.Tests
             Assert.NotNull(Form<LoginForm>());
             Assert.Contains("LoginForm/PhoneInputField [input]", Screen());
             Assert.Contains(GameEntry.GameData.cityInfos, c => c.cityName == "南京市");
-            Assert.Contains(Scene.Server.Requests, r => r.MsgName == "cityInfo/all");
+            Assert.NotEmpty(Scene.Server.RequestsNamed("cityInfo/all"));
         }
 
         [Fact]

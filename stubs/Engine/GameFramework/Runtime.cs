@@ -78,6 +78,8 @@ namespace UnityGameFramework.Runtime
         private readonly Dictionary<int, List<EventHandler<GameEventArgs>>> handlers = new Dictionary<int, List<EventHandler<GameEventArgs>>>();
         private readonly Queue<(object sender, GameEventArgs e)> events = new Queue<(object, GameEventArgs)>();
 
+        public bool Check(int id, EventHandler<GameEventArgs> handler) => handlers.TryGetValue(id, out var list) && list.Contains(handler);
+
         public void Subscribe(int id, EventHandler<GameEventArgs> handler)
         {
             if (handler == null) throw new GameFrameworkException("Event handler is invalid.");
