@@ -123,6 +123,10 @@ public sealed class GameScene
         // GuideForm's photo prefab; the AR sign item's owner, which the code sets (empty in the prefab).
         Placeholder.Parts["GuideForm.photoForm"] = "PhotoForm:PhotoForm";
         Placeholder.Parts["UIAimPlaceInfoSignT1.mapSCommon"] = "-";
+        Placeholder.Parts["mapSignCommon.uiImageItem"] = Placeholder.Parts["mapSignCommon.goNextMapSign"] = "-"; // the aim-place sign's panel and next sign: set by the code
+        // The AR video prefab: its box (MediaPlayerBoxManager, tapped to pause/play) drives the video player at its child 0.
+        Placeholder.Parts["RoomMeidaPlayer"] = "MediaPlayerBoxManager";
+        Placeholder.Parts["MediaPlayerBoxManager.mediaPalyerCtrl"] = "video@0";
         scene.Step(0.2f);
         return scene;
     }

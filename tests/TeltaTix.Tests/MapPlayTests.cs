@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using TeltaTix;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace TeltaTix.Tests
@@ -18,6 +19,42 @@ namespace TeltaTix.Tests
             Form<MainForm>().EnterMarket(GameEntry.GameData.cityMarketMaps.First(m => m.id == venue));
             Assert.True(Scene.StepUntil(() => Form<MapPlayForm>() != null));
             return Form<MapPlayForm>();
+        }
+
+        // Venue 17 with its models downloaded the way MainForm's bundle download does it.
+        void EnterMuseumWithModels()
+        {
+            EnterMapPlay();
+            new DownLoadAssetBundle().DownLoadMainFileList(new List<string> { "market17" });
+            Assert.True(Scene.StepUntil(() => Form<MessageForm>() != null)); // "Download finished."
+        }
+
+        // A caller of the android AR world (the game has none) reports that the camera found the image LOC; the
+        // sign of the aim place marked LOC then loads its panel, and comes into the camera's view (its renderer shows).
+        T Sign<T>(string loc, string head = "H") where T : UIImageItemBase
+        {
+            Assert.Equal("", Program.Run($"call AugmentedRealityComponent.StartAugmentedRealityWorldAndroid {head}{loc} 17 {loc}"));
+            mapSignCommon sign = null;
+            Assert.True(Scene.StepUntil(() => (sign = GameEntityCompment.Instances.tempSignParent.GetComponentsInChildren<mapSignCommon>()
+                .FirstOrDefault(m => m.marketMapBox.vuforiaImageInfoAreaMarking == loc))?.uiImageItem != null));
+            var seen = sign.gameObject.AddComponent<MeshRenderer>();
+            seen.enabled = false;
+            seen.enabled = true;
+            Scene.Step(0.1f);
+            return (T)sign.uiImageItem;
+        }
+
+        // A one-second WAV (8 kHz, 8-bit mono) served by the server stand-in as voice/NAME.wav.
+        string Wav(string name)
+        {
+            string dir = Path.Combine(Scene.Server.DataDir, "files", "voice");
+            Directory.CreateDirectory(dir);
+            using (var w = new BinaryWriter(File.Create(Path.Combine(dir, name + ".wav"))))
+            {
+                w.Write("RIFF".ToCharArray()); w.Write(36 + 8000); w.Write("WAVEfmt ".ToCharArray()); w.Write(16); w.Write((short)1); w.Write((short)1);
+                w.Write(8000); w.Write(8000); w.Write((short)1); w.Write((short)8); w.Write("data".ToCharArray()); w.Write(8000); w.Write(new byte[8000]);
+            }
+            return Scene.ServerUrl + "voice/" + name + ".wav";
         }
 
         [Fact]
@@ -154,15 +191,7 @@ namespace TeltaTix.Tests
         [Fact]
         public void VoicePlaysForTheClipsLengthThenTellsItsEnd()
         {
-            // A one-second WAV (8 kHz, 8-bit mono) served by the server stand-in.
-            string dir = Path.Combine(Scene.Server.DataDir, "files", "voice");
-            Directory.CreateDirectory(dir);
-            using (var w = new BinaryWriter(File.Create(Path.Combine(dir, "tone.wav"))))
-            {
-                w.Write("RIFF".ToCharArray()); w.Write(36 + 8000); w.Write("WAVEfmt ".ToCharArray()); w.Write(16); w.Write((short)1); w.Write((short)1);
-                w.Write(8000); w.Write(8000); w.Write((short)1); w.Write((short)8); w.Write("data".ToCharArray()); w.Write(8000); w.Write(new byte[8000]);
-            }
-            string url = Scene.ServerUrl + "voice/tone.wav";
+            string url = Wav("tone");
             var ends = new List<string>();
             GameEntry.Event.Subscribe(SoundPlayerEndEventArgs.EventId, (s, e) => ends.Add(((SoundPlayerEndEventArgs)e)._voicename));
             AudioSourcePlayVoiceManager voice = GameEntry.AudioSourcePlayVoiceManager;
@@ -184,5 +213,58 @@ namespace TeltaTix.Tests
             Scene.Step(0.1f);
             Assert.Equal(new[] { url, url }, ends);
         }
+
+        [Fact]
+        public void ArContentPanelsShowTheirContentAndTheirNextStepsGuideOn()
+        {
+            EnterMuseumWithModels();
+            var origins = new List<string>();
+            var points = new List<(int, int)>();
+            GameEntry.Event.Subscribe(MissionOriginEventArgs.EventId, (s, e) => origins.Add(((MissionOriginEventArgs)e)._missionOriginType + ":" + ((MissionOriginEventArgs)e)._missionOriginName));
+            GameEntry.Event.Subscribe(GuideNextPointEventArgs.EventId, (s, e) => points.Add((((GuideNextPointEventArgs)e)._pointend.x, ((GuideNextPointEventArgs)e)._pointend.y)));
+            var board = Sign<UIImageItemT10>("T10");
+            Assert.True(board.gameObject.activeSelf);
+            Assert.Contains("[1773] (sign)", Screen());
+            Assert.Equal("Welcome board", board.txtTitle.text);
+            var guide = Sign<UIImageItemT1001>("T1001");
+            Assert.True(Scene.StepUntil(() => guide.txtTitle.text == "Hello")); // the guide model is in: its first words
+            guide.OnClickMulBtn();
+            Assert.Equal("The hall", guide.txtTitle.text);
+            guide.OnClickMulBtn(); // the last step sends the guide on to (2, 1)
+            Scene.Step(0.1f);
+            Assert.True(guide == null);
+            Assert.Equal("OK", Sign<UIImageItemT1002>("T1002").txtBtnAcount.text);
+            var tour = Sign<UIImageItemT1003>("T1003");
+            Assert.Equal("Three legs, two handles.", tour.txtDes.text);
+            Assert.Equal("ding(Clone)", GameEntityCompment.Instances.goRawModelParent.transform.GetChild(0).name);
+            tour.OnClickMulBtn();
+            Assert.True(Scene.StepUntil(() => Form<Tips10Form>() != null));
+            Assert.Equal("On to the gate", Form<Tips10Form>().txtNextMessage.text);
+            Form<Tips10Form>().OnClickBtnGo();
+            Assert.Equal("The gate in 1900.", Sign<UIImageItemT1004>("T1004").txtDes.text);
+            Assert.Equal("Closed on Mondays.", Sign<UIImageItemT1100>("T1100").contentText1.text);
+            var quiz = Sign<UIImageItemT1006>("T1006");
+            Assert.True(Scene.StepUntil(() => quiz.txtTitle.text == "Which is older?"));
+            GameObject first = quiz.goOptionParent.transform.GetChild(0).gameObject;
+            first.name = "option1"; // the prefab's options are option1..option4
+            quiz.OnClickOpetionClick(first);
+            Assert.True(first.transform.GetChild(3).gameObject.activeSelf); // right
+            Assert.True(Scene.StepUntil(() => Form<Tips10Form>() != null)); // after two seconds, the end of the quiz
+            Form<Tips10Form>().CloseButtonClick();
+            var dragon = Sign<UIImageItemT1009>("Dragon");
+            Assert.True(Scene.StepUntil(() => Form<ArInteractForm>() != null));
+            GameObject fly = GameEntityCompment.Instances.goRawModelParent.transform.Find("yilongfly(Clone)").gameObject;
+            Form<ArInteractForm>().OnClickCatch();
+            Assert.True(Scene.StepUntil(() => Form<ArInteractForm>() == null && !fly.activeSelf)); // caught: the sign moves to it
+            Assert.True(Vector3.Distance(fly.transform.position, GameEntityCompment.Instances.tempSignParent.GetComponentInChildren<mapSignCommon>().transform.position) < 0.2f);
+            dragon.OnClickMulBtn();
+            Assert.True(Scene.StepUntil(() => Form<Tips10Form>() != null && Form<Tips10Form>().txtNextMessage.text == "On to the Bronze Hall"));
+            Program.Run("call AugmentedRealityComponent.StartAugmentedRealityWorldAndroid HT2001 17 T2001");
+            Assert.True(Scene.StepUntil(() => Form<LocalShopForm>() != null)); // group 2001: the form its remark1 names
+            Assert.Equal(new[] { "2:1774", "2:1780", "4:1", "2:1788", "2:1771" }, origins.Where(o => !o.StartsWith("1:")));
+            Assert.Equal(new[] { (2, 1), (1, 1) }, points);
+            Assert.Empty(Debug.Exceptions);
+        }
     }
 }
+

@@ -15,7 +15,8 @@ namespace UnityEngine
         static readonly Dictionary<string, Type> behaviours = new Dictionary<string, Type>();
         static readonly Assembly engine = typeof(Object).Assembly;
         // Facts of the game's prefabs that no code states, given by the host: "OwnerType.field" -> "[path/]name[@index][:Component]"
-        // (the object's name and place in the prefab, or, with ":Component", the item prefab asset the field refers to; "-": none).
+        // (the object's name and place in the prefab, or, with ":Component", the item prefab asset the field refers to; "-": none);
+        // "asset name" -> "Component,...": the components a prefab asset carries besides the one named after it.
         public static readonly Dictionary<string, string> Parts = new Dictionary<string, string>();
 
         public static GameObject Create(string assetPath) => Create(assetPath, false);
@@ -27,6 +28,7 @@ namespace UnityEngine
             var g = new GameObject(name, true, asset) { placeholder = true };
             var t = Behaviour(name);
             if (t != null) g.AddComponent(t);
+            if (Parts.TryGetValue(name, out var more)) foreach (var c in more.Split(',')) g.AddComponent(Behaviour(c));
             return g;
         }
 
