@@ -127,6 +127,7 @@ public sealed class GameScene
         // The AR video prefab: its box (MediaPlayerBoxManager, tapped to pause/play) drives the video player at its child 0.
         Placeholder.Parts["RoomMeidaPlayer"] = "MediaPlayerBoxManager";
         Placeholder.Parts["MediaPlayerBoxManager.mediaPalyerCtrl"] = "video@0";
+        Placeholder.Parts["RoomMediaVoicePlayer.textVoiceLenth"] = "textVoiceLenth=00:00"; // the AR voice's length, until it is known
         scene.Step(0.2f);
         return scene;
     }

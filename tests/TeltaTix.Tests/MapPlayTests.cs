@@ -265,6 +265,95 @@ namespace TeltaTix.Tests
             Assert.Equal(new[] { (2, 1), (1, 1) }, points);
             Assert.Empty(Debug.Exceptions);
         }
+
+        [Fact]
+        public void PanelsWithoutANextStepJustCloseFilmBoxesStayOnReopeningAndASummonTakesAStone()
+        {
+            EnterMuseumWithModels();
+            var boxes = Sign<UIImageItemT1005>("T1005");
+            Assert.Equal("Cup", boxes.goBoxs.transform.GetChild(0).GetChild(1).GetComponent<Text>().text);
+            boxes.OnClickMulBtn(); // no next-guide record: it closes
+            Scene.Step(0.2f);
+            Assert.True(boxes == null);
+            Assert.Null(Form<Tips10Form>());
+            foreach (string head in new[] { "A", "B" }) // the same films on a second opening
+            {
+                var films = Sign<UIImageItemT1008>("T1008", head);
+                Assert.Equal(new[] { "Digging", "Casting" }, new[] { 0, 1 }.Select(i => films.goBoxs.transform.GetChild(i).GetChild(1).GetComponent<Text>().text));
+                GameObject second = films.goBoxs.transform.GetChild(1).gameObject;
+                second.name = "box2"; // the prefab's boxes are box1..box4
+                films.OnClickBox(second);
+                Assert.EndsWith("video/cast.mp4", films.goBoxDesPanel.transform.GetChild(1).GetComponent<MediaPlayerCtrl>().m_strFileName);
+                films.OnClickMulBtn();
+                Scene.Step(0.2f);
+            }
+            var bird = Sign<UIImageItemT1007>("T1007");
+            bird.OnClickMulBtn(); // summoning with no stone in the bag
+            Assert.True(Scene.StepUntil(() => Form<DialogForm>() != null));
+            Assert.Equal("You need a summon stone to summon this.", Form<DialogForm>().messageText.text);
+            Assert.Equal("Done", bird.txtBtnAcount.text);
+            Form<DialogForm>().OnConfirmButtonClick();
+            GameEntry.BagItemManager.AddBagItem(2, 1);
+            var horse = Sign<UIImageItemT1010>("T1010");
+            horse.OnClickMulBtn();
+            Assert.Equal("Done", horse.txtBtnAcount.text);
+            Assert.Equal("2|0", File.ReadAllText(Path.Combine(Application.persistentDataPath, "bag.txt")).Trim());
+            Scene.Step(0.2f);
+            Assert.Null(Form<DialogForm>());
+            Assert.Empty(Debug.Exceptions);
+        }
+
+        [Fact]
+        public void ArMediaAtAThingPlayVoiceVideoAndPictures()
+        {
+            string url = Wav("ding");
+            EnterMapPlay();
+            Assert.Equal("", Program.Run("call AugmentedRealityComponent.StartAugmentedRealityWorldAndroid HGate 17 Gate"));
+            AudioSourcePlayVoiceManager voices = GameEntry.AudioSourcePlayVoiceManager;
+            RoomMediaVoicePlayer voice = null;
+            Assert.True(Scene.StepUntil(() => (voice = Object.FindObjectOfType<RoomMediaVoicePlayer>()) != null));
+            Program.Run("tap Singletons/tempSignParent/tempMapThingCommon(Clone)"); // the thing's media show
+            Assert.True(Scene.StepUntil(() => voices.CheckPlay(url) == VoicePlayStatue.Playing && voice.textVoiceLenth.text == "00:01"));
+            Assert.True(voice.goNotPlay.activeSelf);
+            Program.Run("tap Singletons/tempSignParent/arbofangvoice(Clone)");
+            Assert.Equal(VoicePlayStatue.Pause, voices.CheckPlay(url));
+            Assert.False(voice.goNotPlay.activeSelf);
+            Program.Run("tap Singletons/tempSignParent/arbofangvoice(Clone)");
+            Assert.True(Scene.StepUntil(() => voices.CheckPlay(url) == VoicePlayStatue.Playing)); // from the start again
+            Assert.True(Scene.StepUntil(() => voices.CheckPlay(url) == VoicePlayStatue.Pause)); // the clip ends
+            Assert.False(voice.goNotPlay.activeSelf);
+            MediaPlayerBoxManager box = Object.FindObjectOfType<MediaPlayerBoxManager>();
+            Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING, box.mediaPalyerCtrl.GetCurrentState());
+            Assert.EndsWith("video/ding.mp4", box.mediaPalyerCtrl.m_strFileName);
+            Program.Run("tap Singletons/tempSignParent/RoomMeidaPlayer(Clone)");
+            Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PAUSED, box.mediaPalyerCtrl.GetCurrentState());
+            Assert.True(box.goPlayCube.activeSelf);
+            Program.Run("tap Singletons/tempSignParent/RoomMeidaPlayer(Clone)");
+            Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING, box.mediaPalyerCtrl.GetCurrentState());
+            RoomMediaPicturePlayer pictures = Object.FindObjectOfType<RoomMediaPicturePlayer>();
+            Assert.Equal(2f, pictures.transform.localScale.x, 2); // popped in and settled
+            Program.Run("call RoomMediaPicturePlayer.SetImageLeft");
+            Assert.Equal(1, pictures.index);
+            Program.Run("call RoomMediaPicturePlayer.SetImageRight");
+            Assert.Equal(0, pictures.index);
+            Assert.Empty(Debug.Exceptions);
+        }
+
+        [Fact]
+        public void SpriteEffectsPlayTheirFramesOnceOrOver()
+        {
+            var once = new GameObject("once", typeof(Image), typeof(SpriteEffectPlay)).GetComponent<SpriteEffectPlay>();
+            once.lastIndex = 2;
+            once.type = SpriteEffectPlayType.Once;
+            var loop = new GameObject("loop", typeof(Image), typeof(SpriteMultipleEffectPlay)).GetComponent<SpriteMultipleEffectPlay>();
+            loop.lastIndex = 4;
+            Scene.Step(0.5f);
+            Assert.False(once.gameObject.activeSelf); // after its last frame, with nobody listening for the end
+            Sprite shown = loop.GetComponent<Image>().sprite;
+            Scene.Step(0.1f);
+            Assert.NotSame(shown, loop.GetComponent<Image>().sprite);
+            Assert.Empty(Debug.Exceptions);
+        }
     }
 }
 

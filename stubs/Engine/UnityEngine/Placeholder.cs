@@ -16,7 +16,7 @@ namespace UnityEngine
         static readonly Assembly engine = typeof(Object).Assembly;
         // Facts of the game's prefabs that no code states, given by the host: "OwnerType.field" -> "[path/]name[@index][:Component]"
         // (the object's name and place in the prefab, or, with ":Component", the item prefab asset the field refers to; "-": none);
-        // "asset name" -> "Component,...": the components a prefab asset carries besides the one named after it.
+        // "asset name" -> "Component,...": the components a prefab asset carries besides the one named after it; "...=text": a TextMesh's text.
         public static readonly Dictionary<string, string> Parts = new Dictionary<string, string>();
 
         public static GameObject Create(string assetPath) => Create(assetPath, false);
@@ -95,6 +95,8 @@ namespace UnityEngine
         static Object Part(string spec, FieldInfo f, GameObject owner)
         {
             if (spec == "-") return null; // "-": the field is empty in the prefab
+            int eq = spec.IndexOf('=');
+            if (eq >= 0) { var tm = (TextMesh)Part(spec.Substring(0, eq), f, owner); tm.text = spec.Substring(eq + 1); return tm; }
             string[] kind = spec.Split(':'), at = kind[0].Split('@');
             string name = at[0].Length > 0 ? at[0] : f.Name;
             if (kind.Length > 1)
