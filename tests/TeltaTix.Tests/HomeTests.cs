@@ -171,7 +171,8 @@ namespace TeltaTix.Tests
             enter.isOn = true;
             home.OnToggleValueChange(enter);
             Assert.True(Scene.StepUntil(() => Form<GuideForm>() != null));
-            Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "assetbundles_android", "market15")));
+            // the tab enters and downloads the venue's bundles side by side: the guide may open before they are down
+            Assert.True(Scene.StepUntil(() => File.Exists(Path.Combine(Application.persistentDataPath, "assetbundles_android", "market15"))));
         }
 
         [Fact]

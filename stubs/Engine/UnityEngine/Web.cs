@@ -23,6 +23,7 @@ namespace UnityEngine
         internal static Func<Uri, bool> AllowHost = u => u.IsLoopback;
         static readonly HttpClient Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         readonly Task<(byte[] bytes, string error)> task;
+        readonly int startFrame = Time.frameCount;
         Texture2D tex;
 
         public WWW(string url) : this(url, null) { }
@@ -55,7 +56,8 @@ namespace UnityEngine
         }
 
         public string url { get; }
-        public bool isDone => task.IsCompleted;
+        // As in Unity, a request is never done in the frame it was made, however fast the reply (else a caller's code after it runs late).
+        public bool isDone => task.IsCompleted && Time.frameCount > startFrame;
         public override bool keepWaiting => !isDone;
         public string error => isDone ? task.Result.error : null;
         public byte[] bytes => isDone ? task.Result.bytes : new byte[0];
