@@ -33,10 +33,10 @@ namespace TeltaTix.Tests
 
         MainForm Detail(MainForm home)
         {
-            int checks = Scene.Server.RequestsNamed("MarketBundle/assets/assetbundles_android/files.txt").Count;
+            bool checkedBundles = false; // the bundle check's answer, which MainForm shows
+            GameEntry.Event.Subscribe(MarketAssetBundleStatueEventArgs.EventId, (s, e) => checkedBundles = true);
             home.OnClickMarketItemButton(home.goMarketpGridParent.transform.Find("15").gameObject);
-            Assert.True(Scene.StepUntil(() => Scene.Server.RequestsNamed("MarketBundle/assets/assetbundles_android/files.txt").Count > checks));
-            Scene.Step(0.5f); // the bundle check's answer
+            Assert.True(Scene.StepUntil(() => checkedBundles));
             return home;
         }
 

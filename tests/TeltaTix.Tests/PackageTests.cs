@@ -165,7 +165,8 @@ namespace TeltaTix.Tests
             var shop = Form<GuidePackagesMainForm>();
             Assert.True(Scene.StepUntil(() => shop.packageHaveParent.childCount == 2));
             Assert.Equal("Museum Audio Tour", Item(shop.packageHaveParent, "103").transform.GetChild(2).GetComponent<Text>().text);
-            Assert.Null(shop.packageNotHaveParent.GetComponentsInChildren<Transform>(true).FirstOrDefault(t => t.name == "103"));
+            // the packages on sale come in their own reply
+            Assert.True(Scene.StepUntil(() => shop.packageNotHaveParent.GetComponentsInChildren<Transform>(true).All(t => t.name != "103")));
         }
 
         [Fact]
