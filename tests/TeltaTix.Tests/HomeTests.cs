@@ -33,10 +33,10 @@ namespace TeltaTix.Tests
 
         MainForm Detail(MainForm home)
         {
-            int checks = Scene.Server.RequestsNamed("MarketBundle/assets/assetbundles_android/files.txt").Count;
+            bool checkedBundles = false; // the bundle check's answer, which MainForm shows
+            GameEntry.Event.Subscribe(MarketAssetBundleStatueEventArgs.EventId, (s, e) => checkedBundles = true);
             home.OnClickMarketItemButton(home.goMarketpGridParent.transform.Find("15").gameObject);
-            Assert.True(Scene.StepUntil(() => Scene.Server.RequestsNamed("MarketBundle/assets/assetbundles_android/files.txt").Count > checks));
-            Scene.Step(0.5f); // the bundle check's answer
+            Assert.True(Scene.StepUntil(() => checkedBundles));
             return home;
         }
 
@@ -171,7 +171,8 @@ namespace TeltaTix.Tests
             enter.isOn = true;
             home.OnToggleValueChange(enter);
             Assert.True(Scene.StepUntil(() => Form<GuideForm>() != null));
-            Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "assetbundles_android", "market15")));
+            // the tab enters and downloads the venue's bundles side by side: the guide may open before they are down
+            Assert.True(Scene.StepUntil(() => File.Exists(Path.Combine(Application.persistentDataPath, "assetbundles_android", "market15"))));
         }
 
         [Fact]
