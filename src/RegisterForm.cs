@@ -309,9 +309,9 @@ public class RegisterForm : UGuiForm
 
     public bool IsLetterOrNumber(string input)
     {
-        string strRegex = "[a-zA-Z\\d]";
+        string strRegex = "^[a-zA-Z\\d]+$";
         Regex re = new Regex(strRegex);
-        return re.IsMatch(PasswordInput.text);
+        return re.IsMatch(input);
     }
     //返回登陆界面
     public void BackButtonClick()

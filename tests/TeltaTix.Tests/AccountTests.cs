@@ -125,6 +125,7 @@ namespace TeltaTix.Tests
                 Assert.Equal(L(key), Dialog());
             }
             Try("ab", "ab", "1234", "Register.PasswordLength");
+            Try("ab!@#", "ab!@#", "1234", "Register.PasswordError");
             Try("abc123", "abc124", "1234", "Register.PasswordEquals");
             Try("abc123", "abc123", "", "Register.CodeNil");
             reg.PhoneInput.text = "13900000002";
