@@ -44,7 +44,7 @@ namespace TeltaTix.Tests
         public void VenuesNearTheLocationAreListedNearestFirst()
         {
             MainForm home = Home();
-            Assert.Equal(new[] { "15" }, Listed());
+            Assert.Equal(new[] { "15", "17" }, Listed());
             Assert.Contains("MainForm/goMarketpGridParent/15/goShopItem(Clone)_1 \"Central Mall\"", Screen());
             Assert.True(Asked("landMark/pageByCity", "ownedCityId", "1"));
             Assert.True(Scene.StepUntil(() => Asked("images/logo15.png")));
