@@ -27,6 +27,15 @@ public sealed class GameScene
             "AimPlaceInfoPanel1.uIThingSignT=:UIThingSignT1", "AimPlaceInfoPanel2.uIThingSignT=:UIThingSignT1", "AimPlaceInfoPanel3.uIThingSignT=:UIThingSignT1",
             "AimPlaceInfoPanel4.uIThingSignT=:UIThingSignT1", "AimPlaceInfoListPanel1.uIThingSignT=:UIThingSignT1" })
             Placeholder.Parts[part.Split('=')[0]] = part.Split('=')[1];
+        // The AR world's sign prefabs carry, beside their script, the renderer by which the camera sees them; the type-8 image sign
+        // opens its tip; the race model (a type-6 aim place named "race") carries the race and its four runners.
+        foreach (var sign in new[] { "tempSign:SignShow", "tempSignImage:ImageShow", "tempMapSignCommon:mapSignCommon", "tempMapThingCommon:MapThingCommon", "tempMapAreaShowPointCommon:MapAreaShowPointCommon" })
+            Placeholder.Parts["GameEntityCompment." + sign.Split(':')[0]] = ":" + sign.Split(':')[1] + ",MeshRenderer";
+        foreach (var owner in new[] { "MapThingCommon", "MapAreaShowPointCommon", "MapAreaAimPlaceInfoCommon", "mapSignCommon" })
+            Placeholder.Parts[owner + ".mainCamera"] = "-"; // set in Start to the scene's camera
+        Placeholder.Parts["imagesign"] = "UiImageItem";
+        Placeholder.Parts["race"] = "CheckSignAndShowRacing,RacingLogic,MeshRenderer";
+        Placeholder.Parts["RacingLogic.goPlayers"] = "dino1,dino2,dino3,dino4";
         var scene = new GameScene();
         if (serverUrl == null)
         {
@@ -119,13 +128,18 @@ public sealed class GameScene
             "goMarketDetailsGridParent=goMarketDetailsPanel/childList/goMarketDetailsGridParent", "goMarketVufImageGridParent=goMarketDetailsPanel/scanImageList/goMarketVufImageGridParent",
             "goMarketPackageGridParent=goMarketDetailsPanel/packageList/goMarketPackageGridParent", "toggleMainPage=Toggle1", "toggleMyPayPage=Toggle3", "goAppStoreCheck=goAppStoreCheck!", "goMarketDetailsPanel=goMarketDetailsPanel!" })
             Placeholder.Parts["MainForm." + part.Split('=')[0]] = part.Split('=')[1];
+        Placeholder.Parts["MainForm/Toggle2"] = "Toggle"; // the bottom enter tab, between Toggle1 and Toggle3
         Placeholder.Parts["PlaceForm.item"] = ":CommonPlaceItem";
+        // MapPlayForm's prefab: the detail texts in their panel, the search hits in theirs; both panels start off.
+        foreach (var part in new[] { "goDetImagePanel=goDetImagePanel!", "txtMarketDetName=goDetImagePanel/txtMarketDetName", "txtMarketDetInfo=goDetImagePanel/txtMarketDetInfo",
+            "goSearchPanel=goSearchPanel!", "goSearchItemParent=goSearchPanel/goSearchItemParent" })
+            Placeholder.Parts["MapPlayForm." + part.Split('=')[0]] = part.Split('=')[1];
         // GuideForm's photo prefab; the AR sign item's owner, which the code sets (empty in the prefab).
         Placeholder.Parts["GuideForm.photoForm"] = "PhotoForm:PhotoForm";
         Placeholder.Parts["UIAimPlaceInfoSignT1.mapSCommon"] = "-";
         Placeholder.Parts["mapSignCommon.uiImageItem"] = Placeholder.Parts["mapSignCommon.goNextMapSign"] = "-"; // the aim-place sign's panel and next sign: set by the code
-        // The AR video prefab: its box (MediaPlayerBoxManager, tapped to pause/play) drives the video player at its child 0.
-        Placeholder.Parts["RoomMeidaPlayer"] = "MediaPlayerBoxManager";
+        // The AR video prefab: its box (MediaPlayerBoxManager, tapped to pause/play, shown by sight) drives the video player at its child 0.
+        Placeholder.Parts["RoomMeidaPlayer"] = "MediaPlayerBoxManager,CheckSignAndShow,MeshRenderer";
         Placeholder.Parts["MediaPlayerBoxManager.mediaPalyerCtrl"] = "video@0";
         Placeholder.Parts["RoomMediaVoicePlayer.textVoiceLenth"] = "textVoiceLenth=00:00"; // the AR voice's length, until it is known
         scene.Step(0.2f);

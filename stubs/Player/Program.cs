@@ -23,6 +23,8 @@ public static class Program
             else if (args[i] == "--script") script = args[++i];
             else if (args[i] == "--data") data = args[++i];
             else if (args[i] == "--platform") GameConfig.plantform = (PlantForm)Enum.Parse(typeof(PlantForm), args[++i]);
+            else if (args[i] == "--network") Application.internetReachability = args[++i] == "mobile" ? NetworkReachability.ReachableViaCarrierDataNetwork
+                : args[i] == "none" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
         }
         Console.OutputEncoding = Encoding.UTF8;
         Debug.Quiet = true;

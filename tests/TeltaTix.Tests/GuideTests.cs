@@ -157,15 +157,26 @@ namespace TeltaTix.Tests
         public void TheOtherButtonsOpenTheirFormsAndPanels()
         {
             GuideForm form = Localise();
+            Assert.True(Scene.StepUntil(() => Screen().Contains("[1580] (sign)")));
             Program.Run("click GuideForm/goBtnBackToVuf");
             Assert.False(form.goArWorld.activeSelf);
+            Assert.DoesNotContain("(sign)", Screen()); // the things' signs go with the AR world
+            Localise(); // the same image again
+            Program.Run("click GuideForm/goBtnBackToVuf");
             Vuforia.VuforiaHost.See(null);
             Localise("Fountain");
+            Application.internetReachability = NetworkReachability.ReachableViaCarrierDataNetwork;
+            Program.Run("click GuideForm/downLoadImageBtn"); // the venue's images on mobile data: asked first
+            Assert.True(Scene.StepUntil(() => Form<MyDialogForm>()?.messageText.text == GameEntry.Localization.GetString("GuideForm.4GTips")));
+            Form<MyDialogForm>().OnConfirmButtonClick();
             form.OnClickOpenLight();
             Assert.True(Vuforia.CameraDevice.Instance.FlashTorch);
             form.OnClickSaoShenMe();
             Assert.Equal(2, form.shibietuParent.transform.childCount);
             form.OnClickSaoShenMeCloseBtn();
+            Program.Run("click GuideForm/goBtnBackToVuf");
+            Localise("CinemaPoster_16"); // floor 2's image
+            Assert.Contains("GuideForm/txtMarketTitle \"Central Mall 2F\"", Screen());
             form.OnClickSchedule();
             Assert.True(Scene.StepUntil(() => Form<ScheduleForm>() != null));
             form.OnClickShopBtn();

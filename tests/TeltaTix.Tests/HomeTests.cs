@@ -167,9 +167,8 @@ namespace TeltaTix.Tests
             Assert.False(home.goMarketDetailsPanel.activeSelf);
             Form<DealForm>().Close();
             Assert.True(Scene.StepUntil(() => Form<MainForm>() != null));
-            Toggle enter = home.transform.Find("Toggle2").GetComponent<Toggle>();
-            enter.isOn = true;
-            home.OnToggleValueChange(enter);
+            Program.Run("click MainForm/Toggle2");
+            Program.Run("call MainForm.OnToggleValueChange MainForm/Toggle2"); // the prefab wires the tab to it
             Assert.True(Scene.StepUntil(() => Form<GuideForm>() != null));
             // the tab enters and downloads the venue's bundles side by side: the guide may open before they are down
             Assert.True(Scene.StepUntil(() => File.Exists(Path.Combine(Application.persistentDataPath, "assetbundles_android", "market15"))));

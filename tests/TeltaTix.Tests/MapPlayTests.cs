@@ -30,16 +30,13 @@ namespace TeltaTix.Tests
         }
 
         // A caller of the android AR world (the game has none) reports that the camera found the image LOC; the
-        // sign of the aim place marked LOC then loads its panel, and comes into the camera's view (its renderer shows).
+        // sign of the aim place marked LOC then loads its panel, and comes into the camera's view.
         T Sign<T>(string loc, string head = "H") where T : UIImageItemBase
         {
             Assert.Equal("", Program.Run($"call AugmentedRealityComponent.StartAugmentedRealityWorldAndroid {head}{loc} 17 {loc}"));
             mapSignCommon sign = null;
             Assert.True(Scene.StepUntil(() => (sign = GameEntityCompment.Instances.tempSignParent.GetComponentsInChildren<mapSignCommon>()
                 .FirstOrDefault(m => m.marketMapBox.vuforiaImageInfoAreaMarking == loc))?.uiImageItem != null));
-            var seen = sign.gameObject.AddComponent<MeshRenderer>();
-            seen.enabled = false;
-            seen.enabled = true;
             Scene.Step(0.1f);
             return (T)sign.uiImageItem;
         }
@@ -132,10 +129,13 @@ namespace TeltaTix.Tests
             Assert.True(Scene.StepUntil(() => Form<ScanningWhatForm>() != null && Form<ScanningWhatForm>().goImageParent.transform.childCount == 2));
             Form<ScanningWhatForm>().OnClickClose();
             Assert.True(Scene.StepUntil(() => Form<ScanningWhatForm>() == null));
-            f.goSearchPanel.SetActive(true);
+            f.OnClickDetImage(f.goDetGroup.transform.Find("showp1501").gameObject);
+            Program.Run("type MapPlayForm/goSearchInput Coffee");
+            Program.Run("call MapPlayForm.OnSearchValueChange");
+            Assert.Equal(2, Screen().Split('\n').Count(l => l.Contains("Coffee Corner"))); // the detail and the hit
             Program.Run("key Escape");
             Scene.Step(0.1f);
-            Assert.False(f.goSearchPanel.activeSelf);
+            Assert.DoesNotContain("Coffee Corner", Screen());
         }
 
         [Fact]

@@ -22,7 +22,7 @@ namespace Vuforia
         public string TrackableName { get { return mTrackableName; } }
         public Status CurrentStatus { get; private set; }
 
-        // Tracked: the renderers under the target are shown (the engine then sends OnBecameVisible); lost: hidden.
+        // Tracked: the renderers under the target are shown (OnBecameVisible follows while the camera faces them); lost: hidden.
         internal void SetTracked(bool tracked)
         {
             Status previous = CurrentStatus;
@@ -160,7 +160,8 @@ namespace Vuforia
 
         internal static TrackableBehaviour Find(string name, bool byObjectName)
         {
-            TrackableBehaviour[] all = UnityEngine.Object.FindObjectsOfType<TrackableBehaviour>();
+            // Targets whose destruction is queued (DestroyAllDataSets) are gone for the tracker already.
+            TrackableBehaviour[] all = Array.FindAll(UnityEngine.Object.FindObjectsOfType<TrackableBehaviour>(), t => !EngineLoop.pendingDestroys.Contains(t.gameObject));
             TrackableBehaviour found = Array.Find(all, t => t.TrackableName == name);
             return found != null || !byObjectName ? found : Array.Find(all, t => t.gameObject.name == name);
         }

@@ -67,13 +67,13 @@ namespace UnityEngine
         public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
         public static RuntimePlatform platform { get; internal set; } = RuntimePlatform.Android;
         public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
-        public static NetworkReachability internetReachability { get; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+        public static NetworkReachability internetReachability { get; internal set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         // Host hooks: Quit sends OnApplicationQuit and raises QuitRequested; OpenURL records the address.
         internal static bool QuitRequested;
         internal static readonly List<string> OpenedUrls = new List<string>();
         public static void Quit() { if (QuitRequested) return; QuitRequested = true; EngineLoop.SendToAll("OnApplicationQuit"); }
         public static void OpenURL(string url) { OpenedUrls.Add(url); Debug.Log("OpenURL " + url); }
-        internal static void Reset() { QuitRequested = false; OpenedUrls.Clear(); }
+        internal static void Reset() { QuitRequested = false; OpenedUrls.Clear(); internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; }
 
         static string FindDataPath()
         {

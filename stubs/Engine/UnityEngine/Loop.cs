@@ -24,6 +24,7 @@ namespace UnityEngine
             AsyncOperation.Poll();
             Tick(false);
             foreach (var mb in Behaviours()) if (mb.started && mb.isActiveAndEnabled) Messages.Call(mb, "LateUpdate");
+            Renderer.UpdateVisibility();
             Tick(true);
             FlushDestroys();
             Input.EndFrame();

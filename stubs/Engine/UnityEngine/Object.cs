@@ -131,11 +131,12 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             foreach (var c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
-            if (placeholder && !destroyed) return Grow(type);
-            return null;
+            return Grow(type);
         }
+        // A placeholder grows what is asked of it, but no second game component: in Unity an object carries only its own.
         internal Component Grow(Type type)
         {
+            if (!placeholder || destroyed || !Placeholder.IsEngine(type) && components.Any(c => c is MonoBehaviour && !Placeholder.IsEngine(c.GetType()))) return null;
             if (type == typeof(RectTransform)) return ToRect();
             if (!typeof(Component).IsAssignableFrom(type)) return null;
             return AddComponent(type);
@@ -151,7 +152,7 @@ namespace UnityEngine
                 foreach (var g in ch.gameObject.Descendants(includeInactive)) yield return g;
         }
         public T GetComponentInChildren<T>() =>
-            (T)(object)(GetComponentsInChildren(typeof(T)).FirstOrDefault() ?? (placeholder && !destroyed ? Grow(typeof(T)) : null));
+            (T)(object)(GetComponentsInChildren(typeof(T)).FirstOrDefault() ?? Grow(typeof(T)));
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => Descendants(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
         Component[] GetComponentsInChildren(Type type) => Descendants(false).SelectMany(g => g.GetComponents(type)).ToArray();

@@ -28,7 +28,9 @@ namespace UnityEngine
             var g = new GameObject(name, true, asset) { placeholder = true };
             var t = Behaviour(name);
             if (t != null) g.AddComponent(t);
-            if (Parts.TryGetValue(name, out var more)) foreach (var c in more.Split(',')) g.AddComponent(Behaviour(c));
+            if (Parts.TryGetValue(name, out var more)) foreach (var c in more.Split(',')) g.AddComponent(Kind(c));
+            foreach (var part in Parts.Where(p => p.Key.StartsWith(name + "/")).ToArray()) // "asset/child path" -> "Component,...": a child the prefab holds
+                foreach (var c in part.Value.Split(',')) g.transform.Find(part.Key.Substring(name.Length + 1)).gameObject.AddComponent(Kind(c));
             return g;
         }
 
@@ -51,6 +53,9 @@ namespace UnityEngine
                 .OrderBy(x => IsEngine(x) ? 1 : 0).FirstOrDefault();
             return behaviours[name] = t;
         }
+
+        // A game behaviour, or else an engine component (MeshRenderer...), of that name.
+        static Type Kind(string name) => Behaviour(name) ?? engine.GetType("UnityEngine." + name);
 
         static readonly string[] preferred = { "MeshRenderer", "BoxCollider", "Image", "Text", "AudioSource" };
         internal static Type Concrete(Type type)
@@ -77,13 +82,15 @@ namespace UnityEngine
                     if (!Serialized(f) || !(f.GetValue(c) is null || f.GetValue(c) is IList { Count: 0, IsFixedSize: false } && Parts.ContainsKey(t.Name + "." + f.Name))) continue;
                     // Unity's serializer never leaves a serialized list or array null.
                     if (!Cloner.Serializable(f.FieldType, 0)) continue;
-                    if (f.FieldType.IsArray && f.FieldType.GetArrayRank() == 1) { f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0)); continue; }
-                    if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+                    bool array = f.FieldType.IsArray && f.FieldType.GetArrayRank() == 1;
+                    if (array || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
                     {
-                        var list = (IList)Activator.CreateInstance(f.FieldType);
+                        var element = array ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
+                        var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
                         if (Parts.TryGetValue(t.Name + "." + f.Name, out var items)) // "name,name,...": the prefab's elements
-                            foreach (var item in items.Split(',')) list.Add(Blank(f.FieldType.GetGenericArguments()[0], item, go));
-                        f.SetValue(c, list);
+                            foreach (var item in items.Split(',')) list.Add(Blank(element, item, go));
+                        if (array) { var a = Array.CreateInstance(element, list.Count); list.CopyTo(a, 0); f.SetValue(c, a); }
+                        else f.SetValue(c, list);
                         continue;
                     }
                     if (!typeof(Object).IsAssignableFrom(f.FieldType)) continue;
@@ -102,7 +109,7 @@ namespace UnityEngine
             if (kind.Length > 1)
             {
                 var asset = new GameObject(name, true, true) { placeholder = true };
-                asset.AddComponent(Behaviour(kind[1]));
+                foreach (var c in kind[1].Split(',')) asset.AddComponent(Kind(c));
                 return f.FieldType == typeof(GameObject) ? asset : (Object)asset.GetComponent(f.FieldType);
             }
             int slash = name.LastIndexOf('/');

@@ -10,17 +10,17 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        bool en = true;
+        public bool enabled { get; set; } = true;
         public bool isVisible { get; private set; }
-        // Becoming enabled means the camera sees it: OnBecameVisible; disabled: OnBecameInvisible (the Vuforia stand-in relies on this).
-        public bool enabled
+        // Once a frame, after LateUpdate: an enabled renderer of an active object is visible while its position projects in
+        // front of an enabled camera and inside its screen; becoming visible sends OnBecameVisible, ceasing OnBecameInvisible.
+        internal static void UpdateVisibility()
         {
-            get => en;
-            set
+            var cameras = FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray();
+            foreach (var r in FindObjectsOfType<Renderer>())
             {
-                en = value;
-                if (value == isVisible || gameObject == null || !gameObject.Live) return;
-                Visible(value);
+                bool seen = r.enabled && cameras.Any(c => c.Sees(r.transform.position));
+                if (seen != r.isVisible && !r.destroyed && r.gameObject.Live) r.Visible(seen);
             }
         }
         void Visible(bool value)
@@ -57,6 +57,11 @@ namespace UnityEngine
         }
         public Vector3 ScreenToWorldPoint(Vector3 s) =>
             transform.position + transform.TransformDirection(new Vector3((s.x - pixelWidth / 2f) * s.z / Focal, (s.y - pixelHeight / 2f) * s.z / Focal, s.z));
+        internal bool Sees(Vector3 p)
+        {
+            var s = WorldToScreenPoint(p);
+            return s.z > 0 && s.x >= 0 && s.x <= pixelWidth && s.y >= 0 && s.y <= pixelHeight;
+        }
         public Ray ScreenPointToRay(Vector3 s) => new Ray(transform.position, ScreenToWorldPoint(new Vector3(s.x, s.y, 1f)) - transform.position);
     }
 
