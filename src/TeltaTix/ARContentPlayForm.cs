@@ -27,6 +27,19 @@ namespace TeltaTix
 
             toggleArButton.isOn = GetArButtonStatue();
             LoadVuf();
+            GameEntry.Event.Subscribe(AndroidImageCheckEventArgs.EventId, OnAndroidImageCheckEvent);
+        }
+
+        /// <summary>
+        /// 识别到图片：开启该图片的AR世界
+        /// </summary>
+        void OnAndroidImageCheckEvent(object sender, GameEventArgs e)
+        {
+            AndroidImageCheckEventArgs ne = (AndroidImageCheckEventArgs)e;
+            if (GameEntry.AugmentedRealityComponent.canCheckAndroidImage)
+            {
+                GameEntry.AugmentedRealityComponent.StartAugmentedRealityWorldAndroid(ne._headName, ne._marketId, ne._signName);
+            }
         }
 
         protected internal override void OnPause()
@@ -46,6 +59,7 @@ namespace TeltaTix
         protected internal override void OnClose(object userData)
         {
             base.OnClose(userData);
+            GameEntry.Event.Unsubscribe(AndroidImageCheckEventArgs.EventId, OnAndroidImageCheckEvent);
         }
 
 

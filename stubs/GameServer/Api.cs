@@ -263,7 +263,8 @@ namespace GameServer
             var data = new JsonArray();
             foreach (var v in venues.OfType<JsonObject>())
             {
-                var list = packages.Where(k => Str(k, "landMarkId") == Str(v, "id") && owned.Contains(Str(k, "id")) == wantOwned)
+                string venue = Str(v, "frontLevelId") != "0" ? Str(v, "frontLevelId") : Str(v, "id"); // a floor has its venue's packages
+                var list = packages.Where(k => Str(k, "landMarkId") == venue && owned.Contains(Str(k, "id")) == wantOwned)
                     .Select(k => (JsonNode)Ensure((JsonObject)k.DeepClone(), "createTime,updateTime,delFlag=N")).ToArray();
                 if (list.Length > 0) data.Add(new JsonObject { ["id"] = Str(v, "id"), ["mapName"] = Str(v, "mapName"), ["navigationPackageList"] = new JsonArray(list) });
             }

@@ -109,12 +109,14 @@ public sealed class GameScene
         singletons.AddComponent<PayCheck>().url = scene.ServerUrl + "payserver/wwpay.txt";
         singletons.AddComponent<AssetBundleLoadModel>();
         singletons.SetActive(true);
-        // The image-target group prefab (missing) holds under its child 4 an image target per data-set target, named
-        // "locimage" + target name, with a cube (MeshRenderer, CubeCheck) on it: the targets Vuforia makes are put there.
+        // The image-target group prefab (missing) holds its AR camera at child 0, and under its child 4 an image target per
+        // data-set target, named "locimage" + target name, with a cube (MeshRenderer, CubeCheck) on it: the targets Vuforia makes are put there.
         Vuforia.VuforiaHost.TargetCreated = t =>
         {
             GameObject group = GameEntityCompment.Instances.goLocalImageTarger;
             if (group == null) return;
+            GameObject arCamera = group.transform.parent.GetChild(0).gameObject;
+            if (arCamera.GetComponents<Camera>().Length == 0) arCamera.AddComponent<Camera>();
             t.gameObject.name = "locimage" + t.TrackableName;
             t.transform.SetParent(group.transform, false);
             var cube = new GameObject("Cube");

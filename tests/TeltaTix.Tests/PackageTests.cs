@@ -62,7 +62,7 @@ namespace TeltaTix.Tests
             Assert.Contains("\"Riverside Museum\"", screen);
             Assert.DoesNotContain("Park", screen);             // a venue with only a free package is not for sale
             Assert.DoesNotContain("Museum Audio Tour", screen); // the venue's items stay folded until its toggle opens them
-            var museum = shop.packageNotHaveParent.Find("2").GetComponent<Toggle>();
+            var museum = shop.packageNotHaveParent.Find("4").GetComponent<Toggle>(); // after the mall and its floor 2
             museum.isOn = true;
             shop.OnToggleValueChange(museum);
             Assert.Contains("\"Museum Audio Tour\"", Screen());

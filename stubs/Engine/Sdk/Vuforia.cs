@@ -92,20 +92,30 @@ namespace Vuforia
             if (dataSet == null || dataSet.Active) return false;
             if (!dataSets.Contains(dataSet)) dataSets.Add(dataSet);
             dataSet.Active = true;
-            foreach (string name in dataSet.Targets)
-            {
-                TrackableBehaviour t = VuforiaHost.Find(name, false);
-                if (t == null)
-                {
-                    t = new GameObject(name).AddComponent<ImageTargetBehaviour>();
-                    t.mTrackableName = name;
-                    dataSet.Created.Add(t);
-                    VuforiaHost.TargetCreated?.Invoke((ImageTargetBehaviour)t);
-                }
-                dataSet.Behaviours.Add(t);
-                t.SetTracked(false);
-            }
+            foreach (string name in dataSet.Targets) Bind(dataSet, name, VuforiaHost.Find(name, false));
             return true;
+        }
+
+        TrackableBehaviour Bind(DataSet dataSet, string name, TrackableBehaviour t)
+        {
+            if (t == null)
+            {
+                t = new GameObject(name).AddComponent<ImageTargetBehaviour>();
+                t.mTrackableName = name;
+                dataSet.Created.Add(t);
+                VuforiaHost.TargetCreated?.Invoke((ImageTargetBehaviour)t);
+            }
+            dataSet.Behaviours.Add(t);
+            t.SetTracked(false);
+            return t;
+        }
+
+        // A target of an active set whose object is gone (its image-target group was destroyed and instantiated again)
+        // is bound anew in the group now in the scene.
+        internal TrackableBehaviour Rebind(string name)
+        {
+            DataSet d = dataSets.Find(s => s.Active && s.Targets.Contains(name));
+            return d == null ? null : Bind(d, name, null);
         }
 
         public bool DeactivateDataSet(DataSet dataSet)
@@ -170,7 +180,8 @@ namespace Vuforia
         // A null or unknown name means nothing is seen. Returns whether a target was found.
         internal static bool See(string targetName)
         {
-            TrackableBehaviour t = string.IsNullOrEmpty(targetName) ? null : Find(targetName, true);
+            TrackableBehaviour t = string.IsNullOrEmpty(targetName) ? null
+                : Find(targetName, true) ?? TrackerManager.Instance.GetTracker<ObjectTracker>().Rebind(targetName);
             if (seen != null && seen != t) seen.SetTracked(false);
             seen = t;
             if (t != null) { PoseCamera(t); t.SetTracked(true); }

@@ -14,11 +14,13 @@ namespace UnityEngine
         public bool isVisible { get; private set; }
         // Once a frame, after LateUpdate: an enabled renderer of an active object is visible while its position projects in
         // front of an enabled camera and inside its screen; becoming visible sends OnBecameVisible, ceasing OnBecameInvisible.
+        // An object is first seen once its scripts have started.
         internal static void UpdateVisibility()
         {
             var cameras = FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray();
             foreach (var r in FindObjectsOfType<Renderer>())
             {
+                if (r.gameObject.components.Any(c => c is MonoBehaviour mb && mb.isActiveAndEnabled && !mb.started)) continue;
                 bool seen = r.enabled && cameras.Any(c => c.Sees(r.transform.position));
                 if (seen != r.isVisible && !r.destroyed && r.gameObject.Live) r.Visible(seen);
             }
