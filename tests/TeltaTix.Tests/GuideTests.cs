@@ -172,7 +172,7 @@ namespace TeltaTix.Tests
             form.OnClickOpenLight();
             Assert.True(Vuforia.CameraDevice.Instance.FlashTorch);
             form.OnClickSaoShenMe();
-            Assert.Equal(2, form.shibietuParent.transform.childCount);
+            Assert.Equal(6, form.shibietuParent.transform.childCount); // a page of the venue's images
             form.OnClickSaoShenMeCloseBtn();
             Program.Run("click GuideForm/goBtnBackToVuf");
             Localise("CinemaPoster_16"); // floor 2's image

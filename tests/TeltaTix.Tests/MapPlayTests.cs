@@ -21,37 +21,37 @@ namespace TeltaTix.Tests
             return Form<MapPlayForm>();
         }
 
-        // Venue 17 with its models downloaded the way MainForm's bundle download does it.
-        void EnterMuseumWithModels()
+        // The AR camera view of Central Mall (15, free), entered as a user does, with the venue's models downloaded as MainForm's
+        // bundle download does it: the map's guide camera sees the entrance and its AR content is confirmed.
+        void EnterArView()
         {
-            EnterMapPlay();
-            new DownLoadAssetBundle().DownLoadMainFileList(new List<string> { "market17" });
+            MapPlayForm f = EnterMapPlay(15);
+            new DownLoadAssetBundle().DownLoadMainFileList(new List<string> { "market15" });
             Assert.True(Scene.StepUntil(() => Form<MessageForm>() != null)); // "Download finished."
+            f.OnClickOpenGuide();
+            Assert.True(Scene.StepUntil(() => Vuforia.VuforiaHost.See("MallEntrance")));
+            Assert.True(Scene.StepUntil(() => Form<DialogForm>() != null));
+            Form<DialogForm>().OnConfirmButtonClick();
+            Assert.True(Scene.StepUntil(() => Form<ARContentPlayForm>() != null));
+            Scene.Step(0.5f); // the view's image-target group loads
         }
 
-        // A caller of the android AR world (the game has none) reports that the camera found the image LOC; the
-        // sign of the aim place marked LOC then loads its panel, and comes into the camera's view.
-        T Sign<T>(string loc, string head = "H") where T : UIImageItemBase
+        // The camera turns away, and once the image check is ready again (it rests a while after a sign closes) sees IMAGE.
+        void See(string image)
         {
-            Assert.Equal("", Program.Run($"call AugmentedRealityComponent.StartAugmentedRealityWorldAndroid {head}{loc} 17 {loc}"));
+            Vuforia.VuforiaHost.See(null);
+            Assert.True(Scene.StepUntil(() => GameEntry.AugmentedRealityComponent.canCheckAndroidImage));
+            Assert.Equal("", Program.Run("see " + image));
+        }
+
+        // In the AR view the camera sees IMAGE: the AR world of that image starts, and the sign of its aim place loads
+        // its panel and comes into the camera's view.
+        T Sign<T>(string image) where T : UIImageItemBase
+        {
+            See(image);
             mapSignCommon sign = null;
-            Assert.True(Scene.StepUntil(() => (sign = GameEntityCompment.Instances.tempSignParent.GetComponentsInChildren<mapSignCommon>()
-                .FirstOrDefault(m => m.marketMapBox.vuforiaImageInfoAreaMarking == loc))?.uiImageItem != null));
-            Scene.Step(0.1f);
+            Assert.True(Scene.StepUntil(() => (sign = Object.FindObjectOfType<mapSignCommon>())?.uiImageItem is T));
             return (T)sign.uiImageItem;
-        }
-
-        // A one-second WAV (8 kHz, 8-bit mono) served by the server stand-in as voice/NAME.wav.
-        string Wav(string name)
-        {
-            string dir = Path.Combine(Scene.Server.DataDir, "files", "voice");
-            Directory.CreateDirectory(dir);
-            using (var w = new BinaryWriter(File.Create(Path.Combine(dir, name + ".wav"))))
-            {
-                w.Write("RIFF".ToCharArray()); w.Write(36 + 8000); w.Write("WAVEfmt ".ToCharArray()); w.Write(16); w.Write((short)1); w.Write((short)1);
-                w.Write(8000); w.Write(8000); w.Write((short)1); w.Write((short)8); w.Write("data".ToCharArray()); w.Write(8000); w.Write(new byte[8000]);
-            }
-            return Scene.ServerUrl + "voice/" + name + ".wav";
         }
 
         [Fact]
@@ -97,6 +97,29 @@ namespace TeltaTix.Tests
             Assert.Equal("This needs the guide package. Buy it now?", Form<DialogForm>().messageText.text);
             Form<DialogForm>().OnConfirmButtonClick();
             Assert.True(Scene.StepUntil(() => Form<GuidePackagesMainForm>() != null));
+            Form<GuidePackagesMainForm>().Close();
+            f.OnClickOpenGuide(); // an image's AR content: behind the same tip
+            Assert.True(Scene.StepUntil(() => Vuforia.VuforiaHost.See("MuseumGate")));
+            Assert.True(Scene.StepUntil(() => Form<DialogForm>() != null));
+            Form<DialogForm>().OnConfirmButtonClick();
+            Assert.True(Scene.StepUntil(() => Form<DialogForm>()?.messageText.text == "This needs the guide package. Buy it now?"));
+            Assert.Null(Form<ARContentPlayForm>());
+        }
+
+        [Fact]
+        public void InTheArViewASeenImageStartsTheArWorldOfItsAimPlace()
+        {
+            EnterArView(); // the map's guide camera saw the entrance, and its AR content was confirmed
+            See("MallEntrance"); // now the AR view sees it: its aim place, the shop host, opens its form
+            Assert.True(Scene.StepUntil(() => Form<LocalShopForm>() != null));
+            Assert.Null(Form<DialogForm>()); // the map under the view offers nothing
+            Form<LocalShopForm>().OnClickCloseBtn();
+            Assert.True(Scene.StepUntil(() => Form<Tips10Form>()?.txtNextMessage.text == "Next: the Noodle Bar"));
+            Form<Tips10Form>().OnClickBtnGo();
+            Form<ARContentPlayForm>().OnClickCloseBtn();
+            Assert.True(Scene.StepUntil(() => Form<ARContentPlayForm>() == null));
+            Assert.Equal(0, GameEntityCompment.Instances.tempSignParent.transform.childCount); // the AR world closed with the view
+            Assert.Empty(Debug.Exceptions);
         }
 
         [Fact]
@@ -126,7 +149,7 @@ namespace TeltaTix.Tests
             Form<ARContentPlayForm>().OnClickCloseBtn();
             Assert.True(Scene.StepUntil(() => Form<ARContentPlayForm>() == null));
             f.OnClickButtonScannWhat();
-            Assert.True(Scene.StepUntil(() => Form<ScanningWhatForm>() != null && Form<ScanningWhatForm>().goImageParent.transform.childCount == 2));
+            Assert.True(Scene.StepUntil(() => Form<ScanningWhatForm>() != null && Form<ScanningWhatForm>() != null && Form<ScanningWhatForm>().goImageParent.transform.childCount == 6)); // a page of the venue's images
             Form<ScanningWhatForm>().OnClickClose();
             Assert.True(Scene.StepUntil(() => Form<ScanningWhatForm>() == null));
             f.OnClickDetImage(f.goDetGroup.transform.Find("showp1501").gameObject);
@@ -136,24 +159,6 @@ namespace TeltaTix.Tests
             Program.Run("key Escape");
             Scene.Step(0.1f);
             Assert.DoesNotContain("Coffee Corner", Screen());
-        }
-
-        [Fact]
-        public void TappingTheThingOpensItsToggleBarWithAPanelPerAimPlace()
-        {
-            MapPlayForm f = EnterMapPlay(15);
-            f.OnClickShowArContent(f.goDetGroup.transform.Find("mthin1590").gameObject);
-            Assert.True(Scene.StepUntil(() => Form<ARContentPlayForm>() != null));
-            Scene.Step(0.5f);
-            Assert.Equal("", Program.Run("tap Singletons/tempSignParent/tempMapThingCommon(Clone)"));
-            Scene.Step(0.5f);
-            MapThingCommon thing = GameEntityCompment.Instances.tempSignParent.GetComponentsInChildren<MapThingCommon>().Single();
-            Assert.True(thing.isNeedStay && thing.isShowArContent);
-            var sign = (UIThingSignT1)thing.uiImageItem;
-            Assert.Equal(new[] { "0", "1" }, Enumerable.Range(0, sign.goTempParent.transform.childCount).Select(i => sign.goTempParent.transform.GetChild(i).name));
-            Assert.Equal(new[] { "1591", "1592" }, Object.FindObjectsOfType<AimPlaceInfoPanel3>().Select(p => p.name).OrderBy(n => n));
-            Assert.Contains("[1590] (sign)", Screen());
-            Assert.Empty(Debug.Exceptions);
         }
 
         [Fact]
@@ -191,7 +196,7 @@ namespace TeltaTix.Tests
         [Fact]
         public void VoicePlaysForTheClipsLengthThenTellsItsEnd()
         {
-            string url = Wav("tone");
+            string url = Scene.ServerUrl + "voice/ding.wav"; // one second
             var ends = new List<string>();
             GameEntry.Event.Subscribe(SoundPlayerEndEventArgs.EventId, (s, e) => ends.Add(((SoundPlayerEndEventArgs)e)._voicename));
             AudioSourcePlayVoiceManager voice = GameEntry.AudioSourcePlayVoiceManager;
@@ -217,84 +222,83 @@ namespace TeltaTix.Tests
         [Fact]
         public void ArContentPanelsShowTheirContentAndTheirNextStepsGuideOn()
         {
-            EnterMuseumWithModels();
+            EnterArView();
             var origins = new List<string>();
             var points = new List<(int, int)>();
             GameEntry.Event.Subscribe(MissionOriginEventArgs.EventId, (s, e) => origins.Add(((MissionOriginEventArgs)e)._missionOriginType + ":" + ((MissionOriginEventArgs)e)._missionOriginName));
             GameEntry.Event.Subscribe(GuideNextPointEventArgs.EventId, (s, e) => points.Add((((GuideNextPointEventArgs)e)._pointend.x, ((GuideNextPointEventArgs)e)._pointend.y)));
-            var board = Sign<UIImageItemT10>("T10");
-            Assert.True(board.gameObject.activeSelf);
-            Assert.Contains("[1773] (sign)", Screen());
+            var board = Sign<UIImageItemT10>("BoardT10");
+            Assert.True(Scene.StepUntil(() => Screen().Contains("[15101] (sign)\n  15101/txtTitle \"Welcome board\""))); // in the camera's view
             Assert.Equal("Welcome board", board.txtTitle.text);
-            var guide = Sign<UIImageItemT1001>("T1001");
+            var guide = Sign<UIImageItemT1001>("PosterT1001");
             Assert.True(Scene.StepUntil(() => guide.txtTitle.text == "Hello")); // the guide model is in: its first words
             guide.OnClickMulBtn();
-            Assert.Equal("The hall", guide.txtTitle.text);
+            Assert.Equal("The lift", guide.txtTitle.text);
             guide.OnClickMulBtn(); // the last step sends the guide on to (2, 1)
             Scene.Step(0.1f);
             Assert.True(guide == null);
-            Assert.Equal("OK", Sign<UIImageItemT1002>("T1002").txtBtnAcount.text);
-            var tour = Sign<UIImageItemT1003>("T1003");
+            Assert.Equal("OK", Sign<UIImageItemT1002>("PosterT1002").txtBtnAcount.text);
+            var tour = Sign<UIImageItemT1003>("PosterT1003");
             Assert.Equal("Three legs, two handles.", tour.txtDes.text);
             Assert.Equal("ding(Clone)", GameEntityCompment.Instances.goRawModelParent.transform.GetChild(0).name);
             tour.OnClickMulBtn();
             Assert.True(Scene.StepUntil(() => Form<Tips10Form>() != null));
-            Assert.Equal("On to the gate", Form<Tips10Form>().txtNextMessage.text);
+            Assert.Equal("On to the fountain", Form<Tips10Form>().txtNextMessage.text);
             Form<Tips10Form>().OnClickBtnGo();
-            Assert.Equal("The gate in 1900.", Sign<UIImageItemT1004>("T1004").txtDes.text);
-            Assert.Equal("Closed on Mondays.", Sign<UIImageItemT1100>("T1100").contentText1.text);
-            var quiz = Sign<UIImageItemT1006>("T1006");
-            Assert.True(Scene.StepUntil(() => quiz.txtTitle.text == "Which is older?"));
+            Assert.Equal("The mall in 1990.", Sign<UIImageItemT1004>("PosterT1004").txtDes.text);
+            Assert.Equal("Open late on Fridays.", Sign<UIImageItemT1100>("PosterT1100").contentText1.text);
+            var quiz = Sign<UIImageItemT1006>("PosterT1006");
+            Assert.True(Scene.StepUntil(() => quiz.txtTitle.text == "Which floor has the cinema?"));
             GameObject first = quiz.goOptionParent.transform.GetChild(0).gameObject;
             first.name = "option1"; // the prefab's options are option1..option4
             quiz.OnClickOpetionClick(first);
             Assert.True(first.transform.GetChild(3).gameObject.activeSelf); // right
             Assert.True(Scene.StepUntil(() => Form<Tips10Form>() != null)); // after two seconds, the end of the quiz
             Form<Tips10Form>().CloseButtonClick();
-            var dragon = Sign<UIImageItemT1009>("Dragon");
+            var dragon = Sign<UIImageItemT1009>("PosterDragon");
             Assert.True(Scene.StepUntil(() => Form<ArInteractForm>() != null));
             GameObject fly = GameEntityCompment.Instances.goRawModelParent.transform.Find("yilongfly(Clone)").gameObject;
             Form<ArInteractForm>().OnClickCatch();
             Assert.True(Scene.StepUntil(() => Form<ArInteractForm>() == null && !fly.activeSelf)); // caught: the sign moves to it
             Assert.True(Vector3.Distance(fly.transform.position, GameEntityCompment.Instances.tempSignParent.GetComponentInChildren<mapSignCommon>().transform.position) < 0.2f);
             dragon.OnClickMulBtn();
-            Assert.True(Scene.StepUntil(() => Form<Tips10Form>() != null && Form<Tips10Form>().txtNextMessage.text == "On to the Bronze Hall"));
-            Program.Run("call AugmentedRealityComponent.StartAugmentedRealityWorldAndroid HT2001 17 T2001");
-            Assert.True(Scene.StepUntil(() => Form<LocalShopForm>() != null)); // group 2001: the form its remark1 names
-            Assert.Equal(new[] { "2:1774", "2:1780", "4:1", "2:1788", "2:1771" }, origins.Where(o => !o.StartsWith("1:")));
-            Assert.Equal(new[] { (2, 1), (1, 1) }, points);
+            Assert.True(Scene.StepUntil(() => Form<Tips10Form>() != null && Form<Tips10Form>().txtNextMessage.text == "On to the Coffee Corner"));
+            Scene.Step(0.1f);
+            Assert.Equal(new[] { "2:15102", "2:15108", "4:1", "2:15116", "2:15131" }, origins.Where(o => !o.StartsWith("1:")));
+            Assert.Equal(new[] { (2, 1), (5, 3) }, points);
             Assert.Empty(Debug.Exceptions);
         }
 
         [Fact]
         public void PanelsWithoutANextStepJustCloseFilmBoxesStayOnReopeningAndASummonTakesAStone()
         {
-            EnterMuseumWithModels();
-            var boxes = Sign<UIImageItemT1005>("T1005");
+            EnterArView();
+            var boxes = Sign<UIImageItemT1005>("PosterT1005");
             Assert.Equal("Cup", boxes.goBoxs.transform.GetChild(0).GetChild(1).GetComponent<Text>().text);
             boxes.OnClickMulBtn(); // no next-guide record: it closes
             Scene.Step(0.2f);
             Assert.True(boxes == null);
             Assert.Null(Form<Tips10Form>());
-            foreach (string head in new[] { "A", "B" }) // the same films on a second opening
+            for (int opening = 0; opening < 2; opening++) // the same films on a second opening
             {
-                var films = Sign<UIImageItemT1008>("T1008", head);
-                Assert.Equal(new[] { "Digging", "Casting" }, new[] { 0, 1 }.Select(i => films.goBoxs.transform.GetChild(i).GetChild(1).GetComponent<Text>().text));
+                var films = Sign<UIImageItemT1008>("PosterT1008");
+                Assert.Equal(new[] { "Opening", "Trailer" }, new[] { 0, 1 }.Select(i => films.goBoxs.transform.GetChild(i).GetChild(1).GetComponent<Text>().text));
                 GameObject second = films.goBoxs.transform.GetChild(1).gameObject;
                 second.name = "box2"; // the prefab's boxes are box1..box4
                 films.OnClickBox(second);
-                Assert.EndsWith("video/cast.mp4", films.goBoxDesPanel.transform.GetChild(1).GetComponent<MediaPlayerCtrl>().m_strFileName);
+                Assert.EndsWith("video/trailer.mp4", films.goBoxDesPanel.transform.GetChild(1).GetComponent<MediaPlayerCtrl>().m_strFileName);
+                Scene.Step(0.6f); // watched a while: closing it rests the image check, and then the same image opens it anew
                 films.OnClickMulBtn();
                 Scene.Step(0.2f);
             }
-            var bird = Sign<UIImageItemT1007>("T1007");
+            var bird = Sign<UIImageItemT1007>("PosterT1007");
             bird.OnClickMulBtn(); // summoning with no stone in the bag
             Assert.True(Scene.StepUntil(() => Form<DialogForm>() != null));
             Assert.Equal("You need a summon stone to summon this.", Form<DialogForm>().messageText.text);
             Assert.Equal("Done", bird.txtBtnAcount.text);
             Form<DialogForm>().OnConfirmButtonClick();
             GameEntry.BagItemManager.AddBagItem(2, 1);
-            var horse = Sign<UIImageItemT1010>("T1010");
+            var horse = Sign<UIImageItemT1010>("PosterT1010");
             horse.OnClickMulBtn();
             Assert.Equal("Done", horse.txtBtnAcount.text);
             Assert.Equal("2|0", File.ReadAllText(Path.Combine(Application.persistentDataPath, "bag.txt")).Trim());
@@ -304,15 +308,20 @@ namespace TeltaTix.Tests
         }
 
         [Fact]
-        public void ArMediaAtAThingPlayVoiceVideoAndPictures()
+        public void TheThingOfAnImageShowsAPanelPerAimPlaceAndPlaysItsVoiceVideoAndPictures()
         {
-            string url = Wav("ding");
-            EnterMapPlay();
-            Assert.Equal("", Program.Run("call AugmentedRealityComponent.StartAugmentedRealityWorldAndroid HGate 17 Gate"));
+            EnterArView();
+            string url = Scene.ServerUrl + "voice/ding.wav";
+            See("Fountain"); // the coffee machine has an aim place of the fountain's marking
             AudioSourcePlayVoiceManager voices = GameEntry.AudioSourcePlayVoiceManager;
             RoomMediaVoicePlayer voice = null;
             Assert.True(Scene.StepUntil(() => (voice = Object.FindObjectOfType<RoomMediaVoicePlayer>()) != null));
             Program.Run("tap Singletons/tempSignParent/tempMapThingCommon(Clone)"); // the thing's media show
+            MapThingCommon thing = GameEntityCompment.Instances.tempSignParent.GetComponentsInChildren<MapThingCommon>().Single();
+            Assert.True(thing.thingInfoList.id == "1553" && thing.isNeedStay && thing.isShowArContent);
+            Assert.Equal(6, ((UIThingSignT1)thing.uiImageItem).goTempParent.transform.childCount);
+            string Panels<T>() where T : MonoBehaviour => string.Join(",", Object.FindObjectsOfType<T>().Select(p => p.name).OrderBy(n => n));
+            Assert.Equal(("1563", "1565", "1561", "1568,1570,1572"), (Panels<AimPlaceInfoPanel1>(), Panels<AimPlaceInfoPanel2>(), Panels<AimPlaceInfoPanel3>(), Panels<AimPlaceInfoPanel4>()));
             Assert.True(Scene.StepUntil(() => voices.CheckPlay(url) == VoicePlayStatue.Playing && voice.textVoiceLenth.text == "00:01"));
             Assert.True(voice.goNotPlay.activeSelf);
             Program.Run("tap Singletons/tempSignParent/arbofangvoice(Clone)");
@@ -324,7 +333,7 @@ namespace TeltaTix.Tests
             Assert.False(voice.goNotPlay.activeSelf);
             MediaPlayerBoxManager box = Object.FindObjectOfType<MediaPlayerBoxManager>();
             Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING, box.mediaPalyerCtrl.GetCurrentState());
-            Assert.EndsWith("video/ding.mp4", box.mediaPalyerCtrl.m_strFileName);
+            Assert.EndsWith("video/barista.mp4", box.mediaPalyerCtrl.m_strFileName);
             Program.Run("tap Singletons/tempSignParent/RoomMeidaPlayer(Clone)");
             Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PAUSED, box.mediaPalyerCtrl.GetCurrentState());
             Assert.True(box.goPlayCube.activeSelf);
