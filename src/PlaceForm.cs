@@ -165,7 +165,7 @@ using TeltaTix;
                 {
                     if(GameEntry.GameData.cityMarketMaps[i].mapName.Contains(searchInput.text))
                    {
-                        CreateSearchItem(GameEntry.GameData.cityMarketMaps[i].mapName, GameEntry.GameData.cityMarketMaps[i].markDescribe);
+                        CreateSearchItem(GameEntry.GameData.cityMarketMaps[i].mapName, GameEntry.GameData.cityMarketMaps[i].markDescribe, GameEntry.GameData.cityMarketMaps[i]);
                     }
                    
                    
@@ -182,13 +182,16 @@ using TeltaTix;
             }
 
         }
-        void CreateSearchItem(string name,string locationInf)
+        void CreateSearchItem(string name,string locationInf, AMarkerInfo market)
         {
             GameObject go = GameObject.Instantiate(searchItem);
             go.transform.SetParent(searchParent.transform);
             go.transform.localScale = Vector3.one;
             go.GetComponent<searchItem>().nameText.text = name;
             go.GetComponent<searchItem>().locationInfo.text = locationInf;
+            go.GetComponent<searchItem>().city = GameEntry.GameData.cityInfos.Find(c => c.id == market.ownedCityId).cityName;
+            go.GetComponent<searchItem>().longitude = double.Parse(market.longitude);
+            go.GetComponent<searchItem>().latitude = double.Parse(market.latitude);
             go.transform.GetComponent<Button>().onClick.AddListener(() =>
             {
                 OnClickCloseBtn();

@@ -132,6 +132,7 @@ namespace TeltaTix
             base.OnOpen(userData);
 
             GameEntry.Event.Subscribe(LocationSuccessEventArgs.EventId, locationSuccess);
+            GameEntry.Event.Subscribe(ChooseCommonEventArgs.EventId, chooseCommon);
 
             txtDefauleCity.text = "南京市";
 
@@ -164,6 +165,7 @@ namespace TeltaTix
             base.OnClose(userData);
             GameEntry.Event.Unsubscribe(VuforiaDataLoadEventArgs.EventId, OnVuforiaDataLoadEvent);
             GameEntry.Event.Unsubscribe(LocationSuccessEventArgs.EventId, locationSuccess);
+            GameEntry.Event.Unsubscribe(ChooseCommonEventArgs.EventId, chooseCommon);
 
             GameEntry.Event.Unsubscribe(MarketAssetBundleStatueEventArgs.EventId, OnMarketAssetBundleStatueEvent);
 
@@ -537,6 +539,15 @@ namespace TeltaTix
             PlayerPrefs.SetString("Common_1", AMapLocation.Instance.GetCity() + "|" + AMapLocation.Instance.GetLocationInfo() + "|" + placeText.text + "|" + AMapLocation.Instance.GetLongitude() + "|" + AMapLocation.Instance.GetLatitude() + "|" + "未知");
         }
 
+        private void chooseCommon(object sender, GameEventArgs e)
+        {
+            ChooseCommonEventArgs ne = (ChooseCommonEventArgs)e;
+            isLocationSuccess = true;
+            placeText.text = ne._locationInfo;
+            CityReLocation(ne._city, ne._longitude, ne._latitude);
+            TextExtension.SetTextWithEllipsis(placeText, placeText.text);
+        }
+
         #endregion
 
         private void createDiBiaoItem()
@@ -662,17 +673,18 @@ namespace TeltaTix
                     if (strid == GameEntry.GameData.cityId)
                     {
                         double dis = CommonTools.GetEarthDistance(new Vector2((float)lat, (float)lon), new Vector2((float)GameEntry.GameData.lat, (float)GameEntry.GameData.lon));
+                        GameEntry.GameData.lat = lat;
+                        GameEntry.GameData.lon = lon;
 
                         if (dis > 500)
                         {
                             SetShop();
                         }
-
-                        GameEntry.GameData.lat = lat;
-                        GameEntry.GameData.lon = lon;
                     }
                     else
                     {
+                        GameEntry.GameData.lat = lat;
+                        GameEntry.GameData.lon = lon;
                         GetRoundMarketByLBS(strid);
                     }
                 }
@@ -778,8 +790,8 @@ namespace TeltaTix
         {
             if (isLocationSuccess)
             {
-                double lon = AMapLocation.Instance.GetLongitude();
-                double lat = AMapLocation.Instance.GetLatitude();
+                double lon = GameEntry.GameData.lon;
+                double lat = GameEntry.GameData.lat;
                 if (lon != 0 && lat != 0 && marketInfos.data.pp.Count > 1)
                 {
 

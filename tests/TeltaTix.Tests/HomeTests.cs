@@ -81,17 +81,20 @@ namespace TeltaTix.Tests
             string screen = Screen();
             Assert.Contains("PlaceForm/itemParent/Common_1/nameText \"南京市\"", screen);
             Assert.Contains("PlaceForm/itemParent/Common_3/nameText \"Old Town\"", screen);
-            Program.Run("type PlaceForm/searchInput Mall");
+            Program.Run("type PlaceForm/searchInput Riverside");
             Form<PlaceForm>().ValueChange();
             Scene.Step(0.1f);
-            Assert.Contains("PlaceForm/searchParent/searchItem(Clone)/nameText \"Central Mall\"", Screen());
+            Assert.Contains("PlaceForm/searchParent/searchItem(Clone)/nameText \"Riverside Museum\"", Screen());
             Assert.False(Form<PlaceForm>().NosearchPanel.activeSelf);
             Form<PlaceForm>().OnClickReLocationBtn();
             Assert.Equal("Loading...", Form<PlaceForm>().placeText.text);
             Scene.Step(0.1f);
             Assert.Equal("南京市", Form<PlaceForm>().placeText.text);
+            Program.Run("call searchItem.OnClickChoose"); // the item's button, as the prefab wires it
             Click("PlaceForm/searchParent/searchItem(Clone)");
             Assert.True(Scene.StepUntil(() => Form<PlaceForm>() == null));
+            Assert.True(Scene.StepUntil(() => Listed().SequenceEqual(new[] { "17", "15" }))); // ranked from the chosen venue
+            Assert.Equal("Riverside Museum", home.placeText.text);
             home.OnClickReLocationBtn();
             Assert.True(Scene.StepUntil(() => Form<PlaceForm>() != null));
             Assert.Equal("", Form<PlaceForm>().searchInput.text);
