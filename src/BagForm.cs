@@ -1,5 +1,6 @@
 using GameFramework.Localization;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
@@ -184,13 +185,6 @@ public class BagForm : UGuiForm
         youxiDeatails.AddClick(OnClickHideYouxiDetail);
         youxiDeatails.SetActive(false);
 
-        //游戏道具
-        for (int i = 0; i < 10; i++)
-        {
-            GameObject youxi = Instantiate<GameObject>(youXiItem, youXiParent.transform);
-            youxi.transform.localScale = Vector3.one;
-            youxi.AddClick(OnClickShowYouxiDetail);
-        }
         //实物道具
         for (int i = 0; i < 10; i++)
         {
@@ -213,7 +207,15 @@ public class BagForm : UGuiForm
     protected internal override void OnOpen(object userData)
     {
         base.OnOpen(userData);
-     
+        //游戏道具
+        string path = Application.persistentDataPath + "/bag.txt";
+        foreach (string line in File.Exists(path) ? File.ReadAllLines(path) : new string[0])
+        {
+            GameObject youxi = Instantiate<GameObject>(youXiItem, youXiParent.transform);
+            youxi.transform.localScale = Vector3.one;
+            youxi.name = line;
+            youxi.AddClick(OnClickShowYouxiDetail);
+        }
 
     }
     protected internal override void OnResume()
@@ -229,6 +231,7 @@ public class BagForm : UGuiForm
     protected internal override void OnClose(object userData)
     {
         base.OnClose(userData);
+        CommonTools.DestoryChild(youXiParent);
     }
 
     public void OnClickBtnClose()

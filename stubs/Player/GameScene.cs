@@ -19,7 +19,7 @@ public sealed class GameScene
         EngineLoop.Reset();
         // The content forms' prefabs: their item prefabs and the objects whose names or places the code relies on.
         foreach (var part in new[] { "ScheduleForm.itemObj=:ScheduleItem", "ScheduleForm.dataItem=:DataItem", "ScheduleAddForm.scheduleItem=:ScheduleAddItem",
-            "ScheduleAddItem.itemToggle=@4", "MissionForm.missionItem=:MissionItem", "ShopForm.shopItem=:ShopItem", "LocalShopForm.shopItem=:ShopItem",
+            "ScheduleAddItem.itemToggle=@4", "MissionForm.missionItem=:MissionItem", "ShopForm.shopItem=:ShopItem", "LocalShopForm.shopItem=:ShopItem", "BagForm.youXiItem=:BagItem",
             "MatchForm.bet1Text=startPlanel/long1/bet1", "MatchForm.bet2Text=startPlanel/long2/bet2", "MatchForm.bet3Text=startPlanel/long3/bet3", "MatchForm.bet4Text=startPlanel/long4/bet4",
             "BagForm.shouqiItem=shouQiGoodsItem", "StoreForm.shouqiItem=shouQiGoodsItem", "BagForm.kindsToogle=kind1,kind2,kind3", "StoreForm.kindsToogle=kind1,kind2,kind3",
             // Back-references the code sets at run time (empty in the prefabs): a blank outside the scene, whose Start never runs.

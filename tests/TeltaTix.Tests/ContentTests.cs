@@ -157,9 +157,9 @@ namespace TeltaTix.Tests
         {
             EnterVenue();
             File.WriteAllText(Bag, "3|3\n4|1\n2|1\n");
-            var piece = Placeholder.Create("BagItem");
-            piece.name = "3|3";
-            Scene.Step(0.1f);
+            var bag = Open<BagForm>(UIFormId.BagForm);
+            Assert.Equal("3|3,4|1,2|1", Names(bag.youXiParent));
+            var piece = bag.youXiParent.transform.GetChild(0).gameObject;
             var item = piece.GetComponent<BagItem>();
             Assert.Equal(("Coupon piece", "x3", true, false), (item.propsNameText.text, item.propsNumText.text, item.heCheng.activeSelf, item.heXiao.activeSelf));
             item.OnClickHeChangBtn();
