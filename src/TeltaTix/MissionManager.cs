@@ -3,7 +3,8 @@
  * answered...) advances the missions of that completion type whose requirement names it (an empty
  * or "0" requirement takes any name; several names are separated by ',' ';' or '|'). Each name
  * counts once per mission. Progress is kept in PlayerPrefs under the mission Id, where MissionItem
- * shows it; a mission that does not repeat stops at TotalProgress.
+ * shows it; each time progress reaches a multiple of TotalProgress the mission's reward goes into the
+ * bag, and a mission that does not repeat stops at TotalProgress (so it pays once).
  */
 using GameFramework.DataTable;
 using GameFramework.Event;
@@ -62,6 +63,10 @@ namespace TeltaTix
                 PlayerPrefs.SetString(namesKey, string.Join("|", names.ToArray()));
                 PlayerPrefs.SetInt(key, progress + 1);
                 PlayerPrefs.Save();
+                if ((progress + 1) % mission.TotalProgress == 0)
+                {
+                    GameEntry.BagItemManager.AddBagItem(mission.RewardId, mission.RewardNum);
+                }
             }
         }
 

@@ -59,6 +59,7 @@ namespace TeltaTix.Tests
             Assert.Equal(form.progressText.text, (form.progressTiao.fillAmount * 100).ToString("f0") + "%");
             Assert.True(Scene.StepUntil(() => form.goArWorld.activeSelf, 15));
             Assert.Equal(new[] { 1, 2 }, fired);
+            Assert.Equal(new[] { "1|10", "2|1" }, File.ReadAllLines(Path.Combine(Application.persistentDataPath, "bag.txt"))); // rewards of missions 301 and 304
             Assert.Equal(new Vector3(8, 0, 4), GameEntry.GameData.arAnchorImagePosition);
             StarPoint here = form.GetStartPoint();
             Assert.Equal((4, 8), (here.x, here.y));

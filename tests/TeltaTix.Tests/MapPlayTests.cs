@@ -288,6 +288,7 @@ namespace TeltaTix.Tests
                 Scene.Step(0.2f);
             }
             var bird = Sign<UIImageItemT1007>("T1007");
+            File.Delete(Path.Combine(Application.persistentDataPath, "bag.txt")); // the stone that mission 304 (any sign) paid
             bird.OnClickMulBtn(); // summoning with no stone in the bag
             Assert.True(Scene.StepUntil(() => Form<DialogForm>() != null));
             Assert.Equal("You need a summon stone to summon this.", Form<DialogForm>().messageText.text);
