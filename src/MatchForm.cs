@@ -134,15 +134,15 @@ public class MatchForm : UGuiForm
         readyBet3Text.text = "0";
         readyBet4Text.text = "0";
         //比赂价格赋值
-        readPanelLong_1Price.text = jiaoLongPrice.ToString();
-        readPanelLong_2Price.text = longNiaoPrice.ToString();
-        readPanelLong_3Price.text = jiLongPrice.ToString();
-        readPanelLong_4Price.text = baoLongPrice.ToString();
+        readPanelLong_1Price.text = baoLongPrice.ToString();
+        readPanelLong_2Price.text = jiLongPrice.ToString();
+        readPanelLong_3Price.text = longNiaoPrice.ToString();
+        readPanelLong_4Price.text = jiaoLongPrice.ToString();
 
-        startPanelLong_1Price.text = jiaoLongPrice.ToString();
-        startPanelLong_2Price.text = longNiaoPrice.ToString();
-        startPanelLong_3Price.text = jiLongPrice.ToString();
-        startPanelLong_4Price.text = baoLongPrice.ToString();
+        startPanelLong_1Price.text = baoLongPrice.ToString();
+        startPanelLong_2Price.text = jiLongPrice.ToString();
+        startPanelLong_3Price.text = longNiaoPrice.ToString();
+        startPanelLong_4Price.text = jiaoLongPrice.ToString();
 
         readyPlanel.SetActive(true);
         startPlanel.SetActive(false);

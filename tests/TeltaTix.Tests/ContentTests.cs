@@ -231,6 +231,7 @@ namespace TeltaTix.Tests
             form.OnClickAddBtn(form.bet4Text);
             form.OnClickLessonBtn(form.bet4Text);
             Assert.Equal(("16", "2", "4", "6", "10"), (form.walletText.text, form.earning_1.text, form.earning_2.text, form.earning_3.text, form.earning_4.text));
+            Assert.Equal(new[] { "2", "4", "6", "10" }, new[] { form.startPanelLong_1Price, form.startPanelLong_2Price, form.startPanelLong_3Price, form.startPanelLong_4Price }.Select(t => t.text)); // the odds shown are those paid
             form.OnClickStartBtn();
             Assert.Equal(16, PlayerPrefs.GetInt("SaiMaCoin"));
             Assert.True(Scene.StepUntil(() => form.overPanel.activeSelf, 15));
