@@ -45,6 +45,11 @@ public class ScheduleAddForm : UGuiForm
         locationText.text = GameEntry.GameData.aCurrentMarketMap.mapName;
         //获取年月
         dataText.text = DateTime.Now.Year + "/" + DateTime.Now.Month;
+        //勾选跟随已保存的日程
+        for (int i = 0; i < itemParent.transform.childCount; i++)
+        {
+            itemParent.transform.GetChild(i).GetComponent<ScheduleAddItem>().itemToggle.isOn = GameEntry.GameData.IdAddList.Contains(itemParent.transform.GetChild(i).name);
+        }
     }
     protected internal override void OnResume()
     {

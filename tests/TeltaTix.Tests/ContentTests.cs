@@ -71,6 +71,11 @@ namespace TeltaTix.Tests
             Scene.Step(0.1f);
             Assert.Equal(todays.Count - 1, form.itemParent.transform.childCount);
             Assert.Equal(new[] { "101", "102", "103" }, File.ReadAllLines(file));
+            form.OnClickAdd(); // the Add form again: the deleted entry is not ticked, so it stays deleted
+            Assert.True(Scene.StepUntil(() => Form<ScheduleAddForm>() != null));
+            Scene.Step(0.1f);
+            Form<ScheduleAddForm>().OnClickOk();
+            Assert.Equal(new[] { "101", "102", "103" }, File.ReadAllLines(file));
         }
 
         [Fact]
