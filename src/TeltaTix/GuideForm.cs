@@ -1898,9 +1898,9 @@ namespace TeltaTix
                         GameEntry.Event.Fire(GuideNextPointEventArgs.EventId, new GuideNextPointEventArgs(aimPoint));
                     }
 
+                    goStartGuide.SetActive(false);
                     FindWay(aim);
                     goSearchPanel.SetActive(false);
-                    goStartGuide.SetActive(false);
                 }
                 else
                 {
@@ -1914,7 +1914,7 @@ namespace TeltaTix
                     goSearchPanel.SetActive(false);
                 }
             }
-            signEnd = aimPoint;
+            signEnd = aim;
             signStart = GetStartPoint();
         }
 

@@ -120,6 +120,16 @@ namespace TeltaTix.Tests
             Confirm();
             Assert.True(form.goStartGuide.activeSelf);
             Assert.Single(form.GetWayPoint());
+
+            Pose(0, 0); // back at the entrance: the Service Desk is a few cells away, reached at once
+            Scene.Step(0.2f);
+            form.OnClickPointItem(new GameObject("Service Desk_1"));
+            Assert.True(form.goStartGuide.activeSelf);
+            Confirm();
+            Assert.True(Scene.StepUntil(() => form.evaluatePanel.activeSelf));
+            form.onClickCommit();
+            Assert.True(Scene.StepUntil(() => Scene.Server.RequestsNamed("userComment/save").Count == 2));
+            Assert.Equal("2-10", Scene.Server.RequestsNamed("userComment/save")[1].Fields["endPlace"]);
         }
 
         [Fact]
