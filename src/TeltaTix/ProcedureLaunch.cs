@@ -1,6 +1,6 @@
 /*
  * The game's entrance procedure: it loads the UI form table and the data tables the game reads, the
- * "Default" dictionary of the current language, and opens the login form.
+ * "Default" dictionary of the current language, and opens the login form once the SDK's start lets the game in.
  */
 using GameFramework.Procedure;
 using ProcedureOwner = GameFramework.Fsm.IFsm<GameFramework.Procedure.IProcedureManager>;
@@ -25,7 +25,7 @@ namespace TeltaTix
             LoadDataTable<DRShopData>("ShopData");
             GameEntry.Localization.LoadDictionary("Default", AssetUtility.GetDictionaryAsset("Default"));
 
-            UIExtension.OpenUIForm(GameEntry.UI, UIFormId.LoginForm);
+            CmSDKPageInterface.Instance.StartGame(() => UIExtension.OpenUIForm(GameEntry.UI, UIFormId.LoginForm));
         }
 
         private static void LoadDataTable<T>(string dataTableName) where T : GameFramework.DataTable.IDataRow, new()

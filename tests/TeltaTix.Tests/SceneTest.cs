@@ -17,6 +17,7 @@ namespace TeltaTix.Tests
         public void Dispose()
         {
             Scene.Stop();
+            Debug.Listener = null;
             GameConfig.plantform = PlantForm.ios;
         }
 
