@@ -71,6 +71,11 @@ namespace TeltaTix.Tests
             Scene.Step(0.1f);
             Assert.Equal(todays.Count - 1, form.itemParent.transform.childCount);
             Assert.Equal(new[] { "101", "102", "103" }, File.ReadAllLines(file));
+            form.OnClickAdd(); // the Add form again: the deleted entry is not ticked, so it stays deleted
+            Assert.True(Scene.StepUntil(() => Form<ScheduleAddForm>() != null));
+            Scene.Step(0.1f);
+            Form<ScheduleAddForm>().OnClickOk();
+            Assert.Equal(new[] { "101", "102", "103" }, File.ReadAllLines(file));
         }
 
         [Fact]
@@ -157,9 +162,9 @@ namespace TeltaTix.Tests
         {
             EnterVenue();
             File.WriteAllText(Bag, "3|3\n4|1\n2|1\n");
-            var piece = Placeholder.Create("BagItem");
-            piece.name = "3|3";
-            Scene.Step(0.1f);
+            var bag = Open<BagForm>(UIFormId.BagForm);
+            Assert.Equal("3|3,4|1,2|1", Names(bag.youXiParent));
+            var piece = bag.youXiParent.transform.GetChild(0).gameObject;
             var item = piece.GetComponent<BagItem>();
             Assert.Equal(("Coupon piece", "x3", true, false), (item.propsNameText.text, item.propsNumText.text, item.heCheng.activeSelf, item.heXiao.activeSelf));
             item.OnClickHeChangBtn();
@@ -231,6 +236,7 @@ namespace TeltaTix.Tests
             form.OnClickAddBtn(form.bet4Text);
             form.OnClickLessonBtn(form.bet4Text);
             Assert.Equal(("16", "2", "4", "6", "10"), (form.walletText.text, form.earning_1.text, form.earning_2.text, form.earning_3.text, form.earning_4.text));
+            Assert.Equal(new[] { "2", "4", "6", "10" }, new[] { form.startPanelLong_1Price, form.startPanelLong_2Price, form.startPanelLong_3Price, form.startPanelLong_4Price }.Select(t => t.text)); // the odds shown are those paid
             form.OnClickStartBtn();
             Assert.Equal(16, PlayerPrefs.GetInt("SaiMaCoin"));
             Assert.True(Scene.StepUntil(() => form.overPanel.activeSelf, 15));

@@ -59,6 +59,7 @@ namespace TeltaTix.Tests
             Assert.Equal(form.progressText.text, (form.progressTiao.fillAmount * 100).ToString("f0") + "%");
             Assert.True(Scene.StepUntil(() => form.goArWorld.activeSelf, 15));
             Assert.Equal(new[] { 1, 2 }, fired);
+            Assert.Equal(new[] { "1|10", "2|1" }, File.ReadAllLines(Path.Combine(Application.persistentDataPath, "bag.txt"))); // rewards of missions 301 and 304
             Assert.Equal(new Vector3(8, 0, 4), GameEntry.GameData.arAnchorImagePosition);
             StarPoint here = form.GetStartPoint();
             Assert.Equal((4, 8), (here.x, here.y));
@@ -119,6 +120,16 @@ namespace TeltaTix.Tests
             Confirm();
             Assert.True(form.goStartGuide.activeSelf);
             Assert.Single(form.GetWayPoint());
+
+            Pose(0, 0); // back at the entrance: the Service Desk is a few cells away, reached at once
+            Scene.Step(0.2f);
+            form.OnClickPointItem(new GameObject("Service Desk_1"));
+            Assert.True(form.goStartGuide.activeSelf);
+            Confirm();
+            Assert.True(Scene.StepUntil(() => form.evaluatePanel.activeSelf));
+            form.onClickCommit();
+            Assert.True(Scene.StepUntil(() => Scene.Server.RequestsNamed("userComment/save").Count == 2));
+            Assert.Equal("2-10", Scene.Server.RequestsNamed("userComment/save")[1].Fields["endPlace"]);
         }
 
         [Fact]
