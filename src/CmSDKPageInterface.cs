@@ -102,7 +102,7 @@ public class CmSDKPageInterface : MonoBehaviour
     /// <param name="initgame">进入游戏</param>
     public void StartGame(Action initgame)
     {
-        if (isOpenSdk && Application.platform == RuntimePlatform.Android)
+        if (isOpenSdk)
         {
             enterGame = initgame;
             SDKMgr.Instance.Init();

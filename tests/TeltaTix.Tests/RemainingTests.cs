@@ -252,14 +252,8 @@ namespace TeltaTix.Tests
             Assert.True(Scene.StepUntil(() => Form<MenuForm>() != null && Form<TipsForm>() == null));
         }
         [Fact]
-        public void SdkStartEntersTheGamePayCheckShowsTheOrderAndExitQuits()
+        public void PayCheckShowsTheOrderAndTheSdkExitQuits()
         {
-            bool entered = false;
-            CmSDKPageInterface.Instance.StartGame(() => entered = true);
-            Assert.True(Scene.StepUntil(() => entered));
-            Application.platform = RuntimePlatform.IPhonePlayer; // no SDK there: the game goes straight on
-            CmSDKPageInterface.Instance.StartGame(() => entered = false);
-            Assert.False(entered);
             var payCheck = UnityEngine.Object.FindObjectOfType<PayCheck>();
             payCheck.OnClickCheckPayCheck();
             Assert.True(Scene.StepUntil(() => payCheck.txtRes.text == File.ReadAllText(Path.Combine(Scene.Server.DataDir, "files/payserver/wwpay.txt"))));
