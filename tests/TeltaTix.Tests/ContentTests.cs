@@ -217,37 +217,6 @@ namespace TeltaTix.Tests
         }
 
         [Fact]
-        public void TheRaceRunsToAWinnerAndPaysTheBetOnItOnceAfterAReopen()
-        {
-            EnterVenue();
-            var race = new GameObject("race").AddComponent<RacingLogic>();
-            race.goPlayers = Enumerable.Range(1, 4).Select(i => { var p = new GameObject("dino" + i); new GameObject("model").AddComponent<Animator>().transform.SetParent(p.transform); return p; }).ToArray();
-            var form = Open<MatchForm>((UIFormId)129);
-            form.OnClickCloseBtn();
-            Assert.True(Scene.StepUntil(() => Form<MatchForm>() == null && race == null));
-            race = new GameObject("race").AddComponent<RacingLogic>();
-            race.goPlayers = Enumerable.Range(1, 4).Select(i => { var p = new GameObject("dino" + i); new GameObject("model").AddComponent<Animator>().transform.SetParent(p.transform); return p; }).ToArray();
-            form = Open<MatchForm>((UIFormId)129);
-            Assert.Equal("20", form.walletText.text);
-            form.OnClickStartBtn();
-            Assert.True(Scene.StepUntil(() => Form<DialogForm>() != null));
-            Form<DialogForm>().OnConfirmButtonClick();
-            foreach (var bet in new[] { form.bet1Text, form.bet2Text, form.bet3Text, form.bet4Text }) form.OnClickAddBtn(bet);
-            form.OnClickAddBtn(form.bet4Text);
-            form.OnClickLessonBtn(form.bet4Text);
-            Assert.Equal(("16", "2", "4", "6", "10"), (form.walletText.text, form.earning_1.text, form.earning_2.text, form.earning_3.text, form.earning_4.text));
-            Assert.Equal(new[] { "2", "4", "6", "10" }, new[] { form.startPanelLong_1Price, form.startPanelLong_2Price, form.startPanelLong_3Price, form.startPanelLong_4Price }.Select(t => t.text)); // the odds shown are those paid
-            form.OnClickStartBtn();
-            Assert.Equal(16, PlayerPrefs.GetInt("SaiMaCoin"));
-            Assert.True(Scene.StepUntil(() => form.overPanel.activeSelf, 15));
-            int winner = race.firstPlayer + 1;
-            Assert.Equal(16 + new[] { 2, 4, 6, 10 }[winner - 1], PlayerPrefs.GetInt("SaiMaCoin"));
-            Assert.Equal(PlayerPrefs.GetInt("SaiMaCoin").ToString(), form.walletText.text);
-            form.OnClickReStart();
-            Assert.True(form.readyPlanel.activeSelf);
-        }
-
-        [Fact]
         public void StoreAndBagMenusFollowMenuInfoAndTheRewardClosesItself()
         {
             EnterVenue();

@@ -42,6 +42,7 @@ namespace TeltaTix.Tests
             Vuforia.VuforiaHost.See(null);
             Assert.True(Scene.StepUntil(() => GameEntry.AugmentedRealityComponent.canCheckAndroidImage));
             Assert.Equal("", Program.Run("see " + image));
+            Scene.Step(0.2f); // a moment in view
         }
 
         // In the AR view the camera sees IMAGE: the AR world of that image starts, and the sign of its aim place loads
@@ -120,6 +121,20 @@ namespace TeltaTix.Tests
             Assert.True(Scene.StepUntil(() => Form<ARContentPlayForm>() == null));
             Assert.Equal(0, GameEntityCompment.Instances.tempSignParent.transform.childCount); // the AR world closed with the view
             Assert.Empty(Debug.Exceptions);
+        }
+
+        [Fact]
+        public void TheImageSignOfAnAimPlaceOpensItsTip()
+        {
+            EnterArView();
+            See("PhotoSign"); // a type-8 aim place: an image sign
+            UiImageItem sign = null;
+            Assert.True(Scene.StepUntil(() => (sign = Object.FindObjectOfType<UiImageItem>()) != null)); // in the camera's view
+            Program.Run("call UiImageItem.ImageChangeClick"); // its button, as the prefab wires it
+            Assert.True(Scene.StepUntil(() => Form<TipsForm>()?.IntroduceText.text == "Welcome to Central Mall"));
+            Assert.False(sign.warmingImage.activeSelf);
+            Form<TipsForm>().CloseButtonClick();
+            Assert.True(Scene.StepUntil(() => Form<TipsForm>() == null));
         }
 
         [Fact]
@@ -347,6 +362,38 @@ namespace TeltaTix.Tests
             Program.Run("call RoomMediaPicturePlayer.SetImageRight");
             Assert.Equal(0, pictures.index);
             Assert.Empty(Debug.Exceptions);
+        }
+
+        [Fact]
+        public void TheRaceModelOpensTheBetsRunsToAWinnerAndPaysTheBetOnItOnceAfterAReopen()
+        {
+            EnterArView();
+            See("RaceTrack"); // the race model of its aim place comes into view: the bets open
+            Assert.True(Scene.StepUntil(() => Form<MatchForm>() != null));
+            RacingLogic race = Object.FindObjectOfType<RacingLogic>();
+            Form<MatchForm>().OnClickCloseBtn();
+            Assert.True(Scene.StepUntil(() => Form<MatchForm>() == null && race == null));
+            See("BoardT10");
+            See("RaceTrack");
+            Assert.True(Scene.StepUntil(() => Form<MatchForm>() != null && (race = Object.FindObjectOfType<RacingLogic>()) != null));
+            var form = Form<MatchForm>();
+            Assert.Equal("20", form.walletText.text);
+            form.OnClickStartBtn();
+            Assert.True(Scene.StepUntil(() => Form<DialogForm>() != null));
+            Form<DialogForm>().OnConfirmButtonClick();
+            foreach (var bet in new[] { form.bet1Text, form.bet2Text, form.bet3Text, form.bet4Text }) form.OnClickAddBtn(bet);
+            form.OnClickAddBtn(form.bet4Text);
+            form.OnClickLessonBtn(form.bet4Text);
+            Assert.Equal(("16", "2", "4", "6", "10"), (form.walletText.text, form.earning_1.text, form.earning_2.text, form.earning_3.text, form.earning_4.text));
+            Assert.Equal(new[] { "2", "4", "6", "10" }, new[] { form.startPanelLong_1Price, form.startPanelLong_2Price, form.startPanelLong_3Price, form.startPanelLong_4Price }.Select(t => t.text)); // the odds shown are those paid
+            form.OnClickStartBtn();
+            Assert.Equal(16, PlayerPrefs.GetInt("SaiMaCoin"));
+            Assert.True(Scene.StepUntil(() => form.overPanel.activeSelf, 15));
+            int winner = race.firstPlayer + 1;
+            Assert.Equal(16 + new[] { 2, 4, 6, 10 }[winner - 1], PlayerPrefs.GetInt("SaiMaCoin"));
+            Assert.Equal(PlayerPrefs.GetInt("SaiMaCoin").ToString(), form.walletText.text);
+            form.OnClickReStart();
+            Assert.True(form.readyPlanel.activeSelf);
         }
 
         [Fact]

@@ -242,14 +242,8 @@ namespace TeltaTix.Tests
             Scene.Step(0.1f);
             Form<MessageShowForm2>().CloseButtonClick();
 
-            var box = new GameObject("701");
-            box.AddComponent<UiImageItem>().ImageChangeClick();
-            Assert.True(Scene.StepUntil(() => Form<TipsForm>() != null && Form<MessageShowForm2>() == null));
-            Assert.Equal("Welcome to Central Mall", Form<TipsForm>().IntroduceText.text);
-            Assert.False(box.GetComponent<UiImageItem>().warmingImage.activeSelf);
-            Form<TipsForm>().CloseButtonClick();
             GameEntry.UI.OpenUIForm(UIFormId.MenuForm);
-            Assert.True(Scene.StepUntil(() => Form<MenuForm>() != null && Form<TipsForm>() == null));
+            Assert.True(Scene.StepUntil(() => Form<MenuForm>() != null && Form<MessageShowForm2>() == null));
         }
         [Fact]
         public void PayCheckShowsTheOrderAndTheSdkExitQuits()
