@@ -188,6 +188,7 @@ namespace TeltaTix.Tests
             Program.Run("click GuideForm/goBtnBackToVuf");
             Localise("CinemaPoster_16"); // floor 2's image
             Assert.Contains("GuideForm/txtMarketTitle \"Central Mall 2F\"", Screen());
+            Assert.True(Scene.StepUntil(() => Screen().Contains("1691/uisign(Clone)_2 \"Cinema this way\""))); // its AR world: the floor shares the venue's package
             form.OnClickSchedule();
             Assert.True(Scene.StepUntil(() => Form<ScheduleForm>() != null));
             form.OnClickShopBtn();
