@@ -130,7 +130,7 @@ public sealed class GameScene
             "goMarketDetailsGridParent=goMarketDetailsPanel/childList/goMarketDetailsGridParent", "goMarketVufImageGridParent=goMarketDetailsPanel/scanImageList/goMarketVufImageGridParent",
             "goMarketPackageGridParent=goMarketDetailsPanel/packageList/goMarketPackageGridParent", "toggleMainPage=Toggle1", "toggleMyPayPage=Toggle3", "goAppStoreCheck=goAppStoreCheck!", "goMarketDetailsPanel=goMarketDetailsPanel!" })
             Placeholder.Parts["MainForm." + part.Split('=')[0]] = part.Split('=')[1];
-        Placeholder.Parts["MainForm/Toggle2"] = "Toggle"; // the bottom enter tab, between Toggle1 and Toggle3
+        Placeholder.Parts["MainForm/Toggle2"] = "Toggle"; // the bottom enter tab, beside Toggle1 and Toggle3
         Placeholder.Parts["PlaceForm.item"] = ":CommonPlaceItem";
         // MapPlayForm's prefab: the detail texts in their panel, the search hits in theirs; both panels start off.
         foreach (var part in new[] { "goDetImagePanel=goDetImagePanel!", "txtMarketDetName=goDetImagePanel/txtMarketDetName", "txtMarketDetInfo=goDetImagePanel/txtMarketDetInfo",

@@ -16,20 +16,21 @@ public static class Program
 
     public static int Main(string[] args)
     {
-        string server = null, script = null, data = null;
+        string server = null, script = null, data = null, network = null;
         for (int i = 0; i + 1 < args.Length; i++)
         {
             if (args[i] == "--server") server = args[++i];
             else if (args[i] == "--script") script = args[++i];
             else if (args[i] == "--data") data = args[++i];
             else if (args[i] == "--platform") GameConfig.plantform = (PlantForm)Enum.Parse(typeof(PlantForm), args[++i]);
-            else if (args[i] == "--network") Application.internetReachability = args[++i] == "mobile" ? NetworkReachability.ReachableViaCarrierDataNetwork
-                : args[i] == "none" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
+            else if (args[i] == "--network") network = args[++i];
         }
         Console.OutputEncoding = Encoding.UTF8;
         Debug.Quiet = true;
         Debug.Listener = (type, message) => { if (type == LogType.Error || type == LogType.Exception) Console.WriteLine("[" + type + "] " + message); };
         scene = GameScene.Start(server, data);
+        if (network != null) Application.internetReachability = network == "mobile" ? NetworkReachability.ReachableViaCarrierDataNetwork
+            : network == "none" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
         Console.WriteLine("TeltaTix player, server " + scene.ServerUrl + " (commands: screen, type, click, call, tap, key, wait, see, pose, locate, quit)");
         TextReader input = script != null ? new StringReader(File.ReadAllText(script)) : Console.In;
         string line;
