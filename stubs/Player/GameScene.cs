@@ -31,7 +31,7 @@ public sealed class GameScene
         // opens its tip; the race model (a type-6 aim place named "race") carries the race and its four runners.
         foreach (var sign in new[] { "tempSign:SignShow", "tempSignImage:ImageShow", "tempMapSignCommon:mapSignCommon", "tempMapThingCommon:MapThingCommon", "tempMapAreaShowPointCommon:MapAreaShowPointCommon" })
             Placeholder.Parts["GameEntityCompment." + sign.Split(':')[0]] = ":" + sign.Split(':')[1] + ",MeshRenderer";
-        foreach (var owner in new[] { "MapThingCommon", "MapAreaShowPointCommon", "MapAreaAimPlaceInfoCommon", "mapSignCommon" })
+        foreach (var owner in new[] { "MapThingCommon", "MapAreaShowPointCommon", "mapSignCommon" })
             Placeholder.Parts[owner + ".mainCamera"] = "-"; // set in Start to the scene's camera
         Placeholder.Parts["imagesign"] = "UiImageItem";
         Placeholder.Parts["race"] = "CheckSignAndShowRacing,RacingLogic,MeshRenderer";
