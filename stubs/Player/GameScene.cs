@@ -34,6 +34,13 @@ public sealed class GameScene
         foreach (var owner in new[] { "MapThingCommon", "MapAreaShowPointCommon", "mapSignCommon" })
             Placeholder.Parts[owner + ".mainCamera"] = "-"; // set in Start to the scene's camera
         Placeholder.Parts["imagesign"] = "UiImageItem";
+        Placeholder.Parts["imagesignT1006"] = "UIImageItemT1006";
+        Placeholder.Parts["imagesignT1008"] = "UIImageItemT1008";
+        for (int i = 1; i <= 4; i++) // the quiz's answers and the films' boxes, which their handlers know by name
+        {
+            Placeholder.Parts["imagesignT1006/goOptionParent/option" + i] = "Button";
+            Placeholder.Parts["imagesignT1008/goBoxs/box" + i] = "Button";
+        }
         Placeholder.Parts["race"] = "CheckSignAndShowRacing,RacingLogic,MeshRenderer";
         Placeholder.Parts["RacingLogic.goPlayers"] = "dino1,dino2,dino3,dino4";
         var scene = new GameScene();
@@ -98,9 +105,7 @@ public sealed class GameScene
         location.AddComponent<cn.sharesdk.unity3d.ShareSDK>();
         var singletons = new GameObject("Singletons");
         singletons.SetActive(false);
-        singletons.AddComponent<GameEntityCompment>();
-        var gyroCamera = new GameObject("AndroidCamera");
-        gyroCamera.transform.SetParent(singletons.transform);
+        GameObject gyroCamera = singletons.AddComponent<GameEntityCompment>().androidCamera; // the android build's camera, turned by the gyroscope
         gyroCamera.AddComponent<Camera>();
         gyroCamera.AddComponent<CameraControllerByGyro>();
         singletons.AddComponent<AssetBundleDownLoadFiles>();
@@ -131,6 +136,8 @@ public sealed class GameScene
             "goMarketPackageGridParent=goMarketDetailsPanel/packageList/goMarketPackageGridParent", "toggleMainPage=Toggle1", "toggleMyPayPage=Toggle3", "goAppStoreCheck=goAppStoreCheck!", "goMarketDetailsPanel=goMarketDetailsPanel!" })
             Placeholder.Parts["MainForm." + part.Split('=')[0]] = part.Split('=')[1];
         Placeholder.Parts["MainForm/Toggle2"] = "Toggle"; // the bottom enter tab, beside Toggle1 and Toggle3
+        Placeholder.Parts["MainForm"] = "ToggleGroup"; // the bottom tabs' group
+        Placeholder.Parts["DialogForm.cancelText"] = "cancelButton/cancelText"; // the label inside its button
         Placeholder.Parts["PlaceForm.item"] = ":CommonPlaceItem";
         // MapPlayForm's prefab: the detail texts in their panel, the search hits in theirs; both panels start off.
         foreach (var part in new[] { "goDetImagePanel=goDetImagePanel!", "txtMarketDetName=goDetImagePanel/txtMarketDetName", "txtMarketDetInfo=goDetImagePanel/txtMarketDetInfo",

@@ -71,6 +71,9 @@ public static class Program
             case "pose":
                 float[] p = words.Skip(1).Select(w => float.Parse(w, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
                 UnityEngine.XR.iOS.ArKitHost.SetPose(new Vector3(p[0], p[1], p[2]), Quaternion.Euler(0, p.Length > 3 ? p[3] : 0, 0));
+                // On android the gyroscope: the reading of the phone held upright, turned by the yaw (CameraControllerByGyro converts it back).
+                Quaternion upright = Quaternion.Euler(-90, 0, 0) * Quaternion.Euler(0, p.Length > 3 ? p[3] : 0, 0);
+                Input.gyro.attitude = new Quaternion(-upright.x, -upright.y, upright.z, upright.w);
                 return "";
             case "locate":
                 AMapLocation.SetLocation(double.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture),
@@ -116,16 +119,21 @@ public static class Program
             sb.AppendLine("[" + form.gameObject.name + "]" + (form.gameObject.activeInHierarchy ? "" : " (hidden)"));
             Describe(form.transform, form.gameObject.name, sb);
         }
-        // The 2-D signs of things in the world: UI items beside the forms in their group.
+        foreach (Transform item in Signs().Where(t => t.gameObject.activeSelf))
+        {
+            sb.AppendLine("[" + item.name + "] (sign)");
+            Describe(item, item.name, sb);
+        }
+        return sb.ToString();
+    }
+
+    // The 2-D signs of things in the world: UI items beside the forms in their group.
+    static IEnumerable<Transform> Signs()
+    {
         var groups = TeltaTix.UIExtension.GetInstanceRoot(UGF.GameEntry.GetComponent<UGF.UIComponent>());
         for (int g = 0; g < groups.childCount; g++)
             foreach (Transform item in groups.GetChild(g).GetComponentsInChildren<Transform>().Where(t => t.parent == groups.GetChild(g)))
-                if (item.gameObject.activeSelf && Has<UGF.UIForm>(item) == null)
-                {
-                    sb.AppendLine("[" + item.name + "] (sign)");
-                    Describe(item, item.name, sb);
-                }
-        return sb.ToString();
+                if (Has<UGF.UIForm>(item) == null) yield return item;
     }
 
     static void Describe(Transform t, string path, StringBuilder sb)
@@ -134,7 +142,8 @@ public static class Program
         {
             Transform child = t.GetChild(i);
             if (!child.gameObject.activeSelf) continue;
-            string p = path + "/" + child.name;
+            int same = Enumerable.Range(0, i).Count(k => t.GetChild(k).name == child.name); // the n-th of same-named siblings is name#n
+            string p = path + "/" + child.name + (same > 0 ? "#" + (same + 1) : "");
             InputField input = Has<InputField>(child);
             Text text = Has<Text>(child);
             Toggle toggle = Has<Toggle>(child);
@@ -149,33 +158,37 @@ public static class Program
     // A component that is there (GetComponent would grow one on a placeholder).
     static T Has<T>(Component c) where T : Component => c.GetComponents<T>().FirstOrDefault();
 
-    // A path starts at an open form (or any root object) and names children; no child is made up on the way.
+    // A path starts at an open form (or a sign, or any root object) and names children; no child is made up on the way.
     public static GameObject Find(string path)
     {
         string[] names = path.Split('/');
-        Transform t = Forms().Select(f => f.transform).FirstOrDefault(f => f.name == names[0])
+        Transform t = Forms().Select(f => f.transform).Concat(Signs().Where(s => s.gameObject.activeSelf)).FirstOrDefault(f => f.name == names[0])
             ?? EngineLoop.Roots.Select(g => g.transform).FirstOrDefault(r => r.name == names[0]);
         if (t != null) t = Walk(t, names, 1);
         if (t == null) throw new ArgumentException("nothing at " + path);
         return t.gameObject;
     }
 
-    // Same-named siblings (clones) are each tried in turn.
+    // Same-named siblings (clones) are each tried in turn; name#n is the n-th of them.
     static Transform Walk(Transform t, string[] names, int n)
     {
         if (n == names.Length) return t;
-        for (int i = 0; i < t.childCount; i++)
-            if (t.GetChild(i).name == names[n] && Walk(t.GetChild(i), names, n + 1) is Transform found) return found;
+        string[] nth = names[n].Split('#');
+        var same = Enumerable.Range(0, t.childCount).Select(t.GetChild).Where(c => c.name == nth[0]);
+        if (nth.Length > 1) same = same.Skip(int.Parse(nth[1]) - 1).Take(1);
+        foreach (Transform c in same)
+            if (Walk(c, names, n + 1) is Transform found) return found;
         return null;
     }
 
-    // call TYPE.METHOD ARGS: invokes a public method on the active component of that type, the topmost form's first.
+    // call [PATH/]TYPE.METHOD ARGS: invokes a public method on the active component of that type, on the object at PATH if given,
+    // else the topmost form's first.
     static string Call(string target, string[] args)
     {
-        int dot = target.LastIndexOf('.');
-        string typeName = target.Substring(0, dot), method = target.Substring(dot + 1);
-        var candidates = Forms().SelectMany(f => f.GetComponentsInChildren<MonoBehaviour>())
-            .Concat(EngineLoop.Roots.SelectMany(r => r.GetComponentsInChildren<MonoBehaviour>()));
+        int dot = target.LastIndexOf('.'), slash = target.LastIndexOf('/');
+        string typeName = target.Substring(slash + 1, dot - slash - 1), method = target.Substring(dot + 1);
+        var candidates = slash >= 0 ? Find(target.Substring(0, slash)).GetComponents<MonoBehaviour>()
+            : Forms().SelectMany(f => f.GetComponentsInChildren<MonoBehaviour>()).Concat(EngineLoop.Roots.SelectMany(r => r.GetComponentsInChildren<MonoBehaviour>()));
         MonoBehaviour mb = candidates.FirstOrDefault(c => c.GetType().Name == typeName && c.isActiveAndEnabled)
             ?? throw new ArgumentException("no active " + typeName);
         MethodInfo m = mb.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)

@@ -47,22 +47,24 @@ namespace TeltaTix.Tests
         {
             EnterVenue();
             AddSchedule(901, 15, 401, DateTime.Now);
+            string other = DateTime.Now.AddDays(DateTime.Now.Day == 1 ? 1 : -1).ToString("yyyyMMdd"); // another day of this month
+            AddSchedule(902, 15, 402, DateTime.ParseExact(other, "yyyyMMdd", null));
             var form = Open<ScheduleForm>(UIFormId.ScheduleForm);
             Assert.Equal(DateTime.DaysInMonth(DateTime.Now.Year, DateTime.Now.Month), form.dataItemParent.transform.childCount);
             Assert.True(form.dataItemParent.transform.Find(DateTime.Now.ToString("yyyyMMdd")).GetComponent<Toggle>().isOn);
             form.OnClickAdd();
             var add = Scene.StepUntil(() => Form<ScheduleAddForm>() != null) ? Form<ScheduleAddForm>() : null;
             Scene.Step(0.1f);
-            Assert.Equal("101,102,103,901", Names(add.itemParent));
+            Assert.Equal("101,102,103,901,902", Names(add.itemParent));
             add.allChooseToggle.isOn = true;
             add.OnClickAllChoose();
             Scene.Step(0.1f);
             add.OnClickOk();
             string today = DateTime.Now.ToString("yyyyMMdd"), file = Path.Combine(Application.persistentDataPath, "Schedule.txt");
-            var todays = new[] { "101", "102", "103", "901" }.Where(id => GameEntry.DataTable.GetDataTable<DRMarketSchedule>().GetDataRow(int.Parse(id)).StartDate == today).ToList();
+            var todays = new[] { "101", "102", "103", "901", "902" }.Where(id => GameEntry.DataTable.GetDataTable<DRMarketSchedule>().GetDataRow(int.Parse(id)).StartDate == today).ToList();
             Assert.True(Scene.StepUntil(() => Form<ScheduleAddForm>() == null && form.itemParent.transform.childCount == todays.Count));
             Scene.Step(0.1f);
-            Assert.Equal(new[] { "101", "102", "103", "901" }, File.ReadAllLines(file));
+            Assert.Equal(new[] { "101", "102", "103", "901", "902" }, File.ReadAllLines(file));
             var item = form.itemParent.transform.Find("901").GetComponent<ScheduleItem>();
             Assert.Equal(string.Join(",", todays), Names(form.itemParent));
             Assert.Equal("Event 901", item.nameText.text);
@@ -70,12 +72,15 @@ namespace TeltaTix.Tests
             item.OnClickDele();
             Scene.Step(0.1f);
             Assert.Equal(todays.Count - 1, form.itemParent.transform.childCount);
-            Assert.Equal(new[] { "101", "102", "103" }, File.ReadAllLines(file));
+            Assert.Equal(new[] { "101", "102", "103", "902" }, File.ReadAllLines(file));
+            Program.Run("call ScheduleForm/dataItemParent/" + other + "/DataItem.Choose"); // another day's cell
+            Scene.Step(0.1f);
+            Assert.Contains("902", Names(form.itemParent).Split(','));
             form.OnClickAdd(); // the Add form again: the deleted entry is not ticked, so it stays deleted
             Assert.True(Scene.StepUntil(() => Form<ScheduleAddForm>() != null));
             Scene.Step(0.1f);
             Form<ScheduleAddForm>().OnClickOk();
-            Assert.Equal(new[] { "101", "102", "103" }, File.ReadAllLines(file));
+            Assert.Equal(new[] { "101", "102", "103", "902" }, File.ReadAllLines(file));
         }
 
         [Fact]
@@ -140,6 +145,9 @@ namespace TeltaTix.Tests
             stone.buyProps();
             Assert.True(Scene.StepUntil(() => Form<DialogForm>() != null));
             Assert.Equal(new[] { "1|2", "2|1" }, File.ReadAllLines(Bag));
+            Form<DialogForm>().OnConfirmButtonClick();
+            Program.Run("call ShopForm/parent/2/ShopItem.buyProps"); // the second offer, free
+            Assert.True(Scene.StepUntil(() => File.ReadAllLines(Bag).Contains("3|1")));
         }
 
         [Fact]

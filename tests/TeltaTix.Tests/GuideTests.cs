@@ -176,6 +176,12 @@ namespace TeltaTix.Tests
             Program.Run("click GuideForm/goBtnBackToVuf");
             Vuforia.VuforiaHost.See(null);
             Localise("Fountain");
+            Application.internetReachability = NetworkReachability.NotReachable;
+            Program.Run("click GuideForm/downLoadImageBtn"); // no network: a one-button dialog with one label
+            Assert.True(Scene.StepUntil(() => Form<MyDialogForm>()?.messageText.text == "No network connection."));
+            Assert.DoesNotContain("cancel", Screen().Split("[GuideForm]")[0]);
+            Form<MyDialogForm>().OnConfirmButtonClick();
+            Assert.True(Scene.StepUntil(() => Form<MyDialogForm>() == null));
             Application.internetReachability = NetworkReachability.ReachableViaCarrierDataNetwork;
             Program.Run("click GuideForm/downLoadImageBtn"); // the venue's images on mobile data: asked first
             Assert.True(Scene.StepUntil(() => Form<MyDialogForm>()?.messageText.text == GameEntry.Localization.GetString("GuideForm.4GTips")));

@@ -81,17 +81,17 @@ namespace TeltaTix.Tests
             string screen = Screen();
             Assert.Contains("PlaceForm/itemParent/Common_1/nameText \"南京市\"", screen);
             Assert.Contains("PlaceForm/itemParent/Common_3/nameText \"Old Town\"", screen);
-            Program.Run("type PlaceForm/searchInput Riverside");
+            Program.Run("type PlaceForm/searchInput M");
             Form<PlaceForm>().ValueChange();
             Scene.Step(0.1f);
-            Assert.Contains("PlaceForm/searchParent/searchItem(Clone)/nameText \"Riverside Museum\"", Screen());
+            Assert.Contains("PlaceForm/searchParent/searchItem(Clone)#2/nameText \"Riverside Museum\"", Screen());
             Assert.False(Form<PlaceForm>().NosearchPanel.activeSelf);
             Form<PlaceForm>().OnClickReLocationBtn();
             Assert.Equal("Loading...", Form<PlaceForm>().placeText.text);
             Scene.Step(0.1f);
             Assert.Equal("南京市", Form<PlaceForm>().placeText.text);
-            Program.Run("call searchItem.OnClickChoose"); // the item's button, as the prefab wires it
-            Click("PlaceForm/searchParent/searchItem(Clone)");
+            Program.Run("call PlaceForm/searchParent/searchItem(Clone)#2/searchItem.OnClickChoose"); // the second hit's button, as the prefab wires it
+            Click("PlaceForm/searchParent/searchItem(Clone)#2");
             Assert.True(Scene.StepUntil(() => Form<PlaceForm>() == null));
             Assert.True(Scene.StepUntil(() => Listed().SequenceEqual(new[] { "17", "15" }))); // ranked from the chosen venue
             Assert.Equal("Riverside Museum", home.placeText.text);
@@ -175,6 +175,9 @@ namespace TeltaTix.Tests
             Assert.True(Scene.StepUntil(() => Form<GuideForm>() != null));
             // the tab enters and downloads the venue's bundles side by side: the guide may open before they are down
             Assert.True(Scene.StepUntil(() => File.Exists(Path.Combine(Application.persistentDataPath, "assetbundles_android", "market15"))));
+            Program.Run("click GuideForm/goCloseBtn"); // back home: one tab ticked
+            Assert.True(Scene.StepUntil(() => Form<MainForm>() != null));
+            Assert.Equal(new[] { true, false, false }, new[] { "Toggle1", "Toggle2", "Toggle3" }.Select(t => Form<MainForm>().transform.Find(t).GetComponent<Toggle>().isOn));
         }
 
         [Fact]

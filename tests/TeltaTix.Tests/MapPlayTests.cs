@@ -264,19 +264,20 @@ namespace TeltaTix.Tests
             Assert.Equal("Open late on Fridays.", Sign<UIImageItemT1100>("PosterT1100").contentText1.text);
             var quiz = Sign<UIImageItemT1006>("PosterT1006");
             Assert.True(Scene.StepUntil(() => quiz.txtTitle.text == "Which floor has the cinema?"));
-            GameObject first = quiz.goOptionParent.transform.GetChild(0).gameObject;
-            first.name = "option1"; // the prefab's options are option1..option4
-            quiz.OnClickOpetionClick(first);
-            Assert.True(first.transform.GetChild(3).gameObject.activeSelf); // right
+            Program.Run("call UIImageItemT1006.OnClickOpetionClick " + quiz.name + "/goOptionParent/option1");
+            Assert.True(quiz.goOptionParent.transform.Find("option1/option1_3").gameObject.activeSelf); // right
             Assert.True(Scene.StepUntil(() => Form<Tips10Form>() != null)); // after two seconds, the end of the quiz
             Form<Tips10Form>().CloseButtonClick();
             var dragon = Sign<UIImageItemT1009>("PosterDragon");
             Assert.True(Scene.StepUntil(() => Form<ArInteractForm>() != null));
             GameObject fly = GameEntityCompment.Instances.goRawModelParent.transform.Find("yilongfly(Clone)").gameObject;
             Form<ArInteractForm>().OnClickCatch();
-            Assert.True(Scene.StepUntil(() => Form<ArInteractForm>() == null && !fly.activeSelf)); // caught: the sign moves to it
-            Assert.True(Vector3.Distance(fly.transform.position, GameEntityCompment.Instances.tempSignParent.GetComponentInChildren<mapSignCommon>().transform.position) < 0.2f);
-            dragon.OnClickMulBtn();
+            Assert.True(Scene.StepUntil(() => Form<ArInteractForm>() == null && !fly.activeSelf)); // caught: the sign moves to where it flew
+            Vector3 at = GameEntityCompment.Instances.tempSignParent.GetComponentInChildren<mapSignCommon>().transform.position;
+            Assert.DoesNotContain("\"Dragon\"", Screen());
+            Program.Run("pose 0 0 0 " + (int)(System.MathF.Atan2(at.x, at.z) * Mathf.Rad2Deg)); // the phone turns towards it
+            Assert.True(Scene.StepUntil(() => Screen().Contains(dragon.name + "/txtTitle \"Dragon\"")));
+            Program.Run("call UIImageItemT1009.OnClickMulBtn");
             Assert.True(Scene.StepUntil(() => Form<Tips10Form>() != null && Form<Tips10Form>().txtNextMessage.text == "On to the Coffee Corner"));
             Scene.Step(0.1f);
             Assert.Equal(new[] { "2:15102", "2:15108", "4:1", "2:15116", "2:15131" }, origins.Where(o => !o.StartsWith("1:")));
@@ -298,9 +299,7 @@ namespace TeltaTix.Tests
             {
                 var films = Sign<UIImageItemT1008>("PosterT1008");
                 Assert.Equal(new[] { "Opening", "Trailer" }, new[] { 0, 1 }.Select(i => films.goBoxs.transform.GetChild(i).GetChild(1).GetComponent<Text>().text));
-                GameObject second = films.goBoxs.transform.GetChild(1).gameObject;
-                second.name = "box2"; // the prefab's boxes are box1..box4
-                films.OnClickBox(second);
+                films.OnClickBox(films.goBoxs.transform.GetChild(1).gameObject);
                 Assert.EndsWith("video/trailer.mp4", films.goBoxDesPanel.transform.GetChild(1).GetComponent<MediaPlayerCtrl>().m_strFileName);
                 Scene.Step(0.6f); // watched a while: closing it rests the image check, and then the same image opens it anew
                 films.OnClickMulBtn();

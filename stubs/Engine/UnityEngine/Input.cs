@@ -14,7 +14,7 @@ namespace UnityEngine
     {
         public bool enabled { get; set; }
         public float updateInterval { get; set; } = 0.0167f;
-        public Quaternion attitude { get; } = Quaternion.identity;
+        public Quaternion attitude { get; internal set; } = Quaternion.identity;
     }
 
     public class Compass

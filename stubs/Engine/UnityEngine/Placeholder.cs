@@ -31,6 +31,8 @@ namespace UnityEngine
             if (Parts.TryGetValue(name, out var more)) foreach (var c in more.Split(',')) g.AddComponent(Kind(c));
             foreach (var part in Parts.Where(p => p.Key.StartsWith(name + "/")).ToArray()) // "asset/child path" -> "Component,...": a child the prefab holds
                 foreach (var c in part.Value.Split(',')) g.transform.Find(part.Key.Substring(name.Length + 1)).gameObject.AddComponent(Kind(c));
+            if (g.GetComponents<UI.ToggleGroup>().FirstOrDefault() is UI.ToggleGroup group) // the asset's ToggleGroup holds its child toggles
+                foreach (Transform child in g.transform) foreach (var toggle in child.GetComponents<UI.Toggle>()) toggle.group = group;
             return g;
         }
 
