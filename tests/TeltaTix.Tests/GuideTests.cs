@@ -22,7 +22,7 @@ namespace TeltaTix.Tests
         }
 
         // The camera sees the target; the AR world of its map opens.
-        GuideForm Localise(string target = "MallEntrance")
+        GuideForm Localise(string target = "MallEntrance_15")
         {
             GuideForm form = Form<GuideForm>() ?? Enter();
             Assert.True(Vuforia.VuforiaHost.See(target));
@@ -54,7 +54,7 @@ namespace TeltaTix.Tests
             var fired = new List<int>();
             GameEntry.Event.Subscribe(MissionOriginEventArgs.EventId, (s, e) => fired.Add(1));
             GameEntry.Event.Subscribe(GuideNewImageEventArgs.EventId, (s, e) => fired.Add(2));
-            Vuforia.VuforiaHost.See("MallEntrance");
+            Vuforia.VuforiaHost.See("MallEntrance_15");
             Assert.True(Scene.StepUntil(() => form.progressTiao.fillAmount > 0));
             Assert.Equal(form.progressText.text, (form.progressTiao.fillAmount * 100).ToString("f0") + "%");
             Assert.True(Scene.StepUntil(() => form.goArWorld.activeSelf, 15));
@@ -175,7 +175,7 @@ namespace TeltaTix.Tests
             Localise(); // the same image again
             Program.Run("click GuideForm/goBtnBackToVuf");
             Vuforia.VuforiaHost.See(null);
-            Localise("Fountain");
+            Localise("Fountain_15");
             Application.internetReachability = NetworkReachability.ReachableViaCarrierDataNetwork;
             Program.Run("click GuideForm/downLoadImageBtn"); // the venue's images on mobile data: asked first
             Assert.True(Scene.StepUntil(() => Form<MyDialogForm>()?.messageText.text == GameEntry.Localization.GetString("GuideForm.4GTips")));
@@ -189,6 +189,9 @@ namespace TeltaTix.Tests
             Localise("CinemaPoster_16"); // floor 2's image
             Assert.Contains("GuideForm/txtMarketTitle \"Central Mall 2F\"", Screen());
             Assert.True(Scene.StepUntil(() => Screen().Contains("1691/uisign(Clone)_2 \"Cinema this way\""))); // its AR world: the floor shares the venue's package
+            Program.Run("click GuideForm/goBtnBackToVuf");
+            Localise("MallEntrance_15"); // back on floor 1, its images localise again
+            Assert.Contains("GuideForm/txtMarketTitle \"Central Mall\"", Screen());
             form.OnClickSchedule();
             Assert.True(Scene.StepUntil(() => Form<ScheduleForm>() != null));
             form.OnClickShopBtn();

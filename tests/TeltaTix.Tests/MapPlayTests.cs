@@ -29,7 +29,7 @@ namespace TeltaTix.Tests
             new DownLoadAssetBundle().DownLoadMainFileList(new List<string> { "market15" });
             Assert.True(Scene.StepUntil(() => Form<MessageForm>() != null)); // "Download finished."
             f.OnClickOpenGuide();
-            Assert.True(Scene.StepUntil(() => Vuforia.VuforiaHost.See("MallEntrance")));
+            Assert.True(Scene.StepUntil(() => Vuforia.VuforiaHost.See("MallEntrance_15")));
             Assert.True(Scene.StepUntil(() => Form<DialogForm>() != null));
             Form<DialogForm>().OnConfirmButtonClick();
             Assert.True(Scene.StepUntil(() => Form<ARContentPlayForm>() != null));
@@ -111,7 +111,7 @@ namespace TeltaTix.Tests
         public void InTheArViewASeenImageStartsTheArWorldOfItsAimPlace()
         {
             EnterArView(); // the map's guide camera saw the entrance, and its AR content was confirmed
-            See("MallEntrance"); // now the AR view sees it: its aim place, the shop host, opens its form
+            See("MallEntrance_15"); // now the AR view sees it: its aim place, the shop host, opens its form
             Assert.True(Scene.StepUntil(() => Form<LocalShopForm>() != null));
             Assert.Null(Form<DialogForm>()); // the map under the view offers nothing
             Form<LocalShopForm>().OnClickCloseBtn();
@@ -127,7 +127,7 @@ namespace TeltaTix.Tests
         public void TheImageSignOfAnAimPlaceOpensItsTip()
         {
             EnterArView();
-            See("PhotoSign"); // a type-8 aim place: an image sign
+            See("PhotoSign_15"); // a type-8 aim place: an image sign
             UiImageItem sign = null;
             Assert.True(Scene.StepUntil(() => (sign = Object.FindObjectOfType<UiImageItem>()) != null)); // in the camera's view
             Program.Run("call UiImageItem.ImageChangeClick"); // its button, as the prefab wires it
@@ -154,7 +154,7 @@ namespace TeltaTix.Tests
         {
             MapPlayForm f = EnterMapPlay(15);
             f.OnClickOpenGuide();
-            Assert.True(Scene.StepUntil(() => Vuforia.VuforiaHost.See("MallEntrance")));
+            Assert.True(Scene.StepUntil(() => Vuforia.VuforiaHost.See("MallEntrance_15")));
             Assert.True(Scene.StepUntil(() => Form<DialogForm>() != null));
             Assert.Equal("There is AR content here. See it?", Form<DialogForm>().messageText.text);
             Assert.Equal(f.GetMapPosition(new StarPoint(4, 8)), f.goGStart.transform.localPosition); // MallEntrance at posX 8, posY 4
@@ -242,27 +242,27 @@ namespace TeltaTix.Tests
             var points = new List<(int, int)>();
             GameEntry.Event.Subscribe(MissionOriginEventArgs.EventId, (s, e) => origins.Add(((MissionOriginEventArgs)e)._missionOriginType + ":" + ((MissionOriginEventArgs)e)._missionOriginName));
             GameEntry.Event.Subscribe(GuideNextPointEventArgs.EventId, (s, e) => points.Add((((GuideNextPointEventArgs)e)._pointend.x, ((GuideNextPointEventArgs)e)._pointend.y)));
-            var board = Sign<UIImageItemT10>("BoardT10");
+            var board = Sign<UIImageItemT10>("BoardT10_15");
             Assert.True(Scene.StepUntil(() => Screen().Contains("[15101] (sign)\n  15101/txtTitle \"Welcome board\""))); // in the camera's view
             Assert.Equal("Welcome board", board.txtTitle.text);
-            var guide = Sign<UIImageItemT1001>("PosterT1001");
+            var guide = Sign<UIImageItemT1001>("PosterT1001_15");
             Assert.True(Scene.StepUntil(() => guide.txtTitle.text == "Hello")); // the guide model is in: its first words
             guide.OnClickMulBtn();
             Assert.Equal("The lift", guide.txtTitle.text);
             guide.OnClickMulBtn(); // the last step sends the guide on to (2, 1)
             Scene.Step(0.1f);
             Assert.True(guide == null);
-            Assert.Equal("OK", Sign<UIImageItemT1002>("PosterT1002").txtBtnAcount.text);
-            var tour = Sign<UIImageItemT1003>("PosterT1003");
+            Assert.Equal("OK", Sign<UIImageItemT1002>("PosterT1002_15").txtBtnAcount.text);
+            var tour = Sign<UIImageItemT1003>("PosterT1003_15");
             Assert.Equal("Three legs, two handles.", tour.txtDes.text);
             Assert.Equal("ding(Clone)", GameEntityCompment.Instances.goRawModelParent.transform.GetChild(0).name);
             tour.OnClickMulBtn();
             Assert.True(Scene.StepUntil(() => Form<Tips10Form>() != null));
             Assert.Equal("On to the fountain", Form<Tips10Form>().txtNextMessage.text);
             Form<Tips10Form>().OnClickBtnGo();
-            Assert.Equal("The mall in 1990.", Sign<UIImageItemT1004>("PosterT1004").txtDes.text);
-            Assert.Equal("Open late on Fridays.", Sign<UIImageItemT1100>("PosterT1100").contentText1.text);
-            var quiz = Sign<UIImageItemT1006>("PosterT1006");
+            Assert.Equal("The mall in 1990.", Sign<UIImageItemT1004>("PosterT1004_15").txtDes.text);
+            Assert.Equal("Open late on Fridays.", Sign<UIImageItemT1100>("PosterT1100_15").contentText1.text);
+            var quiz = Sign<UIImageItemT1006>("PosterT1006_15");
             Assert.True(Scene.StepUntil(() => quiz.txtTitle.text == "Which floor has the cinema?"));
             GameObject first = quiz.goOptionParent.transform.GetChild(0).gameObject;
             first.name = "option1"; // the prefab's options are option1..option4
@@ -270,7 +270,7 @@ namespace TeltaTix.Tests
             Assert.True(first.transform.GetChild(3).gameObject.activeSelf); // right
             Assert.True(Scene.StepUntil(() => Form<Tips10Form>() != null)); // after two seconds, the end of the quiz
             Form<Tips10Form>().CloseButtonClick();
-            var dragon = Sign<UIImageItemT1009>("PosterDragon");
+            var dragon = Sign<UIImageItemT1009>("PosterDragon_15");
             Assert.True(Scene.StepUntil(() => Form<ArInteractForm>() != null));
             GameObject fly = GameEntityCompment.Instances.goRawModelParent.transform.Find("yilongfly(Clone)").gameObject;
             Form<ArInteractForm>().OnClickCatch();
@@ -288,7 +288,7 @@ namespace TeltaTix.Tests
         public void PanelsWithoutANextStepJustCloseFilmBoxesStayOnReopeningAndASummonTakesAStone()
         {
             EnterArView();
-            var boxes = Sign<UIImageItemT1005>("PosterT1005");
+            var boxes = Sign<UIImageItemT1005>("PosterT1005_15");
             Assert.Equal("Cup", boxes.goBoxs.transform.GetChild(0).GetChild(1).GetComponent<Text>().text);
             boxes.OnClickMulBtn(); // no next-guide record: it closes
             Scene.Step(0.2f);
@@ -296,7 +296,7 @@ namespace TeltaTix.Tests
             Assert.Null(Form<Tips10Form>());
             for (int opening = 0; opening < 2; opening++) // the same films on a second opening
             {
-                var films = Sign<UIImageItemT1008>("PosterT1008");
+                var films = Sign<UIImageItemT1008>("PosterT1008_15");
                 Assert.Equal(new[] { "Opening", "Trailer" }, new[] { 0, 1 }.Select(i => films.goBoxs.transform.GetChild(i).GetChild(1).GetComponent<Text>().text));
                 GameObject second = films.goBoxs.transform.GetChild(1).gameObject;
                 second.name = "box2"; // the prefab's boxes are box1..box4
@@ -306,7 +306,7 @@ namespace TeltaTix.Tests
                 films.OnClickMulBtn();
                 Scene.Step(0.2f);
             }
-            var bird = Sign<UIImageItemT1007>("PosterT1007");
+            var bird = Sign<UIImageItemT1007>("PosterT1007_15");
             File.Delete(Path.Combine(Application.persistentDataPath, "bag.txt")); // the stone that mission 304 (any sign) paid
             bird.OnClickMulBtn(); // summoning with no stone in the bag
             Assert.True(Scene.StepUntil(() => Form<DialogForm>() != null));
@@ -314,7 +314,7 @@ namespace TeltaTix.Tests
             Assert.Equal("Done", bird.txtBtnAcount.text);
             Form<DialogForm>().OnConfirmButtonClick();
             GameEntry.BagItemManager.AddBagItem(2, 1);
-            var horse = Sign<UIImageItemT1010>("PosterT1010");
+            var horse = Sign<UIImageItemT1010>("PosterT1010_15");
             horse.OnClickMulBtn();
             Assert.Equal("Done", horse.txtBtnAcount.text);
             Assert.Equal("2|0", File.ReadAllText(Path.Combine(Application.persistentDataPath, "bag.txt")).Trim());
@@ -328,7 +328,7 @@ namespace TeltaTix.Tests
         {
             EnterArView();
             string url = Scene.ServerUrl + "voice/ding.wav";
-            See("Fountain"); // the coffee machine has an aim place of the fountain's marking
+            See("Fountain_15"); // the coffee machine has an aim place of the fountain's marking
             AudioSourcePlayVoiceManager voices = GameEntry.AudioSourcePlayVoiceManager;
             RoomMediaVoicePlayer voice = null;
             Assert.True(Scene.StepUntil(() => (voice = Object.FindObjectOfType<RoomMediaVoicePlayer>()) != null));
@@ -368,13 +368,13 @@ namespace TeltaTix.Tests
         public void TheRaceModelOpensTheBetsRunsToAWinnerAndPaysTheBetOnItOnceAfterAReopen()
         {
             EnterArView();
-            See("RaceTrack"); // the race model of its aim place comes into view: the bets open
+            See("RaceTrack_15"); // the race model of its aim place comes into view: the bets open
             Assert.True(Scene.StepUntil(() => Form<MatchForm>() != null));
             RacingLogic race = Object.FindObjectOfType<RacingLogic>();
             Form<MatchForm>().OnClickCloseBtn();
             Assert.True(Scene.StepUntil(() => Form<MatchForm>() == null && race == null));
-            See("BoardT10");
-            See("RaceTrack");
+            See("BoardT10_15");
+            See("RaceTrack_15");
             Assert.True(Scene.StepUntil(() => Form<MatchForm>() != null && (race = Object.FindObjectOfType<RacingLogic>()) != null));
             var form = Form<MatchForm>();
             Assert.Equal("20", form.walletText.text);
