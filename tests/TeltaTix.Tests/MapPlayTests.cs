@@ -365,7 +365,7 @@ namespace TeltaTix.Tests
         }
 
         [Fact]
-        public void TheRaceModelOpensTheBetsRunsToAWinnerAndPaysTheBetOnItOnceAfterAReopen()
+        public void TheRaceModelOpensTheBetsRunsToAWinnerAndPaysTheBetOnItOnceAfterAReopenAtTheMatchSign()
         {
             EnterArView();
             See("RaceTrack_15"); // the race model of its aim place comes into view: the bets open
@@ -374,7 +374,7 @@ namespace TeltaTix.Tests
             Form<MatchForm>().OnClickCloseBtn();
             Assert.True(Scene.StepUntil(() => Form<MatchForm>() == null && race == null));
             See("BoardT10_15");
-            See("RaceTrack_15");
+            See("MatchSign_15"); // the betting sign shows the same race
             Assert.True(Scene.StepUntil(() => Form<MatchForm>() != null && (race = Object.FindObjectOfType<RacingLogic>()) != null));
             var form = Form<MatchForm>();
             Assert.Equal("20", form.walletText.text);
