@@ -147,10 +147,12 @@ namespace TeltaTix.Tests
         }
 
         [Fact]
-        public void TheMapOverTheGuideShowsRouteImagesAndZooms()
+        public void WhileGuidingTheNearAreaShowsItsContentAndTheMapShowsRouteImagesAndZooms()
         {
             GuideForm form = Localise();
             form.OnClickPointItem(new GameObject("Noodle Bar"));
+            ArKitHost.SetPose(Vector3.zero, Quaternion.Euler(0, 285, 0)); // facing the Coffee Corner: its menu's aim place fills its panel
+            Assert.True(Scene.StepUntil(() => Screen().Contains("1581/goTempPanelParent/0/goTempPanel(Clone)_0 \"Latte 18 yuan\"")));
             form.OnClickGoMapWin();
             Assert.True(Scene.StepUntil(() => Form<MapGuideForm>() != null));
             MapGuideForm map = Form<MapGuideForm>();

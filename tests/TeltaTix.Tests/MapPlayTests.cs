@@ -114,6 +114,8 @@ namespace TeltaTix.Tests
             See("MallEntrance_15"); // now the AR view sees it: its aim place, the shop host, opens its form
             Assert.True(Scene.StepUntil(() => Form<LocalShopForm>() != null));
             Assert.Null(Form<DialogForm>()); // the map under the view offers nothing
+            Assert.True(Scene.StepUntil(() => Object.FindObjectsOfType<AimPlaceInfoPanel3>().Length == 20)); // the AR signs thing: a panel per aim place
+            Assert.All(Object.FindObjectsOfType<AimPlaceInfoPanel3>(), p => Assert.NotEmpty(p.goTemps)); // each filled by its first content
             Form<LocalShopForm>().OnClickCloseBtn();
             Assert.True(Scene.StepUntil(() => Form<Tips10Form>()?.txtNextMessage.text == "Next: the Noodle Bar"));
             Form<Tips10Form>().OnClickBtnGo();
@@ -338,6 +340,7 @@ namespace TeltaTix.Tests
             Assert.Equal(6, ((UIThingSignT1)thing.uiImageItem).goTempParent.transform.childCount);
             string Panels<T>() where T : MonoBehaviour => string.Join(",", Object.FindObjectsOfType<T>().Select(p => p.name).OrderBy(n => n));
             Assert.Equal(("1563", "1565", "1561", "1568,1570,1572"), (Panels<AimPlaceInfoPanel1>(), Panels<AimPlaceInfoPanel2>(), Panels<AimPlaceInfoPanel3>(), Panels<AimPlaceInfoPanel4>()));
+            Assert.NotEmpty(Object.FindObjectOfType<AimPlaceInfoPanel3>().goTemps);
             Assert.True(Scene.StepUntil(() => voices.CheckPlay(url) == VoicePlayStatue.Playing && voice.textVoiceLenth.text == "00:01"));
             Assert.True(voice.goNotPlay.activeSelf);
             Program.Run("tap Singletons/tempSignParent/arbofangvoice(Clone)");
