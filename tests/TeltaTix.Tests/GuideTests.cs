@@ -59,7 +59,7 @@ namespace TeltaTix.Tests
             Assert.Equal(form.progressText.text, (form.progressTiao.fillAmount * 100).ToString("f0") + "%");
             Assert.True(Scene.StepUntil(() => form.goArWorld.activeSelf, 15));
             Assert.Equal(new[] { 1, 2 }, fired);
-            Assert.Equal(new[] { "1|10", "2|1" }, File.ReadAllLines(Path.Combine(Application.persistentDataPath, "bag.txt"))); // rewards of missions 301 and 304
+            Assert.Equal(new[] { "1|10", "2|2" }, File.ReadAllLines(Path.Combine(Application.persistentDataPath, "bag.txt"))); // rewards of missions 301, 303 (the shop host's image) and 304
             Assert.Equal(new Vector3(8, 0, 4), GameEntry.GameData.arAnchorImagePosition);
             StarPoint here = form.GetStartPoint();
             Assert.Equal((4, 8), (here.x, here.y));
@@ -194,6 +194,7 @@ namespace TeltaTix.Tests
             Program.Run("click GuideForm/goBtnBackToVuf");
             Localise("MallEntrance_15"); // back on floor 1, its images localise again
             Assert.Contains("GuideForm/txtMarketTitle \"Central Mall\"", Screen());
+            Assert.Contains("3|1", File.ReadAllLines(Path.Combine(Application.persistentDataPath, "bag.txt"))); // mission 302: the entrance, the fountain and the cinema
             form.OnClickSchedule();
             Assert.True(Scene.StepUntil(() => Form<ScheduleForm>() != null));
             form.OnClickShopBtn();
