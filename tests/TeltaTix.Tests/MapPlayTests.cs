@@ -271,6 +271,7 @@ namespace TeltaTix.Tests
             quiz.OnClickOpetionClick(first);
             Assert.True(first.transform.GetChild(3).gameObject.activeSelf); // right
             Assert.True(Scene.StepUntil(() => Form<Tips10Form>() != null)); // after two seconds, the end of the quiz
+            Assert.Equal("Next: the lift to the cinema", Form<Tips10Form>().txtNextMessage.text);
             Form<Tips10Form>().CloseButtonClick();
             var dragon = Sign<UIImageItemT1009>("PosterDragon_15");
             Assert.True(Scene.StepUntil(() => Form<ArInteractForm>() != null));
