@@ -22,7 +22,7 @@ namespace TeltaTix.Tests
         }
 
         // The camera sees the target; the AR world of its map opens.
-        GuideForm Localise(string target = "MallEntrance")
+        GuideForm Localise(string target = "MallEntrance_15")
         {
             GuideForm form = Form<GuideForm>() ?? Enter();
             Assert.True(Vuforia.VuforiaHost.See(target));
@@ -54,12 +54,12 @@ namespace TeltaTix.Tests
             var fired = new List<int>();
             GameEntry.Event.Subscribe(MissionOriginEventArgs.EventId, (s, e) => fired.Add(1));
             GameEntry.Event.Subscribe(GuideNewImageEventArgs.EventId, (s, e) => fired.Add(2));
-            Vuforia.VuforiaHost.See("MallEntrance");
+            Vuforia.VuforiaHost.See("MallEntrance_15");
             Assert.True(Scene.StepUntil(() => form.progressTiao.fillAmount > 0));
             Assert.Equal(form.progressText.text, (form.progressTiao.fillAmount * 100).ToString("f0") + "%");
             Assert.True(Scene.StepUntil(() => form.goArWorld.activeSelf, 15));
             Assert.Equal(new[] { 1, 2 }, fired);
-            Assert.Equal(new[] { "1|10", "2|1" }, File.ReadAllLines(Path.Combine(Application.persistentDataPath, "bag.txt"))); // rewards of missions 301 and 304
+            Assert.Equal(new[] { "1|10", "2|2" }, File.ReadAllLines(Path.Combine(Application.persistentDataPath, "bag.txt"))); // rewards of missions 301, 303 (the shop host's image) and 304
             Assert.Equal(new Vector3(8, 0, 4), GameEntry.GameData.arAnchorImagePosition);
             StarPoint here = form.GetStartPoint();
             Assert.Equal((4, 8), (here.x, here.y));
@@ -147,10 +147,12 @@ namespace TeltaTix.Tests
         }
 
         [Fact]
-        public void TheMapOverTheGuideShowsRouteImagesAndZooms()
+        public void WhileGuidingTheNearAreaShowsItsContentAndTheMapShowsRouteImagesAndZooms()
         {
             GuideForm form = Localise();
             form.OnClickPointItem(new GameObject("Noodle Bar"));
+            ArKitHost.SetPose(Vector3.zero, Quaternion.Euler(0, 285, 0)); // facing the Coffee Corner: its menu's aim place fills its panel
+            Assert.True(Scene.StepUntil(() => Screen().Contains("1581/goTempPanelParent/0/goTempPanel(Clone)_0 \"Latte 18 yuan\"")));
             form.OnClickGoMapWin();
             Assert.True(Scene.StepUntil(() => Form<MapGuideForm>() != null));
             MapGuideForm map = Form<MapGuideForm>();
@@ -175,7 +177,7 @@ namespace TeltaTix.Tests
             Localise(); // the same image again
             Program.Run("click GuideForm/goBtnBackToVuf");
             Vuforia.VuforiaHost.See(null);
-            Localise("Fountain");
+            Localise("Fountain_15");
             Application.internetReachability = NetworkReachability.NotReachable;
             Program.Run("click GuideForm/downLoadImageBtn"); // no network: a one-button dialog with one label
             Assert.True(Scene.StepUntil(() => Form<MyDialogForm>()?.messageText.text == "No network connection."));
@@ -195,6 +197,10 @@ namespace TeltaTix.Tests
             Localise("CinemaPoster_16"); // floor 2's image
             Assert.Contains("GuideForm/txtMarketTitle \"Central Mall 2F\"", Screen());
             Assert.True(Scene.StepUntil(() => Screen().Contains("1691/uisign(Clone)_2 \"Cinema this way\""))); // its AR world: the floor shares the venue's package
+            Program.Run("click GuideForm/goBtnBackToVuf");
+            Localise("MallEntrance_15"); // back on floor 1, its images localise again
+            Assert.Contains("GuideForm/txtMarketTitle \"Central Mall\"", Screen());
+            Assert.Contains("3|1", File.ReadAllLines(Path.Combine(Application.persistentDataPath, "bag.txt"))); // mission 302: the entrance, the fountain and the cinema
             form.OnClickSchedule();
             Assert.True(Scene.StepUntil(() => Form<ScheduleForm>() != null));
             form.OnClickShopBtn();
