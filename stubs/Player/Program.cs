@@ -119,7 +119,7 @@ public static class Program
             sb.AppendLine("[" + form.gameObject.name + "]" + (form.gameObject.activeInHierarchy ? "" : " (hidden)"));
             Describe(form.transform, form.gameObject.name, sb);
         }
-        foreach (Transform item in Signs().Where(t => t.gameObject.activeSelf))
+        foreach (Transform item in Signs())
         {
             sb.AppendLine("[" + item.name + "] (sign)");
             Describe(item, item.name, sb);
@@ -127,13 +127,13 @@ public static class Program
         return sb.ToString();
     }
 
-    // The 2-D signs of things in the world: UI items beside the forms in their group.
+    // The 2-D signs of things in the world: active UI items beside the forms in their group.
     static IEnumerable<Transform> Signs()
     {
         var groups = TeltaTix.UIExtension.GetInstanceRoot(UGF.GameEntry.GetComponent<UGF.UIComponent>());
         for (int g = 0; g < groups.childCount; g++)
             foreach (Transform item in groups.GetChild(g).GetComponentsInChildren<Transform>().Where(t => t.parent == groups.GetChild(g)))
-                if (Has<UGF.UIForm>(item) == null) yield return item;
+                if (item.gameObject.activeSelf && Has<UGF.UIForm>(item) == null) yield return item;
     }
 
     static void Describe(Transform t, string path, StringBuilder sb)
@@ -162,7 +162,7 @@ public static class Program
     public static GameObject Find(string path)
     {
         string[] names = path.Split('/');
-        Transform t = Forms().Select(f => f.transform).Concat(Signs().Where(s => s.gameObject.activeSelf)).FirstOrDefault(f => f.name == names[0])
+        Transform t = Forms().Select(f => f.transform).Concat(Signs()).FirstOrDefault(f => f.name == names[0])
             ?? EngineLoop.Roots.Select(g => g.transform).FirstOrDefault(r => r.name == names[0]);
         if (t != null) t = Walk(t, names, 1);
         if (t == null) throw new ArgumentException("nothing at " + path);
