@@ -126,6 +126,18 @@ namespace TeltaTix.Tests
         }
 
         [Fact]
+        public void AnImageOfAnotherFloorShowsThatFloorsSignAndAFloorOneImageAfterItItsForm()
+        {
+            EnterArView();
+            See("CinemaPoster_16"); // floor 2's image, while the venue's map is floor 1
+            Assert.True(Scene.StepUntil(() => Screen().Contains("1691/uisign(Clone)_2 \"Cinema this way\"")));
+            Assert.Contains("\"The cinema is this way.\"", Screen());
+            See("ShopSign_15");
+            Assert.True(Scene.StepUntil(() => Form<ShopForm>() != null));
+            Assert.Empty(Debug.Exceptions);
+        }
+
+        [Fact]
         public void TheImageSignOfAnAimPlaceOpensItsTip()
         {
             EnterArView();
