@@ -21,6 +21,11 @@ public class ArrowDirection : MonoBehaviour {
         GameEntry.Event.Subscribe(GetPointEventArgs.EventId, OnGetPointEvent);
     }
 
+    void OnDestroy()
+    {
+        GameEntry.Event.Unsubscribe(GetPointEventArgs.EventId, OnGetPointEvent);
+    }
+
     // Update is called once per frame
     void Update()
     {
