@@ -104,7 +104,7 @@ public class BagForm : UGuiForm
 
                 if (itemsList[i].transform.childCount <= 2)
                 {
-                    itemsList[i].GetComponent<RectTransform>().DOSizeDelta(new Vector2(0, itemsList[i].transform.childCount * (itemsList[i].transform.GetChild(0).GetComponent<RectTransform>().rect.height + space)), 0.5f).SetEase(Ease.OutQuad);
+                    itemsList[i].GetComponent<RectTransform>().DOSizeDelta(new Vector2(0, itemsList[i].transform.childCount == 0 ? 0f : itemsList[i].transform.childCount * (itemsList[i].transform.GetChild(0).GetComponent<RectTransform>().rect.height + space)), 0.5f).SetEase(Ease.OutQuad);
                 }
                 else
                 {
