@@ -41,7 +41,7 @@ public class CameraControllerByGyro : MonoBehaviour
             //updateInterval	重获设备陀螺仪时间间隔
             //userAcceleration	检测用户对设备施加的重力
             //设置陀螺仪数据的更新间隔
-            Input.gyro.updateInterval = 60f;
+            Input.gyro.updateInterval = 1f / 60f;
 
             //设置GUI的文字大小
             gs.fontSize = 50;
@@ -85,7 +85,7 @@ public class CameraControllerByGyro : MonoBehaviour
         {
             Input.gyro.enabled = true;
             Screen.sleepTimeout = SleepTimeout.NeverSleep;
-            Input.gyro.updateInterval = 60f;
+            Input.gyro.updateInterval = 1f / 60f;
         }
     }
 }

@@ -2315,7 +2315,7 @@ namespace TeltaTix
             {
                 Input.gyro.enabled = true;
                 Screen.sleepTimeout = SleepTimeout.NeverSleep;
-                Input.gyro.updateInterval = 60f;
+                Input.gyro.updateInterval = 1f / 60f;
             }
         }
 
@@ -2327,7 +2327,7 @@ namespace TeltaTix
             {
                 Input.gyro.enabled = true;
                 Screen.sleepTimeout = SleepTimeout.NeverSleep;
-                Input.gyro.updateInterval = 60f;
+                Input.gyro.updateInterval = 1f / 60f;
                 if (Application.platform == RuntimePlatform.IPhonePlayer)
                 {
                     Input.compass.enabled = true;

@@ -419,7 +419,7 @@ namespace TeltaTix
             {
                 Input.gyro.enabled = true;
                 Screen.sleepTimeout = -1;
-                Input.gyro.updateInterval = 60f;
+                Input.gyro.updateInterval = 1f / 60f;
             }
         }
         //当程序重新示意对焦的时候将陀螺仪初始化
@@ -429,7 +429,7 @@ namespace TeltaTix
             {
                 Input.gyro.enabled = true;
                 Screen.sleepTimeout = -1;
-                Input.gyro.updateInterval = 60f;
+                Input.gyro.updateInterval = 1f / 60f;
                 if (Application.platform == RuntimePlatform.IPhonePlayer)
                 {
                     Input.compass.enabled = true;
