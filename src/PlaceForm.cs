@@ -80,7 +80,8 @@ using TeltaTix;
             {
                 string cuts = ne._locationInfo;
                 string streetNum = AMapLocation.Instance.GetStreetNum();
-                string c = cuts.Substring(cuts.IndexOf(streetNum) + (streetNum.Length), (cuts.Length - cuts.IndexOf(streetNum) - streetNum.Length));
+                int numIndex = cuts.IndexOf(streetNum);
+                string c = numIndex >= 0 ? cuts.Substring(numIndex + streetNum.Length) : cuts;
                 placeText.text = c;
 
 

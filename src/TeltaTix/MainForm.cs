@@ -522,7 +522,8 @@ namespace TeltaTix
             {
                 string allName = ne._locationInfo;
                 string strSundry = AMapLocation.Instance.GetStreetNum();
-                string placeName = allName.Substring(allName.IndexOf(strSundry) + strSundry.Length, allName.Length - allName.IndexOf(strSundry) - strSundry.Length);
+                int numIndex = allName.IndexOf(strSundry);
+                string placeName = numIndex >= 0 ? allName.Substring(numIndex + strSundry.Length) : allName;
 
                 placeText.text = placeName;
             }
@@ -626,7 +627,8 @@ namespace TeltaTix
             {
                 string allName = LocationTest._instance.commonLocationInfo;
                 string strSundry = AMapLocation.Instance.GetStreetNum();
-                string placeName = allName.Substring(allName.IndexOf(strSundry) + strSundry.Length, allName.Length - allName.IndexOf(strSundry) - strSundry.Length);
+                int numIndex = allName.IndexOf(strSundry);
+                string placeName = numIndex >= 0 ? allName.Substring(numIndex + strSundry.Length) : allName;
 
                 placeText.text = placeName;
             }
