@@ -20,13 +20,19 @@ public class RewardForm : UGuiForm
     protected internal override void OnInit(object userData)
     {
         base.OnInit(userData);
-        GameEntry.Event.Subscribe(RewardMessageEventArgs.EventId, rewardMessage);
 
+    }
+
+    protected internal override void OnClose(object userData)
+    {
+        GameEntry.Event.Unsubscribe(RewardMessageEventArgs.EventId, rewardMessage);
+        base.OnClose(userData);
     }
 
     protected internal override void OnOpen(object userData)
     {
         base.OnOpen(userData);
+        GameEntry.Event.Subscribe(RewardMessageEventArgs.EventId, rewardMessage);
         wordText.text = (string)userData;
         wordText.fontSize = 50;
         wordText.color = Color.red;
@@ -52,6 +58,7 @@ public class RewardForm : UGuiForm
         print(msg.Message);
         wordText.text = msg.Message;
         wordText.fontSize = 50;
-        bgVec3 = bg.localPosition;
+        if (myTweener == null || !myTweener.IsActive())
+            bgVec3 = bg.localPosition;
     }
 }

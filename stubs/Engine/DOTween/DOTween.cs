@@ -96,6 +96,18 @@ namespace DG.Tweening
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
     }
 
+    public static class TweenExtensions
+    {
+        public static bool IsActive(this Tween t) => t != null && !t.killed;
+        public static void Kill(this Tween t) { t.killed = true; }
+        // Back to the start value, paused.
+        public static void Rewind(this Tween t)
+        {
+            if (t.started) t.Apply(0);
+            t.position = 0; t.backwards = false; t.playing = false;
+        }
+    }
+
     public static class ShortcutExtensions
     {
         private static float F(float a, float b, float t) => a + (b - a) * t;
