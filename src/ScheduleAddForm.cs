@@ -24,6 +24,10 @@ public class ScheduleAddForm : UGuiForm
     protected internal override void OnInit(object userData)
     {
         base.OnInit(userData);
+    }
+    protected internal override void OnOpen(object userData)
+    {
+        base.OnOpen(userData);
         //匹配当前地图
         IDataTable<DRMarketSchedule> dtMarketSchedule = GameEntry.DataTable.GetDataTable<DRMarketSchedule>();
         foreach(DRMarketSchedule g in dtMarketSchedule)
@@ -36,10 +40,6 @@ public class ScheduleAddForm : UGuiForm
                 gameObj.name = g.Id.ToString();
             }
         }
-    }
-    protected internal override void OnOpen(object userData)
-    {
-        base.OnOpen(userData);
         titleText.text = GameEntry.Localization.GetString("ScheduleAddForm.Title");
         //获取项目名称
         locationText.text = GameEntry.GameData.aCurrentMarketMap.mapName;
@@ -61,6 +61,12 @@ public class ScheduleAddForm : UGuiForm
     }
     protected internal override void OnClose(object userData)
     {
+        for (int i = itemParent.transform.childCount - 1; i >= 0; i--)
+        {
+            Transform child = itemParent.transform.GetChild(i);
+            child.SetParent(null);
+            Destroy(child.gameObject);
+        }
         base.OnClose(userData);
     }
     public void OnClickCloseBtn()

@@ -81,6 +81,11 @@ namespace TeltaTix.Tests
             Scene.Step(0.1f);
             Form<ScheduleAddForm>().OnClickOk();
             Assert.Equal(new[] { "101", "102", "103", "902" }, File.ReadAllLines(file));
+            GameEntry.GameData.aCurrentMarketMap = GameEntry.GameData.cityMarketMaps.First(m => m.id == 17); // another venue: the Add form lists its events
+            form.OnClickAdd();
+            Assert.True(Scene.StepUntil(() => Form<ScheduleAddForm>() != null));
+            Scene.Step(0.1f);
+            Assert.Equal("106", Names(Form<ScheduleAddForm>().itemParent));
         }
 
         [Fact]
