@@ -108,15 +108,20 @@ public class ScheduleItem : MonoBehaviour
         var idtMMP = GameEntry.DataTable.GetDataTable<DRMarketSchedule>();
         // Destroy is deferred, so the name is still readable here after the call above.
         string date = idtMMP.GetDataRow(int.Parse(transform.name)).StartDate;
+        bool dateStillSaved = false;
         for (int k = 0; k < idtMMP.GetAllDataRows().Length; k++)
         {
-            if (idtMMP.GetAllDataRows()[k].StartDate == date)
+            if (idtMMP.GetAllDataRows()[k].StartDate == date && GameEntry.GameData.IdAddList.Contains(idtMMP.GetAllDataRows()[k].Id.ToString()))
             {
-                // The day cell is found by the StartDate string, so this only succeeds when it
-                // matches a cell name built by CreateDataItem; its children 4 and 5 are hidden.
-                scheduleObj.dataItemParent.transform.Find(date).GetChild(4).gameObject.SetActive(false);
-                scheduleObj.dataItemParent.transform.Find(date).GetChild(5).gameObject.SetActive(false);
+                dateStillSaved = true;
             }
+        }
+        if (!dateStillSaved)
+        {
+            // The day cell is found by the StartDate string, so this only succeeds when it
+            // matches a cell name built by CreateDataItem; its children 4 and 5 are hidden.
+            scheduleObj.dataItemParent.transform.Find(date).GetChild(4).gameObject.SetActive(false);
+            scheduleObj.dataItemParent.transform.Find(date).GetChild(5).gameObject.SetActive(false);
         }
         string path = Application.persistentDataPath + "/Schedule.txt";
         if (File.Exists(path))
