@@ -28,18 +28,27 @@ public class SingleSoundPlay : MedialLoadBase
         {
             Debug.Log("------------------------播放");
             strFileName = Application.streamingAssetsPath + "/"+m_strFileName;
+            if (!strFileName.Contains("://"))
+                strFileName = "file://" + strFileName;
         }
         
         StartCoroutine(DownloadVoice());
     }
     IEnumerator DownloadVoice()
     {
-        WWW w = new WWW(strFileName);
-        // Waits until the request completes before reading the clip.
-        yield return w;
-        audioSource.clip = w.GetAudioClip();
-        audioSource.Play();
-        mediaResourcDownLoadSuccess = true;
-        this.gameObject.SetActive(false);
+        using (WWW w = new WWW(strFileName))
+        {
+            // Waits until the request completes before reading the clip.
+            yield return w;
+            if (!string.IsNullOrEmpty(w.error))
+            {
+                Debug.LogError(w.error);
+                yield break;
+            }
+            audioSource.clip = w.GetAudioClip();
+            audioSource.Play();
+            mediaResourcDownLoadSuccess = true;
+            this.gameObject.SetActive(false);
+        }
     }
 }
