@@ -257,7 +257,7 @@ public class StoreForm : UGuiForm
                 // space of 34 gives a height of 268.
                 if (itemsList[i].transform.childCount <= 2)//若果子物体小于等于2个就都显示
                 {
-                    itemsList[i].GetComponent<RectTransform>().DOSizeDelta(new Vector2(0, itemsList[i].transform.childCount*(itemsList[i].transform.GetChild(0).GetComponent<RectTransform>().rect.height+space)),0.5f).SetEase(Ease.OutSine);
+                    itemsList[i].GetComponent<RectTransform>().DOSizeDelta(new Vector2(0, itemsList[i].transform.childCount == 0 ? 0f : itemsList[i].transform.childCount*(itemsList[i].transform.GetChild(0).GetComponent<RectTransform>().rect.height+space)),0.5f).SetEase(Ease.OutSine);
                 }
                 else
                 {
