@@ -103,8 +103,18 @@ public class TaskForm : TeltaTix.UGuiForm
         else
         {
             Debug.Log("www.text=" + www.text);
-            today = GetTime(www.text.Split('=')[1].Substring(0, 10));
+            string[] parts = www.text.Split('=');
+            long ts;
+            if (parts.Length > 1 && parts[1].Length >= 10 && long.TryParse(parts[1].Substring(0, 10), out ts))
+            {
+                today = GetTime(parts[1].Substring(0, 10));
+            }
+            else
+            {
+                today = DateTime.Now;
+            }
         }
+        www.Dispose();
         signNum = PlayerPrefs.GetInt(SignNumPrefs);
         jifenText.text = signNum.ToString() + " 积分";
         lastSign = DateTime.Parse(PlayerPrefs.GetString(SignDataPrefs, DateTime.MinValue.ToString()));
@@ -210,7 +220,7 @@ public class TaskForm : TeltaTix.UGuiForm
     /// <returns></returns>
     public bool IsContinuous(DateTime now, DateTime old)
     {
-        return (now - old).Days <= 1;
+        return (now.Date - old.Date).Days <= 1;
     }
 
     public static DateTime GetTime(string timeStamp)

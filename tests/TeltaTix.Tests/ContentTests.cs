@@ -211,6 +211,11 @@ namespace TeltaTix.Tests
             Assert.True(Scene.StepUntil(() => form.jifenText.text == "0 积分"));
             Assert.False(PlayerPrefs.HasKey("SignNum"));
             form.OnClickCloseBtn();
+            PlayerPrefs.SetInt("SignNum", 3);
+            PlayerPrefs.SetString("SignData", DateTime.Now.Date.AddDays(-1).AddSeconds(-1).ToString()); // late the day before yesterday: a day skipped, under 48 hours ago
+            form = Open<TaskForm>((UIFormId)127);
+            Assert.True(Scene.StepUntil(() => form.jifenText.text == "0 积分"));
+            form.OnClickCloseBtn();
             PlayerPrefs.SetInt("SignNum", 4);
             PlayerPrefs.SetString("SignData", DateTime.Now.AddDays(-1).ToString());
             form = Open<TaskForm>((UIFormId)127);
