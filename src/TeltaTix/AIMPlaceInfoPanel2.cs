@@ -90,6 +90,7 @@ namespace TeltaTix
                 obj3.SetActive(m == 0);
                 this.usPanels.Add(obj3);
             }
+            this.autoNum = this.usPanels.Count;
         }
 
         private void Update()
