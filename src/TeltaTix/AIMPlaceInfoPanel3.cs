@@ -12,6 +12,7 @@ namespace TeltaTix
         public List<GameObject> goTemps = new List<GameObject>();
         private float keepAutoTime = 6f;
         private float splitAutoTime = 6f;
+        private bool voicePausedWithMovie;
         [HideInInspector]
         public UIImageItemBase uIThingSignT;
         public Transform tfTempsParent;
@@ -65,11 +66,15 @@ namespace TeltaTix
                     {
                         this.InitTemp1017(this.currentAimGroupInfo.arContentList[i]);
                     }
+                    else
+                    {
+                        continue;
+                    }
                     GameObject obj2 = UnityEngine.Object.Instantiate<GameObject>(this.tempToggle);
                     obj2.transform.SetParent(this.tgIconsParent);
                     obj2.transform.localPosition = Vector3.zero;
                     obj2.transform.localScale = Vector3.one;
-                    obj2.name = i.ToString();
+                    obj2.name = (this.goTemps.Count - 1).ToString();
                     obj2.SetActive(true);
                 }
             }
@@ -180,7 +185,7 @@ namespace TeltaTix
             go.transform.localScale = Vector3.one;
             MediaPlayerCtrl component = go.transform.GetChild(4).GetComponent<MediaPlayerCtrl>();
             component.m_strFileName = arcontent.movie;
-            if (arcontent.voice != string.Empty)
+            if ((arcontent.voice != string.Empty) && (this.goTemps.Count == 0))
             {
                 TeltaTix.GameEntry.AudioSourcePlayVoiceManager.PlayVoice(arcontent.voice);
                 go.transform.GetChild(3).GetComponent<Image>().enabled = false;
@@ -331,12 +336,18 @@ namespace TeltaTix
 
                 case MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING:
                     mediaPlayerCtrl.Pause();
+                    this.voicePausedWithMovie = TeltaTix.GameEntry.AudioSourcePlayVoiceManager.Source.isPlaying;
                     TeltaTix.GameEntry.AudioSourcePlayVoiceManager.PauseVoice(true);
                     mediaPlayerCtrl.transform.parent.transform.GetChild(3).GetComponent<Image>().enabled = true;
                     break;
 
                 case MediaPlayerCtrl.MEDIAPLAYER_STATE.PAUSED:
                     mediaPlayerCtrl.Play();
+                    if (this.voicePausedWithMovie)
+                    {
+                        this.voicePausedWithMovie = false;
+                        TeltaTix.GameEntry.AudioSourcePlayVoiceManager.Play();
+                    }
                     mediaPlayerCtrl.transform.parent.transform.GetChild(3).GetComponent<Image>().enabled = false;
                     break;
 
