@@ -827,9 +827,9 @@ namespace TeltaTix
             }
 
 
-            for (int i = minX; i < maxX; i++)
+            for (int i = minX; i <= maxX; i++)
             {
-                for (int j = minY; j < maxY; j++)
+                for (int j = minY; j <= maxY; j++)
                 {
                     StarPoint calcPoint = new StarPoint();
                     if (R[i, j] == int.Parse(name))
@@ -980,6 +980,11 @@ namespace TeltaTix
                 IsHaveBlueCube(end, "0", GetCube(distance));
                 StarPoint end2 = GetMinDistanceToRoad(pointList, end0, start0);
 
+                if (star == null || end2 == null)
+                {
+                    return null;
+                }
+
                 IsHaveBlueCube(star, "2", GetCube(distance));
                 StarPoint starOne = GetMinDistanceToRoad(pointList, GetVector3ByStartPoint(star, 0), end0);
 
@@ -1014,6 +1019,10 @@ namespace TeltaTix
             {
                 IsHaveBlueCube(start, "0", GetCube(distance));
                 StarPoint star = GetMinDistanceToRoad(pointList, start0, end0);
+                if (star == null)
+                {
+                    return null;
+                }
 
                 IsHaveBlueCube(star, "2", GetCube(distance));
                 StarPoint star2 = GetMinDistanceToRoad(pointList, GetVector3ByStartPoint(star, 0), end0);
@@ -1049,6 +1058,10 @@ namespace TeltaTix
             {
                 IsHaveBlueCube(end, "0", GetCube(distance));
                 StarPoint end2 = GetMinDistanceToRoad(pointList, end0, start0);
+                if (end2 == null)
+                {
+                    return null;
+                }
 
                 IsHaveBlueCube(start, "2", GetCube(distance));
                 StarPoint start2 = GetMinDistanceToRoad(pointList, start0, end0);

@@ -82,6 +82,10 @@ namespace TeltaTix
             goGEnd.SetActive(false);
             DestoryPointGroupChild();
             List<StarPoint> aWayPoint = guideForm.GetWayPoint();
+            if (aWayPoint == null)
+            {
+                aWayPoint = new List<StarPoint> { guideForm.GetStartPoint() };
+            }
             goGStart.SetActive(true);
             startPoint = aWayPoint[0];
             goGStart.transform.localPosition = GetMapPosition(startPoint);

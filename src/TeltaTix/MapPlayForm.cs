@@ -118,6 +118,10 @@ namespace TeltaTix
             goGStart.SetActive(false);
             DestoryPointGroupChild();
             List<StarPoint> starPointList = GetWayPoint(aimPoint);
+            if (starPointList == null)
+            {
+                starPointList = new List<StarPoint> { startPoint };
+            }
 
             goGStart.SetActive(true);
             startPoint = starPointList[0];

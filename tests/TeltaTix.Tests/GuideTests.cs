@@ -144,6 +144,11 @@ namespace TeltaTix.Tests
             path = a.FindWayForAll(new StarPoint(1, 1), new StarPoint(3, 3));
             Assert.Equal((3, 3), (path.Last().x, path.Last().y));
             Assert.DoesNotContain(path.Skip(1), p => (p.x, p.y) == (1, 1));
+            a.InitMapInfo(4, 4, "1111" + "1111" + "1111" + "1110"); // the one walkable cell on the map's last row and column
+            path = a.FindWayForAll(new StarPoint(0, 0), new StarPoint(3, 3));
+            Assert.Equal((3, 3), (path.Last().x, path.Last().y));
+            a.InitMapInfo(40, 40, new string('1', 1599) + "0"); // no walkable cell near the start: no way
+            Assert.Null(a.FindWayForAll(new StarPoint(0, 0), new StarPoint(39, 39)));
         }
 
         [Fact]
