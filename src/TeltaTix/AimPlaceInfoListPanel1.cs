@@ -91,6 +91,7 @@ namespace TeltaTix
         /// <param name="target"></param>
         public void LoadModel(GameObject target)
         {
+            if (goModel != null) Destroy(goModel);
             goModel = Instantiate(target) as GameObject;
             goModel.transform.SetParent(GameEntityCompment.Instances.goRawModelParent.transform);
             goModel.transform.localPosition = Vector3.zero;
