@@ -353,7 +353,7 @@ namespace TeltaTix
 
         public void OnClickUrl()
         {
-            if (strUrl.Trim() != null)
+            if (!string.IsNullOrEmpty(strUrl) && strUrl.Trim() != string.Empty)
             {
                 Application.OpenURL(strUrl);
             }
