@@ -22,10 +22,12 @@ namespace TeltaTix
         public GameObject goCatch;
         public bool isTipShow;
         public float tipShowTime = 2;
+        private float m_TipShowTimeInit;
 
         protected internal override void OnInit(object userData)
         {
             base.OnInit(userData);
+            m_TipShowTimeInit = tipShowTime;
         }
 
         protected internal override void OnOpen(object userData)
@@ -44,6 +46,7 @@ namespace TeltaTix
             if (showPanel == "0")
             {
                 goTip1.SetActive(true);
+                tipShowTime = m_TipShowTimeInit;
                 isTipShow = true;
             }
             else if (showPanel == "1")
