@@ -85,6 +85,7 @@ public class BundleDownLoadHelper : MonoBehaviour
             DeleFile(www);
             Debug.Log("初始化完成");
         }
+        www.Dispose();
     }
     private void Update()
     {
@@ -179,6 +180,7 @@ public class BundleDownLoadHelper : MonoBehaviour
         {
             Debug.Log("失败：" + www.error);
         }
+        www.Dispose();
     }
     /// <summary>
     /// 检查本地主文件文件

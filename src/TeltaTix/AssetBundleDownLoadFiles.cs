@@ -47,6 +47,7 @@ namespace TeltaTix
             {
                 Debug.Log("失败了");
             }
+            www.Dispose();
         }
 
         /// <summary>
