@@ -56,6 +56,7 @@ namespace TeltaTix
                 Debug.Log("缓存本地资源信息：" + buluname);
                 string[] dependences = _manifest.GetAllDependencies(buluname);
                 AssetBundle[] dependenceBundle = new AssetBundle[dependences.Length];
+                List<AssetBundle> dependenceBundleL2 = new List<AssetBundle>();
                 for (int i = 0; i < dependences.Length; i++)
                 {
                     if (!loadBundleRecord.Contains(LoadBundlePath + dependences[i]))
@@ -73,7 +74,7 @@ namespace TeltaTix
                     {
                         if (!loadBundleRecord.Contains(LoadBundlePath + dependencesL2[j]))
                         {
-                            AssetBundle.LoadFromFile(LoadBundlePath + dependencesL2[j]);
+                            dependenceBundleL2.Add(AssetBundle.LoadFromFile(LoadBundlePath + dependencesL2[j]));
                             loadBundleRecord.Add(LoadBundlePath + dependencesL2[j]);
                         }
                     }
@@ -89,7 +90,7 @@ namespace TeltaTix
                     return null;
                 }
                 string nn = buluname.Substring(buluname.LastIndexOf('@') + 1, buluname.Length - buluname.LastIndexOf('@') - 1);
-                nn = buluname.Substring(buluname.LastIndexOf('/') + 1, buluname.Length - buluname.LastIndexOf('/') - 1);
+                nn = nn.Substring(nn.LastIndexOf('/') + 1);
                 try
                 {                                    
                     GameObject ob = bundle.LoadAsset(nn.Split('.') [0]) as GameObject;
@@ -109,14 +110,40 @@ namespace TeltaTix
                             }                            
                         }
                     }
+                    UnloadBundles(dependenceBundleL2);
                     bundle.Unload(false);
                 }
                 catch
                 {
                     Debug.LogError("本地资源预加载缓存出错，bundle名称为" + nn);
+                    UnloadBundles(dependenceBundle);
+                    UnloadBundles(dependenceBundleL2);
+                    if (bundle != null)
+                    {
+                        bundle.Unload(false);
+                    }
                 }
             }
             return go;
+        }
+
+        private static void UnloadBundles(IEnumerable<AssetBundle> bundles)
+        {
+            foreach (AssetBundle one in bundles)
+            {
+                if (one == null)
+                {
+                    continue;
+                }
+                try
+                {
+                    one.Unload(false);
+                }
+                catch (System.Exception)
+                {
+                    Debug.Log(one.name + " unload failure");
+                }
+            }
         }
    }
 }
