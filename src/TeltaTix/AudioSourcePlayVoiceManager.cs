@@ -12,7 +12,8 @@ namespace TeltaTix
     {
         public AudioSource Source;
         private string audioName=string.Empty;
-        private float audioLenth;
+        private float audioLenth = -1;
+        private bool isPaused;
         public float audioTime;
 
 
@@ -32,13 +33,15 @@ namespace TeltaTix
                 savepath = "jar:file://" + Application.dataPath + "!/assets/" + aname;
             }
             audioTime = 0;
+            audioLenth = -1;
+            isPaused = false;
             audioName = aname;
             StartCoroutine(LoadMusic(savepath));
         }
 
         private void Update()
         {
-            if (audioLenth >=0)
+            if (audioLenth >=0 && !isPaused)
             {
                 audioLenth -= Time.deltaTime;
                 if (audioLenth< 0)
@@ -53,9 +56,15 @@ namespace TeltaTix
         {
             WWW www = new WWW(savepath);
             yield return www;
+            if (!string.IsNullOrEmpty(www.error))
+            {
+                Source.Stop();
+                yield break;
+            }
             AudioClip clip = www.GetAudioClip();
             Source.clip = clip;
             Source.Play();
+            isPaused = false;
             audioLenth = clip.length;
             audioTime = clip.length;
 
@@ -66,11 +75,13 @@ namespace TeltaTix
         /// </summary>
         public void PauseVoice(bool th=true)
         {
+            isPaused = true;
             Source.Pause();
         }
 
         public void StopVoice(bool th = true)
         {
+            audioLenth = -1;
             if (Source.isPlaying)
             {
                 Source.Stop();
@@ -111,6 +122,7 @@ namespace TeltaTix
 
         public void Play()
         {
+            isPaused = false;
             Source.Play();
         }
     }
