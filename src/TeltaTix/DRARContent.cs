@@ -7,6 +7,7 @@
 using GameFramework.DataTable;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace TeltaTix
 {
@@ -224,9 +225,9 @@ namespace TeltaTix
             Movie = columnTexts[index++];
             Model = columnTexts[index++];
             CFile = columnTexts[index++];
-            // float.Parse uses the current culture, so a value written as "1.5" can fail or be
-            // misread where the culture uses a comma as its decimal separator.
-            ResourceSize = float.Parse(columnTexts[index++]);
+            // float.Parse uses the invariant culture, so a value written as "1.5" reads the same
+            // whatever decimal separator the device culture uses.
+            ResourceSize = float.Parse(columnTexts[index++], CultureInfo.InvariantCulture);
             Remark1 = columnTexts[index++];
             Remark2 = columnTexts[index++];
             Remark3 = columnTexts[index++];

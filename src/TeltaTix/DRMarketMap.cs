@@ -6,6 +6,7 @@
  */
 using GameFramework.DataTable;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace TeltaTix
 {
@@ -143,11 +144,11 @@ namespace TeltaTix
             // FormatException.
             MapWidth = int.Parse(columnTexts[index++]);
             MapHeight = int.Parse(columnTexts[index++]);
-            // float.Parse follows the current culture, so "0.5" may throw or be misread under a
-            // culture with a comma decimal separator, and MapAngle below behaves the same way.
-            MapRate = float.Parse(columnTexts[index++]);
+            // float.Parse uses the invariant culture, so "0.5" reads the same under a culture with
+            // a comma decimal separator, and MapAngle below does the same.
+            MapRate = float.Parse(columnTexts[index++], CultureInfo.InvariantCulture);
             ShowInPanel = int.Parse(columnTexts[index++]);
-            MapAngle = float.Parse(columnTexts[index++]);
+            MapAngle = float.Parse(columnTexts[index++], CultureInfo.InvariantCulture);
         }
 
         private void AvoidJIT()

@@ -10,6 +10,7 @@
 using GameFramework;
 using GameFramework.DataTable;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -272,20 +273,20 @@ namespace TeltaTix
             PosX = int.Parse(splitedText[index++]);
             PosY = int.Parse(splitedText[index++]);
             PosZ = int.Parse(splitedText[index++]);
-            // Scale and ShowLenth use float.Parse, which reads the decimal separator of the
-            // current culture.
-            Scale = float.Parse(splitedText[index++]);
+            // Scale and ShowLenth use float.Parse with the invariant culture, so the table's
+            // decimal point reads the same under every device culture.
+            Scale = float.Parse(splitedText[index++], CultureInfo.InvariantCulture);
             Angle = int.Parse(splitedText[index++]);
-            ShowLenth = float.Parse(splitedText[index++]);
+            ShowLenth = float.Parse(splitedText[index++], CultureInfo.InvariantCulture);
             ParentImageName = splitedText[index++];
-            AndroidPosX = float.Parse(splitedText[index++]);
-            AndroidPosY = float.Parse(splitedText[index++]);
-            AndroidPosZ = float.Parse(splitedText[index++]);
-            AndroidScale = float.Parse(splitedText[index++]);
+            AndroidPosX = float.Parse(splitedText[index++], CultureInfo.InvariantCulture);
+            AndroidPosY = float.Parse(splitedText[index++], CultureInfo.InvariantCulture);
+            AndroidPosZ = float.Parse(splitedText[index++], CultureInfo.InvariantCulture);
+            AndroidScale = float.Parse(splitedText[index++], CultureInfo.InvariantCulture);
             AndroidAngle = int.Parse(splitedText[index++]);
-            ModelX = float.Parse(splitedText[index++]);
-            ModelY = float.Parse(splitedText[index++]);
-            ModelZ = float.Parse(splitedText[index++]);
+            ModelX = float.Parse(splitedText[index++], CultureInfo.InvariantCulture);
+            ModelY = float.Parse(splitedText[index++], CultureInfo.InvariantCulture);
+            ModelZ = float.Parse(splitedText[index++], CultureInfo.InvariantCulture);
             // InCamera is the last field read, at index 25.
             InCamera = int.Parse(splitedText[index++]);
         }

@@ -6,6 +6,7 @@
 using GameFramework;
 using GameFramework.DataTable;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -101,7 +102,7 @@ namespace TeltaTix
             FinishDate = splitedText[index++];
             // Cost is a float, so decimal prices load, while CostUnit is an integer code whose
             // meaning is not defined here.
-            Cost = float.Parse(splitedText[index++]);
+            Cost = float.Parse(splitedText[index++], CultureInfo.InvariantCulture);
             CostUnit = int.Parse(splitedText[index++]);
             PropsNum = int.Parse(splitedText[index++]);
         }
