@@ -130,6 +130,11 @@ namespace TeltaTix
                         goChildTemp.SetActive(true);
                         ((UIAimPlaceInfoSignT1)(uiImageItem)).ShowCurrentAimPlaceInfo();
                     }
+                    else
+                    {
+                        showSignUI.SetActive(false);
+                        goChildTemp.SetActive(false);
+                    }
                 }
             }
             if (uiImageItem != null)
