@@ -1,5 +1,6 @@
 using GameFramework;
 using System;
+using System.Globalization;
 using UnityEngine;
 
 namespace TeltaTix
@@ -44,7 +45,7 @@ namespace TeltaTix
         public void SetInfoByArea(AreaInfoList areaInfoList)
         {
             aeraType = areaInfoList.areaType;
-            showLenth = float.Parse(areaInfoList.showDistance);
+            showLenth = float.Parse(areaInfoList.showDistance, CultureInfo.InvariantCulture);
         }
 
         void Start()
@@ -320,7 +321,7 @@ namespace TeltaTix
             if (goChildTemp.activeInHierarchy && !CommonTools.IsTouchedUI())
             {
                 goMiaobian.SetActive(true);
-                bool isSuccess = uiImageItem.OnClickThing(false);
+                bool isSuccess = uiImageItem != null && uiImageItem.OnClickThing(false);
                 isNeedStay = true;
                 isShowArContent = true;
             }
