@@ -93,7 +93,7 @@ namespace TeltaTix
             {
                 goGEnd.SetActive(true);
                 goGEnd.transform.localPosition = GetMapPosition(aWayPoint[aWayPoint.Count - 1]);
-                for (int i = 1; i < aWayPoint.Count - 2; i++)
+                for (int i = 1; i < aWayPoint.Count - 1; i++)
                 {
                     GameObject go = Instantiate(goPoint);
                     go.transform.SetParent(goPointGroup.transform);
