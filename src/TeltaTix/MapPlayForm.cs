@@ -134,7 +134,7 @@ namespace TeltaTix
                 GameObject go;
                 List<GameObject> goPoints = new List<GameObject>();
                 //生成点级路线点
-                for (int i = 1; i < starPointList.Count - 2; i++)
+                for (int i = 1; i < starPointList.Count - 1; i++)
                 {
                     go = Instantiate(goPoint);
                     go.transform.SetParent(goPointGroup.transform);
@@ -889,7 +889,7 @@ namespace TeltaTix
             {
                 Input.gyro.enabled = true;
                 Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
-                Input.gyro.updateInterval = 60;
+                Input.gyro.updateInterval = 1f / 60;
             }
         }
 
@@ -899,7 +899,7 @@ namespace TeltaTix
             {
                 Input.gyro.enabled = true;
                 Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
-                Input.gyro.updateInterval = 60;
+                Input.gyro.updateInterval = 1f / 60;
                 if (Application.platform == RuntimePlatform.IPhonePlayer)
                 {
                     Input.compass.enabled = true;
