@@ -303,7 +303,7 @@ namespace TeltaTix
             if (goChildTemp.activeInHierarchy)
 
             {
-                if (CommonTools.IsTouchedUI() == false)
+                if (CommonTools.IsTouchedUI() == false && uiImageItem != null)
                 {
                     goMiaobian.SetActive(true);
                     var canStay = uiImageItem.OnClickThing(false);
