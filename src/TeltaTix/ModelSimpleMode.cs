@@ -49,8 +49,8 @@ namespace TeltaTix
             else
             {
                 // Speeds are scaled by deltaTime, so 1.0 means one unit per second on each axis.
-                transform.Translate(transform.forward * Time.deltaTime * movespeedfront);
-                transform.Translate(transform.right * Time.deltaTime * movespeedleft);
+                transform.Translate(transform.forward * Time.deltaTime * movespeedfront, Space.World);
+                transform.Translate(transform.right * Time.deltaTime * movespeedleft, Space.World);
             }
         }
 

@@ -6,6 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
+    public enum Space { World, Self }
 
     public class Transform : Component, IEnumerable
     {
@@ -137,6 +138,7 @@ namespace UnityEngine
         public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
         public void Translate(Vector3 t) => position += TransformDirection(t);
+        public void Translate(Vector3 t, Space relativeTo) => position += relativeTo == Space.World ? t : TransformDirection(t);
         public void Rotate(Vector3 euler) => localRotation = lrot * Quaternion.Euler(euler);
         public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
