@@ -11,6 +11,7 @@ namespace TeltaTix
         cn.sharesdk.unity3d.ShareSDK shareSDK;
         private string imageName;
         public UnityEngine.UI.Image img;
+        private Sprite loadedSprite;
         public PhotoForm()
         {
 
@@ -46,6 +47,24 @@ namespace TeltaTix
                 Texture2D texture = www.texture;
                 Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
                 this.img.sprite = sprite;
+                if (loadedSprite != null)
+                {
+                    Destroy(loadedSprite.texture);
+                    Destroy(loadedSprite);
+                }
+                loadedSprite = sprite;
+            }
+            if (www != null)
+            {
+                www.Dispose();
+            }
+        }
+        void OnDestroy()
+        {
+            if (loadedSprite != null)
+            {
+                Destroy(loadedSprite.texture);
+                Destroy(loadedSprite);
             }
         }
         public void OnClickShowUI()

@@ -46,6 +46,7 @@ namespace TeltaTix
             Directory.CreateDirectory(folder);
             string path = Path.Combine(folder, "Photo" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".png");
             File.WriteAllBytes(path, photo.EncodeToPNG());
+            Destroy(photo);
             eventComponent.Fire(this, new PhotoSuccessEventArgs(path));
         }
     }
