@@ -104,7 +104,10 @@ namespace TeltaTix
 
         public void OnDisable()
         {
-            gameObject.SetActive(false);
+            if (gameObject.activeInHierarchy)
+            {
+                gameObject.SetActive(false);
+            }
             transform.localScale = Vector3.zero;
             animatorStep = 0;
             animatorSpeed = 1;

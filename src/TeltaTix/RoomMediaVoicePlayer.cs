@@ -119,7 +119,10 @@ namespace TeltaTix
 
         public void OnDisable()
         {
-            gameObject.SetActive(false);
+            if (gameObject.activeInHierarchy)
+            {
+                gameObject.SetActive(false);
+            }
             this.transform.localScale = Vector3.zero;
         }
 
