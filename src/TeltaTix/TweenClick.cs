@@ -23,8 +23,13 @@ namespace TeltaTix
                 return;
             }
             isDown = true;
-            // The position is captured on every press, so the downward move is measured from
-            // wherever the object currently sits.
+            // A slide back still running is rewound first, so the position captured on each press
+            // is the rest position.
+            if (Down != null && Down.IsActive())
+            {
+                Down.Rewind();
+                Down.Kill();
+            }
             rawVec = transform.localPosition;
             // SetAutoKill(false) keeps the finished tween alive, so PlayBackwards can later run it
             // back to the captured position.
