@@ -350,6 +350,10 @@ namespace TeltaTix
                 {
                     InitPanel(currentShowIndex);
                 }
+                else
+                {
+                    DestorySelf();
+                }
             }
         }
 
