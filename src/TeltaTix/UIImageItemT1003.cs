@@ -318,7 +318,7 @@ namespace TeltaTix
         {
             if (Input.GetMouseButtonDown(0))
             {
-                if (!EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId))
+                if (!(Input.touchCount > 0 ? EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId) : EventSystem.current.IsPointerOverGameObject()))
                 {
                     Ray ray = GameEntityCompment.Instances.GetCurrentCamera().GetComponent<Camera>().ScreenPointToRay(Input.mousePosition);
                     RaycastHit hit;
