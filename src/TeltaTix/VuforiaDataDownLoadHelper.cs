@@ -81,6 +81,10 @@ namespace TeltaTix
                             haveDownLoadList.Add(BundleDownLoadHelper.serverFilesList[i].Split('|')[0]);
                         }
                     }
+                    if (haveDownLoadList.Count == 0)
+                    {
+                        IsNeedDown = false;
+                    }
 
 
                 }
