@@ -13,7 +13,7 @@ public class postValue {
 public static class JsonValueHelper {
     public static string CheckJsonValue(LitJson.JsonData jd, string value, string defaultValue = "") {
         string temp = defaultValue;
-        if (jd.Inst_Object.ContainsKey(value)) {
+        if (jd.Inst_Object.ContainsKey(value) && jd.Inst_Object[value] != null) {
             temp = jd.Inst_Object[value].ToString();
         }
         if(temp == string.Empty) {

@@ -87,7 +87,7 @@ namespace TeltaTix {
 
         public string CheckJsonValue(LitJson.JsonData jd, string value) {
             string temp = string.Empty;
-            if (jd.Inst_Object.ContainsKey(value)) {
+            if (jd.Inst_Object.ContainsKey(value) && jd.Inst_Object[value] != null) {
                 temp = jd.Inst_Object[value].ToString();
             }
             return temp;
