@@ -69,7 +69,7 @@ namespace TeltaTix
                 msgBase.mapInfoData.vuforiaImageGroup.createTime = JsonValueHelper.CheckJsonValue(res["data"]["vuforiaImageGroup"], "createTime", string.Empty);
                 msgBase.mapInfoData.vuforiaImageGroup.vuforiaDataName = JsonValueHelper.CheckJsonValue(res["data"]["vuforiaImageGroup"], "vuforiaDataName", string.Empty);
                 msgBase.mapInfoData.vuforiaImageGroup.vuforiaName = JsonValueHelper.CheckJsonValue(res["data"]["vuforiaImageGroup"], "vuforiaName", string.Empty);
-                msgBase.mapInfoData.vuforiaImageGroup.remark1 = JsonValueHelper.CheckJsonValue(res["data"]["vuforiaImageGroup"], "vuforiaImageGroup", string.Empty);
+                msgBase.mapInfoData.vuforiaImageGroup.remark1 = JsonValueHelper.CheckJsonValue(res["data"]["vuforiaImageGroup"], "remark1", string.Empty);
 
                 /// <summary>
                 /// vufora 图片列表信息
