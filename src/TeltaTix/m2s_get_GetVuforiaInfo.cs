@@ -37,9 +37,9 @@ namespace TeltaTix {
                     data.posZ = JsonValueHelper.CheckJsonValue(res["data"][i], "posZ", "0");
                     data.angle = JsonValueHelper.CheckJsonValue(res["data"][i], "angle", "0");
                     data.vuforiaImage = res["data"][i]["vuforiaImage"].ToString();
-                    data.remark1 = res["data"][i]["remark1"].ToString();
-                    data.remark2 = res["data"][i]["remark2"].ToString();
-                    data.remark3 = res["data"][i]["remark3"].ToString();
+                    data.remark1 = JsonValueHelper.CheckJsonValue(res["data"][i], "remark1", "");
+                    data.remark2 = JsonValueHelper.CheckJsonValue(res["data"][i], "remark2", "");
+                    data.remark3 = JsonValueHelper.CheckJsonValue(res["data"][i], "remark3", "");
 
                     mt.vuforiaImageInfoLists.Add(data);
                 }
