@@ -26,7 +26,7 @@ namespace TeltaTix
                 for (int i = 0; i < res["data"].Count; i++) {
                     NaviboughtData data = new NaviboughtData();
                     data.name = res["data"][i]["name"].ToString();
-                    data.aimPlace = res["data"][i]["aimPlace"].ToString();
+                    data.aimPlace = JsonValueHelper.CheckJsonValue(res["data"][i], "aimPlace");
 
                     mt.data.Add(data);
                 }
