@@ -45,6 +45,10 @@ public static class TextExtension
     private static InputField pingjiaInput;
     public static void SetSensitiveWord(this InputField inputField)
     {
+        if (pingjiaInput != null)
+        {
+            pingjiaInput.onValueChanged.RemoveListener((UnityAction<string>)OnValueChange);
+        }
         pingjiaInput = inputField;
         ResourceUtility.LoadText("SensitiveWord", GetSensitiveWord);
     }
@@ -53,6 +57,7 @@ public static class TextExtension
         // Entries are separated by the ideographic comma, and empty entries are skipped by the
         // handler.
         sensitiveWord = str.Split('、');
+        pingjiaInput.onValueChanged.RemoveListener((UnityAction<string>)OnValueChange);
         pingjiaInput.onValueChanged.AddListener((UnityAction<string>)OnValueChange);
     }
 
