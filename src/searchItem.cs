@@ -15,6 +15,7 @@ public class searchItem : MonoBehaviour
     public double longitude;
     public double latitude;
     public string city;
+    private string fullName;
     public searchItem()
     {
     }
@@ -22,6 +23,7 @@ public class searchItem : MonoBehaviour
     void Start()
     {
         TextExtension.SetTextWithEllipsis(locationInfo, locationInfo.text);//字超过设置需要省略号
+        fullName = nameText.text;
         TextExtension.SetTextWithEllipsis(nameText, nameText.text);
     }
 
@@ -32,6 +34,6 @@ public class searchItem : MonoBehaviour
 
     public void OnClickChoose()
     {
-        GameEntry.Event.Fire(ChooseCommonEventArgs.EventId, new ChooseCommonEventArgs(nameText.text, city, longitude, latitude));
+        GameEntry.Event.Fire(ChooseCommonEventArgs.EventId, new ChooseCommonEventArgs(fullName ?? nameText.text, city, longitude, latitude));
     }
 }

@@ -534,10 +534,11 @@ namespace TeltaTix
 
             CityReLocation(strSity, AMapLocation.Instance.GetLongitude(), AMapLocation.Instance.GetLatitude());
 
+            string fullPlace = placeText.text;
             TextExtension.SetTextWithEllipsis(placeText, placeText.text);
 
 
-            PlayerPrefs.SetString("Common_1", AMapLocation.Instance.GetCity() + "|" + AMapLocation.Instance.GetLocationInfo() + "|" + placeText.text + "|" + AMapLocation.Instance.GetLongitude() + "|" + AMapLocation.Instance.GetLatitude() + "|" + "未知");
+            PlayerPrefs.SetString("Common_1", AMapLocation.Instance.GetCity() + "|" + AMapLocation.Instance.GetLocationInfo() + "|" + fullPlace + "|" + AMapLocation.Instance.GetLongitude() + "|" + AMapLocation.Instance.GetLatitude() + "|" + "未知");
         }
 
         private void chooseCommon(object sender, GameEventArgs e)
