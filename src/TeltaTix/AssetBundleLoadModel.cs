@@ -36,13 +36,13 @@ namespace TeltaTix
                 return obj;
             }
         }       
-        public GameObject LModel(string buluname)//加载bundle
+        public GameObject LModel(string bundleName)//加载bundle
         {
             List<string> loadBundleRecord = new List<string>();
             GameObject go = null;
-            if (ModelName.ContainsKey(buluname))
+            if (ModelName.ContainsKey(bundleName))
             {
-                return ModelName[buluname];
+                return ModelName[bundleName];
             }
             if (manifestBundle == null)
             {
@@ -53,8 +53,8 @@ namespace TeltaTix
             {
                 Debug.Log("加载本地bundle");
                 AssetBundleManifest _manifest = (AssetBundleManifest)manifestBundle.LoadAsset("AssetBundleManifest");
-                Debug.Log("缓存本地资源信息：" + buluname);
-                string[] dependences = _manifest.GetAllDependencies(buluname);
+                Debug.Log("缓存本地资源信息：" + bundleName);
+                string[] dependences = _manifest.GetAllDependencies(bundleName);
                 AssetBundle[] dependenceBundle = new AssetBundle[dependences.Length];
                 List<AssetBundle> dependenceBundleL2 = new List<AssetBundle>();
                 for (int i = 0; i < dependences.Length; i++)
@@ -82,19 +82,19 @@ namespace TeltaTix
                 AssetBundle bundle = null;   
                 try
                 {
-                    bundle = AssetBundle.LoadFromFile(LoadBundlePath + buluname);
+                    bundle = AssetBundle.LoadFromFile(LoadBundlePath + bundleName);
                 }
                 catch (System.Exception e)
                 {
                     Debug.LogError(e.Message);
                     return null;
                 }
-                string nn = buluname.Substring(buluname.LastIndexOf('@') + 1, buluname.Length - buluname.LastIndexOf('@') - 1);
-                nn = nn.Substring(nn.LastIndexOf('/') + 1);
+                string assetName = bundleName.Substring(bundleName.LastIndexOf('@') + 1, bundleName.Length - bundleName.LastIndexOf('@') - 1);
+                assetName = assetName.Substring(assetName.LastIndexOf('/') + 1);
                 try
                 {                                    
-                    GameObject ob = bundle.LoadAsset(nn.Split('.') [0]) as GameObject;
-                    ModelName.Add(buluname, ob);
+                    GameObject ob = bundle.LoadAsset(assetName.Split('.') [0]) as GameObject;
+                    ModelName.Add(bundleName, ob);
                     go = ob;
                     foreach (AssetBundle one in dependenceBundle)
                     {
@@ -115,7 +115,7 @@ namespace TeltaTix
                 }
                 catch
                 {
-                    Debug.LogError("本地资源预加载缓存出错，bundle名称为" + nn);
+                    Debug.LogError("本地资源预加载缓存出错，bundle名称为" + assetName);
                     UnloadBundles(dependenceBundle);
                     UnloadBundles(dependenceBundleL2);
                     if (bundle != null)
