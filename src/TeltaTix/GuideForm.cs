@@ -1402,9 +1402,9 @@ namespace TeltaTix
             if (GameEntry.GameData.roadAreaMaps != null)
             {
                 StarPoint sp = GetStartPoint();
-                if (GameEntry.GameData.roadAreaMaps.GetLength(0) > (int)sp.x && GameEntry.GameData.roadAreaMaps.GetLength(1) > (int)sp.y && sp.x >= 0 && sp.y >= 0)
+                if (GameEntry.GameData.roadAreaMaps.GetLength(0) > sp.x && GameEntry.GameData.roadAreaMaps.GetLength(1) > sp.y && sp.x >= 0 && sp.y >= 0)
                 {
-                    GameEntry.Event.Fire(GetAreaIdEventArgs.EventId, new GetAreaIdEventArgs(GameEntry.GameData.roadAreaMaps[(int)sp.x, (int)sp.y]));
+                    GameEntry.Event.Fire(GetAreaIdEventArgs.EventId, new GetAreaIdEventArgs(GameEntry.GameData.roadAreaMaps[sp.x, sp.y]));
                 }
                 else
                 {

@@ -888,7 +888,7 @@ namespace TeltaTix
             if (Application.platform == RuntimePlatform.Android)
             {
                 Input.gyro.enabled = true;
-                Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+                Screen.sleepTimeout = SleepTimeout.NeverSleep;
                 Input.gyro.updateInterval = 1f / 60;
             }
         }
@@ -898,7 +898,7 @@ namespace TeltaTix
             if (focus)
             {
                 Input.gyro.enabled = true;
-                Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+                Screen.sleepTimeout = SleepTimeout.NeverSleep;
                 Input.gyro.updateInterval = 1f / 60;
                 if (Application.platform == RuntimePlatform.IPhonePlayer)
                 {
