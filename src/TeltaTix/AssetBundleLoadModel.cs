@@ -32,8 +32,7 @@ namespace TeltaTix
             }
             else
             {
-                GameObject obj = Resources.Load("Prefabs/Model/" + modelName) as GameObject;
-                return obj;
+                return Resources.Load("Prefabs/Model/" + modelName) as GameObject;
             }
         }       
         public GameObject LModel(string bundleName)//加载bundle

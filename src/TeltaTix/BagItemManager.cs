@@ -56,8 +56,7 @@ namespace TeltaTix
             }
             if (porpsDic.ContainsKey(id))
             {
-                float the = porpsDic[id] + num;
-                porpsDic[id] = the;
+                porpsDic[id] += num;
             }
             else
             {

@@ -1005,8 +1005,7 @@ namespace TeltaTix
         {
             float z = GameEntry.GameData.aCurrentMarketMap.mapWidth * 5 - sp.y * 10;
             float y = -GameEntry.GameData.aCurrentMarketMap.mapHeight * 5 + sp.x * 10;
-            Vector3 vt = new Vector3(z, y, 0);
-            return vt;
+            return new Vector3(z, y, 0);
         }
 
         /// <summary>
