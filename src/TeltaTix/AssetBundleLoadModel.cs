@@ -95,20 +95,7 @@ namespace TeltaTix
                     GameObject ob = bundle.LoadAsset(assetName.Split('.') [0]) as GameObject;
                     ModelName.Add(bundleName, ob);
                     go = ob;
-                    foreach (AssetBundle one in dependenceBundle)
-                    {
-                        if (one != null)
-                        {
-                            try
-                            {
-                                one.Unload(false);
-                            }
-                            catch (System.Exception)
-                            {
-                                Debug.Log(one.name + " unload failure");
-                            }                            
-                        }
-                    }
+                    UnloadBundles(dependenceBundle);
                     UnloadBundles(dependenceBundleL2);
                     bundle.Unload(false);
                 }
