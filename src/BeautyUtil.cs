@@ -171,13 +171,17 @@ public static class BeautyUtil
     /// </summary>
     public static Color[] SkinWhitening(Color[] skinColorList, bool[] isFace)
     {
-        // Adds 0.15 to every channel of every pixel in the array, clamping each to the range 0 to
-        // 1. A channel of 0.9 becomes 1 and 0.5 becomes 0.65, and alpha is left unchanged.
+        // Adds 0.15 to every channel of every skin pixel (isFace) in the array, clamping each to the
+        // range 0 to 1. A channel of 0.9 becomes 1 and 0.5 becomes 0.65, and alpha is left unchanged.
         int skincolorlistLength = skinColorList.Length;//数组长度
         var inputNum = 0.15F; //美白数值
         //遍历数组，一个个修改值
         for (int i = 0; i < skincolorlistLength; i++)
         {
+            if (!isFace[i])
+            {
+                continue;
+            }
             //取出三原色，加上美白值，重新赋值到数组          
             var red = skinColorList[i].r + inputNum;
             var green = skinColorList[i].g + inputNum;

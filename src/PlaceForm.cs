@@ -4,6 +4,7 @@ using GameFramework;
 using GameFramework.Event;
 using System;
 using TeltaTix;
+using System.Globalization;
 
     public class PlaceForm : UGuiForm
     {
@@ -191,8 +192,8 @@ using TeltaTix;
             go.GetComponent<searchItem>().nameText.text = name;
             go.GetComponent<searchItem>().locationInfo.text = locationInf;
             go.GetComponent<searchItem>().city = GameEntry.GameData.cityInfos.Find(c => c.id == market.ownedCityId).cityName;
-            go.GetComponent<searchItem>().longitude = double.Parse(market.longitude);
-            go.GetComponent<searchItem>().latitude = double.Parse(market.latitude);
+            go.GetComponent<searchItem>().longitude = double.Parse(market.longitude, CultureInfo.InvariantCulture);
+            go.GetComponent<searchItem>().latitude = double.Parse(market.latitude, CultureInfo.InvariantCulture);
             go.transform.GetComponent<Button>().onClick.AddListener(() =>
             {
                 OnClickCloseBtn();

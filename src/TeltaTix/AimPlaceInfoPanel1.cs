@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using GameFramework;
+using System.Globalization;
 
 namespace TeltaTix
 {
@@ -227,12 +228,12 @@ namespace TeltaTix
             {
                 float x = 0, y = 0, z = 0, scle = 1;
 
-                float.TryParse(list.remark2.Trim(), out x);
-                float.TryParse(list.remark3.Trim(), out y);
-                float.TryParse(list.remark4.Trim(), out z);
+                float.TryParse(list.remark2.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out x);
+                float.TryParse(list.remark3.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out y);
+                float.TryParse(list.remark4.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out z);
                 if (list.remark5.Trim() != string.Empty)
                 {
-                    float.TryParse(list.remark5.Trim(), out scle);
+                    float.TryParse(list.remark5.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out scle);
                 }
                 var temp = new Vector3(x, y, z);
                 goModel = Instantiate(target) as GameObject;
@@ -266,12 +267,12 @@ namespace TeltaTix
                 ArContentList list = obj as ArContentList;
                 float x = 0, y = 0, z = 0, scle = 1;
 
-                float.TryParse(list.remark2.Trim(), out x);
-                float.TryParse(list.remark3.Trim(), out y);
-                float.TryParse(list.remark4.Trim(), out z);
+                float.TryParse(list.remark2.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out x);
+                float.TryParse(list.remark3.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out y);
+                float.TryParse(list.remark4.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out z);
                 if (list.remark5.Trim() != string.Empty)
                 {
-                    float.TryParse(list.remark5.Trim(), out scle);
+                    float.TryParse(list.remark5.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out scle);
                 }
                 var temp = new Vector3(x, y, z);
                 goModel = Instantiate(target) as GameObject;
@@ -301,11 +302,11 @@ namespace TeltaTix
             goMedio.transform.SetParent(GameEntityCompment.Instances.tempSignParent.transform);
             if (GameConfig.plantform == PlantForm.android)
             {
-                goMedio.transform.position = this.uIThingSignT.GetFatherTransformPositiom().position + new Vector3(float.Parse(currentAimGroupInfo.gyroPosX), float.Parse(currentAimGroupInfo.gyroPosY), float.Parse(currentAimGroupInfo.gyroPosZ));
+                goMedio.transform.position = this.uIThingSignT.GetFatherTransformPositiom().position + new Vector3(float.Parse(currentAimGroupInfo.gyroPosX, CultureInfo.InvariantCulture), float.Parse(currentAimGroupInfo.gyroPosY, CultureInfo.InvariantCulture), float.Parse(currentAimGroupInfo.gyroPosZ, CultureInfo.InvariantCulture));
             }
             else
             {
-                goMedio.transform.position = this.uIThingSignT.GetFatherTransformPositiom().position - new Vector3(0, 2, 0) + new Vector3(float.Parse(currentAimGroupInfo.arKitPosX), float.Parse(currentAimGroupInfo.arKitPosY), float.Parse(currentAimGroupInfo.arKitPosZ));
+                goMedio.transform.position = this.uIThingSignT.GetFatherTransformPositiom().position - new Vector3(0, 2, 0) + new Vector3(float.Parse(currentAimGroupInfo.arKitPosX, CultureInfo.InvariantCulture), float.Parse(currentAimGroupInfo.arKitPosY, CultureInfo.InvariantCulture), float.Parse(currentAimGroupInfo.arKitPosZ, CultureInfo.InvariantCulture));
             }
             goMedio.transform.localScale = Vector3.one * 2;
             goMedio.transform.Rotate(new Vector3(0, int.Parse(currentAimGroupInfo.arKitAngle), 0));
@@ -394,16 +395,16 @@ namespace TeltaTix
             {
                 float x = 0, y = 0, z = 0, scle = 1;
                 float forward = 0, left = 0.5f, waittime = 1;
-                float.TryParse(list.remark2.Trim(), out x);
-                float.TryParse(list.remark3.Trim(), out y);
-                float.TryParse(list.remark4.Trim(), out z);
+                float.TryParse(list.remark2.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out x);
+                float.TryParse(list.remark3.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out y);
+                float.TryParse(list.remark4.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out z);
                 if (list.remark5.Trim() != string.Empty)
                 {
-                    float.TryParse(list.remark5.Trim(), out scle);
+                    float.TryParse(list.remark5.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out scle);
                 }
-                float.TryParse(list.remark6.Trim(), out forward);
-                float.TryParse(list.remark7.Trim(), out left);
-                float.TryParse(list.remark8.Trim(), out waittime);
+                float.TryParse(list.remark6.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out forward);
+                float.TryParse(list.remark7.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out left);
+                float.TryParse(list.remark8.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out waittime);
                 var temp = new Vector3(x, y, z);
                 goAr6Model = Instantiate(target) as GameObject;
                 goAr6Model.transform.SetParent(GameEntityCompment.Instances.tempSignParent.transform);
@@ -430,12 +431,12 @@ namespace TeltaTix
             {
                 float x = 0, y = 0, z = 0, scle = 1;
 
-                float.TryParse(list.remark2.Trim(), out x);
-                float.TryParse(list.remark3.Trim(), out y);
-                float.TryParse(list.remark4.Trim(), out z);
+                float.TryParse(list.remark2.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out x);
+                float.TryParse(list.remark3.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out y);
+                float.TryParse(list.remark4.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out z);
                 if (list.remark5.Trim() != string.Empty)
                 {
-                    float.TryParse(list.remark5.Trim(), out scle);
+                    float.TryParse(list.remark5.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out scle);
                 }
                 var temp = new Vector3(x, y, z);
                 goAr6Effect = Instantiate(target) as GameObject;

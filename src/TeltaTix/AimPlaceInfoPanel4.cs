@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 namespace TeltaTix
 {
@@ -95,11 +96,11 @@ namespace TeltaTix
 
             if (GameConfig.plantform == PlantForm.android)
             {
-                goArMedio.transform.position = uIThingSignT.GetFatherTransformPositiom().position + new Vector3(float.Parse(currentAimGroupInfo.gyroPosX), float.Parse(currentAimGroupInfo.gyroPosY), float.Parse(currentAimGroupInfo.gyroPosZ));
+                goArMedio.transform.position = uIThingSignT.GetFatherTransformPositiom().position + new Vector3(float.Parse(currentAimGroupInfo.gyroPosX, CultureInfo.InvariantCulture), float.Parse(currentAimGroupInfo.gyroPosY, CultureInfo.InvariantCulture), float.Parse(currentAimGroupInfo.gyroPosZ, CultureInfo.InvariantCulture));
             }
             else
             {
-                goArMedio.transform.position = uIThingSignT.GetFatherTransformPositiom().position - new Vector3(0, 2, 0) + new Vector3(float.Parse(currentAimGroupInfo.arKitPosX), float.Parse(currentAimGroupInfo.arKitPosY), float.Parse(currentAimGroupInfo.arKitPosZ));
+                goArMedio.transform.position = uIThingSignT.GetFatherTransformPositiom().position - new Vector3(0, 2, 0) + new Vector3(float.Parse(currentAimGroupInfo.arKitPosX, CultureInfo.InvariantCulture), float.Parse(currentAimGroupInfo.arKitPosY, CultureInfo.InvariantCulture), float.Parse(currentAimGroupInfo.arKitPosZ, CultureInfo.InvariantCulture));
             }
             goArMedio.transform.localScale = Vector3.one * 2;
             goArMedio.transform.Rotate(new Vector3(0, int.Parse(currentAimGroupInfo.arKitAngle) + GameEntityCompment.Instances.goMapCube.transform.rotation.eulerAngles.y, 0));
@@ -117,11 +118,11 @@ namespace TeltaTix
 
             if (GameConfig.plantform == PlantForm.android)
             {
-                goArMedio.transform.position = uIThingSignT.GetFatherTransformPositiom().position + new Vector3(float.Parse(currentAimGroupInfo.gyroPosX), float.Parse(currentAimGroupInfo.gyroPosY), float.Parse(currentAimGroupInfo.gyroPosZ));
+                goArMedio.transform.position = uIThingSignT.GetFatherTransformPositiom().position + new Vector3(float.Parse(currentAimGroupInfo.gyroPosX, CultureInfo.InvariantCulture), float.Parse(currentAimGroupInfo.gyroPosY, CultureInfo.InvariantCulture), float.Parse(currentAimGroupInfo.gyroPosZ, CultureInfo.InvariantCulture));
             }
             else
             {
-                goArMedio.transform.position = uIThingSignT.GetFatherTransformPositiom().position - new Vector3(0, 2, 0) + new Vector3(float.Parse(currentAimGroupInfo.arKitPosX), float.Parse(currentAimGroupInfo.arKitPosY), float.Parse(currentAimGroupInfo.arKitPosZ));
+                goArMedio.transform.position = uIThingSignT.GetFatherTransformPositiom().position - new Vector3(0, 2, 0) + new Vector3(float.Parse(currentAimGroupInfo.arKitPosX, CultureInfo.InvariantCulture), float.Parse(currentAimGroupInfo.arKitPosY, CultureInfo.InvariantCulture), float.Parse(currentAimGroupInfo.arKitPosZ, CultureInfo.InvariantCulture));
             }
             goArMedio.transform.localScale = Vector3.one * 2;
 
@@ -139,11 +140,11 @@ namespace TeltaTix
 
             if (GameConfig.plantform == PlantForm.android)
             {
-                goArMedio.transform.position = uIThingSignT.GetFatherTransformPositiom().position + new Vector3(float.Parse(currentAimGroupInfo.gyroPosX), float.Parse(currentAimGroupInfo.gyroPosY), float.Parse(currentAimGroupInfo.gyroPosZ));
+                goArMedio.transform.position = uIThingSignT.GetFatherTransformPositiom().position + new Vector3(float.Parse(currentAimGroupInfo.gyroPosX, CultureInfo.InvariantCulture), float.Parse(currentAimGroupInfo.gyroPosY, CultureInfo.InvariantCulture), float.Parse(currentAimGroupInfo.gyroPosZ, CultureInfo.InvariantCulture));
             }
             else
             {
-                goArMedio.transform.position = uIThingSignT.GetFatherTransformPositiom().position - new Vector3(0, 2, 0) + new Vector3(float.Parse(currentAimGroupInfo.arKitPosX), float.Parse(currentAimGroupInfo.arKitPosY), float.Parse(currentAimGroupInfo.arKitPosZ));
+                goArMedio.transform.position = uIThingSignT.GetFatherTransformPositiom().position - new Vector3(0, 2, 0) + new Vector3(float.Parse(currentAimGroupInfo.arKitPosX, CultureInfo.InvariantCulture), float.Parse(currentAimGroupInfo.arKitPosY, CultureInfo.InvariantCulture), float.Parse(currentAimGroupInfo.arKitPosZ, CultureInfo.InvariantCulture));
             }
             goArMedio.transform.localScale = Vector3.one * 2;
 
@@ -161,11 +162,11 @@ namespace TeltaTix
 
             if (GameConfig.plantform == PlantForm.android)
             {
-                goArMedio.transform.position = uIThingSignT.GetFatherTransformPositiom().position + new Vector3(float.Parse(currentAimGroupInfo.gyroPosX), float.Parse(currentAimGroupInfo.gyroPosY), float.Parse(currentAimGroupInfo.gyroPosZ));
+                goArMedio.transform.position = uIThingSignT.GetFatherTransformPositiom().position + new Vector3(float.Parse(currentAimGroupInfo.gyroPosX, CultureInfo.InvariantCulture), float.Parse(currentAimGroupInfo.gyroPosY, CultureInfo.InvariantCulture), float.Parse(currentAimGroupInfo.gyroPosZ, CultureInfo.InvariantCulture));
             }
             else
             {
-                goArMedio.transform.position = uIThingSignT.GetFatherTransformPositiom().position - new Vector3(0, 2, 0) + new Vector3(float.Parse(currentAimGroupInfo.arKitPosX), float.Parse(currentAimGroupInfo.arKitPosY), float.Parse(currentAimGroupInfo.arKitPosZ));
+                goArMedio.transform.position = uIThingSignT.GetFatherTransformPositiom().position - new Vector3(0, 2, 0) + new Vector3(float.Parse(currentAimGroupInfo.arKitPosX, CultureInfo.InvariantCulture), float.Parse(currentAimGroupInfo.arKitPosY, CultureInfo.InvariantCulture), float.Parse(currentAimGroupInfo.arKitPosZ, CultureInfo.InvariantCulture));
             }
             goArMedio.transform.localScale = Vector3.one * 2;
 
@@ -184,15 +185,15 @@ namespace TeltaTix
                 float pz = 0;
                 float pScale = 1;
                 //比特模型的偏移值
-                float.TryParse(arcontent.remark2.Trim(), out px);
-                float.TryParse(arcontent.remark3.Trim(), out py);
-                float.TryParse(arcontent.remark4.Trim(), out pz);
+                float.TryParse(arcontent.remark2.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out px);
+                float.TryParse(arcontent.remark3.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out py);
+                float.TryParse(arcontent.remark4.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out pz);
                 if (arcontent.remark5.Trim() != string.Empty)
                 {
-                    float.TryParse(arcontent.remark5.Trim(), out pScale);
+                    float.TryParse(arcontent.remark5.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out pScale);
                 }
                 //偏移点
-                Vector3 vpianyi = new Vector3(px, py, pz) + new Vector3(float.Parse(currentAimGroupInfo.arKitPosX), float.Parse(currentAimGroupInfo.arKitPosY), float.Parse(currentAimGroupInfo.arKitPosZ));
+                Vector3 vpianyi = new Vector3(px, py, pz) + new Vector3(float.Parse(currentAimGroupInfo.arKitPosX, CultureInfo.InvariantCulture), float.Parse(currentAimGroupInfo.arKitPosY, CultureInfo.InvariantCulture), float.Parse(currentAimGroupInfo.arKitPosZ, CultureInfo.InvariantCulture));
 
                 goArMedio = Instantiate(target);
                 goArMedio.transform.SetParent(GameEntityCompment.Instances.tempSignParent.transform);
@@ -207,9 +208,9 @@ namespace TeltaTix
 
         private void RefreshPositon()
         {
-            if (GameConfig.plantform == PlantForm.android)
+            if (GameConfig.plantform == PlantForm.android && currentAimGroupInfo.arContentList[0].type != "1003")
             {
-                goArMedio.transform.position = uIThingSignT.GetFatherTransformPositiom().position + new Vector3(float.Parse(currentAimGroupInfo.gyroPosX), float.Parse(currentAimGroupInfo.gyroPosY), float.Parse(currentAimGroupInfo.gyroPosZ));
+                goArMedio.transform.position = uIThingSignT.GetFatherTransformPositiom().position + new Vector3(float.Parse(currentAimGroupInfo.gyroPosX, CultureInfo.InvariantCulture), float.Parse(currentAimGroupInfo.gyroPosY, CultureInfo.InvariantCulture), float.Parse(currentAimGroupInfo.gyroPosZ, CultureInfo.InvariantCulture));
             }
             else
             {
@@ -219,17 +220,17 @@ namespace TeltaTix
                     float py = 0;
                     float pz = 0;
                     //比特模型的偏移值
-                    float.TryParse(currentAimGroupInfo.arContentList[0].remark2.Trim(), out px);
-                    float.TryParse(currentAimGroupInfo.arContentList[0].remark3.Trim(), out py);
-                    float.TryParse(currentAimGroupInfo.arContentList[0].remark4.Trim(), out pz);
+                    float.TryParse(currentAimGroupInfo.arContentList[0].remark2.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out px);
+                    float.TryParse(currentAimGroupInfo.arContentList[0].remark3.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out py);
+                    float.TryParse(currentAimGroupInfo.arContentList[0].remark4.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out pz);
 
                     //偏移点
-                    Vector3 vpianyi = new Vector3(px, py, pz) + new Vector3(float.Parse(currentAimGroupInfo.arKitPosX), float.Parse(currentAimGroupInfo.arKitPosY), float.Parse(currentAimGroupInfo.arKitPosZ));
+                    Vector3 vpianyi = new Vector3(px, py, pz) + new Vector3(float.Parse(currentAimGroupInfo.arKitPosX, CultureInfo.InvariantCulture), float.Parse(currentAimGroupInfo.arKitPosY, CultureInfo.InvariantCulture), float.Parse(currentAimGroupInfo.arKitPosZ, CultureInfo.InvariantCulture));
                     goArMedio.transform.position = uIThingSignT.GetFatherTransformPositiom().position + vpianyi;
                 }
                 else
                 {
-                    goArMedio.transform.position = uIThingSignT.GetFatherTransformPositiom().position - new Vector3(0, 2, 0) + new Vector3(float.Parse(currentAimGroupInfo.arKitPosX), float.Parse(currentAimGroupInfo.arKitPosY), float.Parse(currentAimGroupInfo.arKitPosZ));
+                    goArMedio.transform.position = uIThingSignT.GetFatherTransformPositiom().position - new Vector3(0, 2, 0) + new Vector3(float.Parse(currentAimGroupInfo.arKitPosX, CultureInfo.InvariantCulture), float.Parse(currentAimGroupInfo.arKitPosY, CultureInfo.InvariantCulture), float.Parse(currentAimGroupInfo.arKitPosZ, CultureInfo.InvariantCulture));
                     goArMedio.transform.localScale = Vector3.one * 2;
                 }
 

@@ -8,6 +8,7 @@ using GameFramework;
 using UnityGameFramework.Runtime;
 using LitJson;
 using UnityEngine;
+using System.Globalization;
 
 namespace TeltaTix
 {
@@ -316,11 +317,11 @@ namespace TeltaTix
 
             if (item.aimGroupInfo != null && item.aimGroupInfo.remark != null)
             {
-                float.TryParse(item.aimGroupInfo.remark, out remark);
+                float.TryParse(item.aimGroupInfo.remark, NumberStyles.Float, CultureInfo.InvariantCulture, out remark);
             }
             
             go.transform.position = ChangeSignPointToVector3(new Vector3(int.Parse(item.mapY), int.Parse(item.mapX), -1- remark), GameEntityCompment.Instances.tempSignParent.transform.position, arAnchorImagePosition, 1.0f / maprated);
-            go.transform.Rotate(new Vector3(0, float.Parse(item.orientation), 0));
+            go.transform.Rotate(new Vector3(0, float.Parse(item.orientation, CultureInfo.InvariantCulture), 0));
             MapThingCommon aShow = go.GetComponent<MapThingCommon>();
             aShow.thingInfoList = item;
             aShow.mapRate = 1.0f / maprated;
@@ -334,7 +335,7 @@ namespace TeltaTix
             GameObject go = UnityEngine.Object.Instantiate(GameEntityCompment.Instances.tempMapThingCommon);
             go.transform.SetParent(GameEntityCompment.Instances.tempSignParent.transform);
             go.transform.position = GameEntityCompment.Instances.androidCamera.transform.forward * 5;
-            go.transform.Rotate(new Vector3(0, float.Parse(item.orientation), 0));
+            go.transform.Rotate(new Vector3(0, float.Parse(item.orientation, CultureInfo.InvariantCulture), 0));
             MapThingCommon aShow = go.GetComponent<MapThingCommon>();
             aShow.thingInfoList = item;
             aShow.mapRate = 1.0f / maprated;
@@ -352,11 +353,11 @@ namespace TeltaTix
 
             if (areaInfoList.aimGroupInfo != null && areaInfoList.aimGroupInfo.remark != null)
             {
-                float.TryParse(areaInfoList.aimGroupInfo.remark, out remark);
+                float.TryParse(areaInfoList.aimGroupInfo.remark, NumberStyles.Float, CultureInfo.InvariantCulture, out remark);
             }
 
             go.transform.position = ChangeSignPointToVector3(new Vector3(int.Parse(item.mapY), int.Parse(item.mapX), -1- remark), GameEntityCompment.Instances.tempSignParent.transform.position, arAnchorImagePosition, 1.0f / maprated);
-            go.transform.Rotate(new Vector3(0, float.Parse(item.remark), 0));
+            go.transform.Rotate(new Vector3(0, float.Parse(item.remark, CultureInfo.InvariantCulture), 0));
             MapAreaShowPointCommon aShow = go.GetComponent<MapAreaShowPointCommon>();
             aShow.areaShowPointList = item;
             aShow.mapRate = 1.0f / maprated;
@@ -914,9 +915,9 @@ namespace TeltaTix
                 if (aimPlaceInfoList != null)
                 {
                     ARMarketMapBox aRMarketMapBox = new ARMarketMapBox();
-                    aRMarketMapBox.PosX = float.Parse(aimPlaceInfoList.gyroPosX);
-                    aRMarketMapBox.PosY = float.Parse(aimPlaceInfoList.gyroPosY);
-                    aRMarketMapBox.PosZ = float.Parse(aimPlaceInfoList.gyroPosZ);
+                    aRMarketMapBox.PosX = float.Parse(aimPlaceInfoList.gyroPosX, CultureInfo.InvariantCulture);
+                    aRMarketMapBox.PosY = float.Parse(aimPlaceInfoList.gyroPosY, CultureInfo.InvariantCulture);
+                    aRMarketMapBox.PosZ = float.Parse(aimPlaceInfoList.gyroPosZ, CultureInfo.InvariantCulture);
                     if (aimPlaceInfoList.remark4 == "1")
                     {
                         Vector3 pos = GameEntityCompment.Instances.androidCamera.transform.forward * 3;
@@ -925,7 +926,7 @@ namespace TeltaTix
                         aRMarketMapBox.PosZ = pos.z;
                     }
                     aRMarketMapBox.Angle = int.Parse(aimPlaceInfoList.gyroPosAngle);
-                    aRMarketMapBox.Scale = float.Parse(aimPlaceInfoList.gyroPosScale);
+                    aRMarketMapBox.Scale = float.Parse(aimPlaceInfoList.gyroPosScale, CultureInfo.InvariantCulture);
                     aRMarketMapBox.TypeName = aimPlaceInfoList.name;
                     aRMarketMapBox.showLenth = int.Parse(aimPlaceInfoList.gyroPosShowLenth);
 
@@ -1188,12 +1189,15 @@ namespace TeltaTix
                 {
                     for (int k = 0; k < GameEntry.GameData.marketMapInfos[mid].areaInfoList[i].thingInfoList.Count; k++)
                     {
-                        for (int j = 0; j < GameEntry.GameData.marketMapInfos[mid].areaInfoList[i].thingInfoList[k].aimGroupInfo.aimPlaceInfoList.Count; j++)
+                        if (GameEntry.GameData.marketMapInfos[mid].areaInfoList[i].thingInfoList[k].aimGroupInfo.aimPlaceInfoList != null)
                         {
-                            if (GameEntry.GameData.marketMapInfos[mid].areaInfoList[i].thingInfoList[k].aimGroupInfo.aimPlaceInfoList[j].vuforiaImageInfoAreaMarking == areaName)
+                            for (int j = 0; j < GameEntry.GameData.marketMapInfos[mid].areaInfoList[i].thingInfoList[k].aimGroupInfo.aimPlaceInfoList.Count; j++)
                             {
-                                lsArList.Add(GameEntry.GameData.marketMapInfos[mid].areaInfoList[i].thingInfoList[k]);
-                                return lsArList;
+                                if (GameEntry.GameData.marketMapInfos[mid].areaInfoList[i].thingInfoList[k].aimGroupInfo.aimPlaceInfoList[j].vuforiaImageInfoAreaMarking == areaName)
+                                {
+                                    lsArList.Add(GameEntry.GameData.marketMapInfos[mid].areaInfoList[i].thingInfoList[k]);
+                                    return lsArList;
+                                }
                             }
                         }
                     }
@@ -1231,14 +1235,19 @@ namespace TeltaTix
             {
                 for (int i = 0; i < GameEntry.GameData.marketMapInfos[mid].areaInfoList.Count; i++)
                 {
-                    for (int j = 0; j < GameEntry.GameData.marketMapInfos[mid].areaInfoList[i].aimGroupInfo.aimPlaceInfoList.Count; j++)
+                    if (GameEntry.GameData.marketMapInfos[mid].areaInfoList[i].aimGroupInfo != null && GameEntry.GameData.marketMapInfos[mid].areaInfoList[i].aimGroupInfo.aimPlaceInfoList != null)
                     {
-                        if (GameEntry.GameData.marketMapInfos[mid].areaInfoList[i].aimGroupInfo.aimPlaceInfoList[j].vuforiaImageInfoAreaMarking == areaName)
+                        for (int j = 0; j < GameEntry.GameData.marketMapInfos[mid].areaInfoList[i].aimGroupInfo.aimPlaceInfoList.Count; j++)
                         {
-                            ThingInfoList tinfo = new ThingInfoList();
-                            tinfo.aimGroupInfo = GameEntry.GameData.marketMapInfos[mid].areaInfoList[i].aimGroupInfo;
-                            lsArList.Add(tinfo);
-                            return lsArList;
+                            if (GameEntry.GameData.marketMapInfos[mid].areaInfoList[i].aimGroupInfo.aimPlaceInfoList[j].vuforiaImageInfoAreaMarking == areaName)
+                            {
+                                ThingInfoList tinfo = new ThingInfoList();
+                                tinfo.orientation = "0";
+                                tinfo.id = "00001";
+                                tinfo.aimGroupInfo = GameEntry.GameData.marketMapInfos[mid].areaInfoList[i].aimGroupInfo;
+                                lsArList.Add(tinfo);
+                                return lsArList;
+                            }
                         }
                     }
                 }

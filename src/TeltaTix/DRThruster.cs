@@ -7,6 +7,7 @@ using GameFramework.DataTable;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using System.Globalization;
 
 //此文件为自动生成，如需修改请自行添加代码
 namespace TeltaTix
@@ -50,7 +51,7 @@ namespace TeltaTix
             index++;
             Id = int.Parse(splitedText[index++]);
             index++;
-            Speed = float.Parse(splitedText[index++]);
+            Speed = float.Parse(splitedText[index++], CultureInfo.InvariantCulture);
         }
 
         private void AvoidJIT()

@@ -7,6 +7,7 @@ using GameFramework.DataTable;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using System.Globalization;
 
 //此文件为自动生成，如需修改请自行添加代码
 namespace TeltaTix
@@ -71,7 +72,7 @@ namespace TeltaTix
             AssetName = splitedText[index++];
             Priority = int.Parse(splitedText[index++]);
             // Volume is stored as parsed; no clamp to a range such as 0 to 1 is applied here.
-            Volume = float.Parse(splitedText[index++]);
+            Volume = float.Parse(splitedText[index++], CultureInfo.InvariantCulture);
         }
 
         private void AvoidJIT()

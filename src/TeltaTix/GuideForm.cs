@@ -9,6 +9,7 @@ using UnityEngine;
 using UnityEngine.Experimental.XR;
 using UnityEngine.UI;
 using UnityEngine.XR.iOS;
+using System.Globalization;
 
 namespace TeltaTix
 {
@@ -446,7 +447,7 @@ namespace TeltaTix
             GameObject go = Instantiate(GameEntityCompment.Instances.tempMapAreaShowPointCommon);
             go.transform.SetParent(GameEntityCompment.Instances.tempSignParent.transform);
             go.transform.position = new UnityEngine.Vector3(0, 0, 10);
-            go.transform.Rotate(new UnityEngine.Vector3(0, float.Parse(item.remark), 0));
+            go.transform.Rotate(new UnityEngine.Vector3(0, float.Parse(item.remark, CultureInfo.InvariantCulture), 0));
             mapAreaShowPointCommon = go.GetComponent<MapAreaShowPointCommon>();
             mapAreaShowPointCommon.areaShowPointList = item;
             mapAreaShowPointCommon.mapRate = 1 / maprated;
@@ -482,8 +483,8 @@ namespace TeltaTix
 
                     for (int i = 0; i < areaShowPointList.Count; i++)
                     {
-                        float a = (-W + float.Parse(areaShowPointList[i].latitude)) * 111321;
-                        float b = (float.Parse(areaShowPointList[i].longitude) - L) * 111321 * Mathf.Cos(W * Mathf.Deg2Rad);
+                        float a = (-W + float.Parse(areaShowPointList[i].latitude, CultureInfo.InvariantCulture)) * 111321;
+                        float b = (float.Parse(areaShowPointList[i].longitude, CultureInfo.InvariantCulture) - L) * 111321 * Mathf.Cos(W * Mathf.Deg2Rad);
                         areaShowPointList[i].gosign.transform.position = new Vector3(b, 1, a);
                         areaShowPointList[i].gosign.transform.localScale = Vector3.one * 2;
                     }
@@ -540,7 +541,7 @@ namespace TeltaTix
             }
 
             txtMarketTitle.text = GameEntry.GameData.aCurrentMarketMap.mapName;
-            maprated = float.Parse(GameEntry.GameData.aCurrentMarketMap.mapRate);
+            maprated = float.Parse(GameEntry.GameData.aCurrentMarketMap.mapRate, CultureInfo.InvariantCulture);
             AStarHelper.Instances.InitMapInfo(GameEntry.GameData.aCurrentMarketMap.mapHeight, GameEntry.GameData.aCurrentMarketMap.mapWidth, GameEntry.GameData.aCurrentMarketMap.mapInfo);
             AreaMapInfo(GameEntry.GameData.aCurrentMarketMap.mapHeight, GameEntry.GameData.aCurrentMarketMap.mapWidth, GameEntry.GameData.currentMarketMapInfo.areaMapInfo);
             InitRawMap();
@@ -685,6 +686,7 @@ namespace TeltaTix
             goVuforiaWorld.SetActive(true);
             GameEntityCompment.Instances.goVuforiaParent.SetActive(true);
 
+            Wclose();
             Wopen();
 
             inputField.text = string.Empty;
@@ -822,7 +824,7 @@ namespace TeltaTix
                 }
 
                 txtMarketTitle.text = GameEntry.GameData.aCurrentMarketMap.mapName;
-                maprated = float.Parse(GameEntry.GameData.aCurrentMarketMap.mapRate);
+                maprated = float.Parse(GameEntry.GameData.aCurrentMarketMap.mapRate, CultureInfo.InvariantCulture);
             }
 
             AStarHelper.Instances.InitMapInfo(GameEntry.GameData.aCurrentMarketMap.mapHeight, GameEntry.GameData.aCurrentMarketMap.mapWidth, GameEntry.GameData.aCurrentMarketMap.mapInfo);
@@ -1540,14 +1542,14 @@ namespace TeltaTix
 
 
             CommonTools.DestoryChild(remarkParent);
-            GameEntry.UI.OpenUIForm(UIFormId.MessageForm);
-            GameEntry.Event.Fire(ShowMessageEventArgs.EventId, new ShowMessageEventArgs("恭喜您,提交成功"));
             evaluatePanel.SetActive(false);
         }
 
         public void GetCommentSuccess(object obj)
         {
             Debug.Log("comment back");
+            GameEntry.UI.OpenUIForm(UIFormId.MessageForm);
+            GameEntry.Event.Fire(ShowMessageEventArgs.EventId, new ShowMessageEventArgs("恭喜您,提交成功"));
         }
 
         public void GetCommentFailure(object obj)

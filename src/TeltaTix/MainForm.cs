@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UGFExtensions.Download;
 using UnityEngine;
 using UnityEngine.UI;
+using System.Globalization;
 namespace TeltaTix
 {
     public class MainForm : UGuiForm
@@ -455,6 +456,7 @@ namespace TeltaTix
         public void GetMarketChildFailure(object obj)
         {
             isGetMarketChild = false;
+            goLoadingForm.SetActive(false);
         }
 
 
@@ -499,7 +501,7 @@ namespace TeltaTix
 
         public void GetMarketMapsFailure(object obj)
         {
-
+            goLoadingForm.SetActive(false);
         }
 
         #endregion
@@ -801,7 +803,7 @@ namespace TeltaTix
 
                     for (int i = 0; i < marketInfos.data.pp.Count; i++)
                     {
-                        marketInfos.data.pp[i].distanceforhere = CommonTools.GetEarthDistance(new Vector2((float)lat, (float)lon), new Vector2(float.Parse(marketInfos.data.pp[i].latitude), float.Parse(marketInfos.data.pp[i].longitude)));
+                        marketInfos.data.pp[i].distanceforhere = CommonTools.GetEarthDistance(new Vector2((float)lat, (float)lon), new Vector2(float.Parse(marketInfos.data.pp[i].latitude, CultureInfo.InvariantCulture), float.Parse(marketInfos.data.pp[i].longitude, CultureInfo.InvariantCulture)));
                     }
 
                     AMarkerInfo mc = null;
@@ -841,7 +843,7 @@ namespace TeltaTix
                     goMarketPackageGridParent.transform.parent.gameObject.SetActive(true);
                 }
 
-                for (int i = 0; i < GameEntry.GameData.needBuyNavePackage.data.Count; i++)
+                for (int i = 0; GameEntry.GameData.needBuyNavePackage != null && i < GameEntry.GameData.needBuyNavePackage.data.Count; i++)
                 {
                     if (GameEntry.GameData.needBuyNavePackage.data[i].id == markerInfo.id.ToString())
                     {
@@ -1177,6 +1179,7 @@ namespace TeltaTix
             if (Input.GetKey(KeyCode.Escape))
             {
                 goMarketDetailsPanel.SetActive(false);
+                CommonTools.DestoryChild(goMarketPackageGridParent);
             }
         }
 

@@ -256,7 +256,7 @@ namespace TeltaTix
         #region  获取起始点
         public StarPoint GetStartPoint()
         {
-            float mapRate = float.Parse(GameEntry.GameData.currentMarketMapInfo.mapRate);
+            float mapRate = float.Parse(GameEntry.GameData.currentMarketMapInfo.mapRate, CultureInfo.InvariantCulture);
             Vector3 subPos = GameEntityCompment.Instances.aRCameraManager.GetComponent<UnityARCameraManager>().m_camera.transform.position
                 - GameEntityCompment.Instances.goMapCube.transform.position;
 

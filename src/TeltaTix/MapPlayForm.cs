@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using System.Globalization;
 
 namespace TeltaTix
 {
@@ -66,7 +67,7 @@ namespace TeltaTix
             InitMapSign();
             //AR
             GameEntry.Event.Subscribe(AndroidImageCheckEventArgs.EventId, OnAndroidImageCheckEvent);
-            maprated = float.Parse(GameEntry.GameData.aCurrentMarketMap.mapRate);
+            maprated = float.Parse(GameEntry.GameData.aCurrentMarketMap.mapRate, CultureInfo.InvariantCulture);
             AStarHelper.Instances.InitMapInfo(GameEntry.GameData.aCurrentMarketMap.mapHeight, GameEntry.GameData.aCurrentMarketMap.mapWidth, GameEntry.GameData.aCurrentMarketMap.mapInfo);
             guideForm = (GuideForm)userData;
             imgMap.transform.localScale = Vector3.one * 0.5f;
@@ -805,7 +806,7 @@ namespace TeltaTix
 
             aimGameObject.transform.SetParent(GameEntityCompment.Instances.tempSignParent.transform);
             aimGameObject.transform.position = GameEntityCompment.Instances.androidCamera.transform.forward * 5;
-            aimGameObject.transform.Rotate(new Vector3(0, float.Parse(item.orientation), 0));//设置角度
+            aimGameObject.transform.Rotate(new Vector3(0, float.Parse(item.orientation, CultureInfo.InvariantCulture), 0));//设置角度
             MapThingCommon mapThingCommon = aimGameObject.GetComponent<MapThingCommon>();
             mapThingCommon.thingInfoList = item;
             mapThingCommon.mapRate = 1 / maprated;

@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using GameFramework.DataTable;
+using System.Globalization;
 
 namespace TeltaTix
 {
@@ -220,11 +221,11 @@ namespace TeltaTix
             goAimPlacePanelPart = goAimPlacePanel.transform.GetChild(2).gameObject;
             goAimPlacePanelPart.transform.SetParent(gameObject.transform);
             if (GameConfig.plantform == PlantForm.android) {
-                goAimPlacePanelPart.transform.localPosition = new Vector3(float.Parse(aimPlaceInfoList.gyroPosX), float.Parse(aimPlaceInfoList.gyroPosY), float.Parse(aimPlaceInfoList.gyroPosZ));
-                goAimPlacePanelPart.transform.localScale = Vector3.one * float.Parse(aimPlaceInfoList.gyroPosScale);
+                goAimPlacePanelPart.transform.localPosition = new Vector3(float.Parse(aimPlaceInfoList.gyroPosX, CultureInfo.InvariantCulture), float.Parse(aimPlaceInfoList.gyroPosY, CultureInfo.InvariantCulture), float.Parse(aimPlaceInfoList.gyroPosZ, CultureInfo.InvariantCulture));
+                goAimPlacePanelPart.transform.localScale = Vector3.one * float.Parse(aimPlaceInfoList.gyroPosScale, CultureInfo.InvariantCulture);
             } else {
-                goAimPlacePanelPart.transform.localPosition = new Vector3(float.Parse(aimPlaceInfoList.arKitPosX), float.Parse(aimPlaceInfoList.arKitPosY), float.Parse(aimPlaceInfoList.arKitPosZ));
-                goAimPlacePanelPart.transform.localScale = Vector3.one * float.Parse(aimPlaceInfoList.arKitScale); ;
+                goAimPlacePanelPart.transform.localPosition = new Vector3(float.Parse(aimPlaceInfoList.arKitPosX, CultureInfo.InvariantCulture), float.Parse(aimPlaceInfoList.arKitPosY, CultureInfo.InvariantCulture), float.Parse(aimPlaceInfoList.arKitPosZ, CultureInfo.InvariantCulture));
+                goAimPlacePanelPart.transform.localScale = Vector3.one * float.Parse(aimPlaceInfoList.arKitScale, CultureInfo.InvariantCulture); ;
             }
             CheckInitShow();
         }
@@ -248,11 +249,11 @@ namespace TeltaTix
             goAimPlacePanelPart = goAimPlacePanel.transform.GetChild(2).gameObject;
             goAimPlacePanelPart.transform.SetParent(gameObject.transform);
             if (GameConfig.plantform == PlantForm.android) {
-                goAimPlacePanelPart.transform.localPosition = new Vector3(float.Parse(aimPlaceInfoList.gyroPosX), float.Parse(aimPlaceInfoList.gyroPosY), float.Parse(aimPlaceInfoList.gyroPosZ));
-                goAimPlacePanelPart.transform.localScale = Vector3.one * float.Parse(aimPlaceInfoList.gyroPosScale);
+                goAimPlacePanelPart.transform.localPosition = new Vector3(float.Parse(aimPlaceInfoList.gyroPosX, CultureInfo.InvariantCulture), float.Parse(aimPlaceInfoList.gyroPosY, CultureInfo.InvariantCulture), float.Parse(aimPlaceInfoList.gyroPosZ, CultureInfo.InvariantCulture));
+                goAimPlacePanelPart.transform.localScale = Vector3.one * float.Parse(aimPlaceInfoList.gyroPosScale, CultureInfo.InvariantCulture);
             } else {
-                goAimPlacePanelPart.transform.localPosition = new Vector3(float.Parse(aimPlaceInfoList.arKitPosX), float.Parse(aimPlaceInfoList.arKitPosY), float.Parse(aimPlaceInfoList.arKitPosZ));
-                goAimPlacePanelPart.transform.localScale = Vector3.one * float.Parse(aimPlaceInfoList.arKitScale); ;
+                goAimPlacePanelPart.transform.localPosition = new Vector3(float.Parse(aimPlaceInfoList.arKitPosX, CultureInfo.InvariantCulture), float.Parse(aimPlaceInfoList.arKitPosY, CultureInfo.InvariantCulture), float.Parse(aimPlaceInfoList.arKitPosZ, CultureInfo.InvariantCulture));
+                goAimPlacePanelPart.transform.localScale = Vector3.one * float.Parse(aimPlaceInfoList.arKitScale, CultureInfo.InvariantCulture); ;
             }
             CheckInitShow();
         }
@@ -297,7 +298,7 @@ namespace TeltaTix
 
         private void SetAimPointActive(bool value) {
             if (value) {
-                for (int t = 0; t < goTempParent.transform.childCount; t++) {
+                for (int t = 0; t < goAimPlacePanels.Count; t++) {
                     goAimPlacePanels[t].SetActive(goTempParent.transform.GetChild(t).GetComponent<Toggle>().isOn);
                 }
             } else {
@@ -310,14 +311,14 @@ namespace TeltaTix
         private void SetUiSideActive(bool value) {
             if (value) {
                 bool isAlone = false;
-                for (int t = 0; t < goTempParent.transform.childCount; t++) {
+                for (int t = 0; t < goUiSide.Count; t++) {
                     if (goTempParent.transform.GetChild(t).GetComponent<Toggle>().isOn) {
                         isAlone = aimPlaceInfos[t].aloneFlag == "Y";
                         goUiSide[t].SetActive(goTempParent.transform.GetChild(t).GetComponent<Toggle>().isOn);
                     }
                 }
                 if (!isAlone) {
-                    for (int t = 0; t < goTempParent.transform.childCount; t++) {
+                    for (int t = 0; t < goUiSide.Count; t++) {
                         if (aimPlaceInfos[t].aloneFlag != "Y" && aimPlaceInfos[t].autoDisplay == "Y") {
                             goUiSide[t].SetActive(true);
                         }

@@ -13,6 +13,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using TeltaTix;
 using UnityGameFramework.Runtime;
+using System.Globalization;
 
 namespace TeltaTix
 {
@@ -324,18 +325,18 @@ namespace TeltaTix
             goAimPlacePanelPart.transform.SetParent(this.gameObject.transform);
             if (GameConfig.plantform == PlantForm.android)
             {
-                // The coordinates are text parsed with float.Parse in the current culture.
+                // The coordinates are text parsed with float.Parse in the invariant culture.
                 // Non-numeric text throws FormatException, which stops the callback before
                 // CheckInitShow runs. A scale of "0.5" halves the part.
-                goAimPlacePanelPart.transform.localPosition = new Vector3(float.Parse(aimPlaceInfoList.gyroPosX),
-                    float.Parse(aimPlaceInfoList.gyroPosY), float.Parse(aimPlaceInfoList.gyroPosZ));
-                goAimPlacePanelPart.transform.localScale = Vector3.one * float.Parse(aimPlaceInfoList.gyroPosScale);
+                goAimPlacePanelPart.transform.localPosition = new Vector3(float.Parse(aimPlaceInfoList.gyroPosX, CultureInfo.InvariantCulture),
+                    float.Parse(aimPlaceInfoList.gyroPosY, CultureInfo.InvariantCulture), float.Parse(aimPlaceInfoList.gyroPosZ, CultureInfo.InvariantCulture));
+                goAimPlacePanelPart.transform.localScale = Vector3.one * float.Parse(aimPlaceInfoList.gyroPosScale, CultureInfo.InvariantCulture);
             }
             else
             {
-                goAimPlacePanelPart.transform.localPosition = new Vector3(float.Parse(aimPlaceInfoList.arKitPosX),
-                    float.Parse(aimPlaceInfoList.arKitPosY), float.Parse(aimPlaceInfoList.arKitPosZ));
-                goAimPlacePanelPart.transform.localScale = Vector3.one * float.Parse(aimPlaceInfoList.arKitScale);
+                goAimPlacePanelPart.transform.localPosition = new Vector3(float.Parse(aimPlaceInfoList.arKitPosX, CultureInfo.InvariantCulture),
+                    float.Parse(aimPlaceInfoList.arKitPosY, CultureInfo.InvariantCulture), float.Parse(aimPlaceInfoList.arKitPosZ, CultureInfo.InvariantCulture));
+                goAimPlacePanelPart.transform.localScale = Vector3.one * float.Parse(aimPlaceInfoList.arKitScale, CultureInfo.InvariantCulture);
             }
             // This runs after every load but acts only when the last one has arrived.
             CheckInitShow();
@@ -365,15 +366,15 @@ namespace TeltaTix
             goAimPlacePanelPart.transform.SetParent(this.gameObject.transform);
             if (GameConfig.plantform == PlantForm.android)
             {
-                goAimPlacePanelPart.transform.localPosition = new Vector3(float.Parse(aimPlaceInfoList.gyroPosX),
-                    float.Parse(aimPlaceInfoList.gyroPosY), float.Parse(aimPlaceInfoList.gyroPosZ));
-                goAimPlacePanelPart.transform.localScale = Vector3.one * float.Parse(aimPlaceInfoList.gyroPosScale);
+                goAimPlacePanelPart.transform.localPosition = new Vector3(float.Parse(aimPlaceInfoList.gyroPosX, CultureInfo.InvariantCulture),
+                    float.Parse(aimPlaceInfoList.gyroPosY, CultureInfo.InvariantCulture), float.Parse(aimPlaceInfoList.gyroPosZ, CultureInfo.InvariantCulture));
+                goAimPlacePanelPart.transform.localScale = Vector3.one * float.Parse(aimPlaceInfoList.gyroPosScale, CultureInfo.InvariantCulture);
             }
             else
             {
-                goAimPlacePanelPart.transform.localPosition = new Vector3(float.Parse(aimPlaceInfoList.arKitPosX),
-                    float.Parse(aimPlaceInfoList.arKitPosY), float.Parse(aimPlaceInfoList.arKitPosZ));
-                goAimPlacePanelPart.transform.localScale = Vector3.one * float.Parse(aimPlaceInfoList.arKitScale);
+                goAimPlacePanelPart.transform.localPosition = new Vector3(float.Parse(aimPlaceInfoList.arKitPosX, CultureInfo.InvariantCulture),
+                    float.Parse(aimPlaceInfoList.arKitPosY, CultureInfo.InvariantCulture), float.Parse(aimPlaceInfoList.arKitPosZ, CultureInfo.InvariantCulture));
+                goAimPlacePanelPart.transform.localScale = Vector3.one * float.Parse(aimPlaceInfoList.arKitScale, CultureInfo.InvariantCulture);
             }
 
             CheckInitShow();
@@ -402,15 +403,15 @@ namespace TeltaTix
             goAimPlacePanelPart.transform.SetParent(this.gameObject.transform);
             if (GameConfig.plantform == PlantForm.android)
             {
-                goAimPlacePanelPart.transform.localPosition = new Vector3(float.Parse(aimPlaceInfoList.gyroPosX),
-                    float.Parse(aimPlaceInfoList.gyroPosY), float.Parse(aimPlaceInfoList.gyroPosZ));
-                goAimPlacePanelPart.transform.localScale = Vector3.one * float.Parse(aimPlaceInfoList.gyroPosScale);
+                goAimPlacePanelPart.transform.localPosition = new Vector3(float.Parse(aimPlaceInfoList.gyroPosX, CultureInfo.InvariantCulture),
+                    float.Parse(aimPlaceInfoList.gyroPosY, CultureInfo.InvariantCulture), float.Parse(aimPlaceInfoList.gyroPosZ, CultureInfo.InvariantCulture));
+                goAimPlacePanelPart.transform.localScale = Vector3.one * float.Parse(aimPlaceInfoList.gyroPosScale, CultureInfo.InvariantCulture);
             }
             else
             {
-                goAimPlacePanelPart.transform.localPosition = new Vector3(float.Parse(aimPlaceInfoList.arKitPosX),
-                    float.Parse(aimPlaceInfoList.arKitPosY), float.Parse(aimPlaceInfoList.arKitPosZ));
-                goAimPlacePanelPart.transform.localScale = Vector3.one * float.Parse(aimPlaceInfoList.arKitScale);
+                goAimPlacePanelPart.transform.localPosition = new Vector3(float.Parse(aimPlaceInfoList.arKitPosX, CultureInfo.InvariantCulture),
+                    float.Parse(aimPlaceInfoList.arKitPosY, CultureInfo.InvariantCulture), float.Parse(aimPlaceInfoList.arKitPosZ, CultureInfo.InvariantCulture));
+                goAimPlacePanelPart.transform.localScale = Vector3.one * float.Parse(aimPlaceInfoList.arKitScale, CultureInfo.InvariantCulture);
             }
 
             CheckInitShow();
@@ -440,15 +441,15 @@ namespace TeltaTix
             goAimPlacePanelPart.transform.SetParent(this.gameObject.transform);
             if (GameConfig.plantform == PlantForm.android)
             {
-                goAimPlacePanelPart.transform.localPosition = new Vector3(float.Parse(aimPlaceInfoList.gyroPosX),
-                    float.Parse(aimPlaceInfoList.gyroPosY), float.Parse(aimPlaceInfoList.gyroPosZ));
-                goAimPlacePanelPart.transform.localScale = Vector3.one * float.Parse(aimPlaceInfoList.gyroPosScale);
+                goAimPlacePanelPart.transform.localPosition = new Vector3(float.Parse(aimPlaceInfoList.gyroPosX, CultureInfo.InvariantCulture),
+                    float.Parse(aimPlaceInfoList.gyroPosY, CultureInfo.InvariantCulture), float.Parse(aimPlaceInfoList.gyroPosZ, CultureInfo.InvariantCulture));
+                goAimPlacePanelPart.transform.localScale = Vector3.one * float.Parse(aimPlaceInfoList.gyroPosScale, CultureInfo.InvariantCulture);
             }
             else
             {
-                goAimPlacePanelPart.transform.localPosition = new Vector3(float.Parse(aimPlaceInfoList.arKitPosX),
-                    float.Parse(aimPlaceInfoList.arKitPosY), float.Parse(aimPlaceInfoList.arKitPosZ));
-                goAimPlacePanelPart.transform.localScale = Vector3.one * float.Parse(aimPlaceInfoList.arKitScale);
+                goAimPlacePanelPart.transform.localPosition = new Vector3(float.Parse(aimPlaceInfoList.arKitPosX, CultureInfo.InvariantCulture),
+                    float.Parse(aimPlaceInfoList.arKitPosY, CultureInfo.InvariantCulture), float.Parse(aimPlaceInfoList.arKitPosZ, CultureInfo.InvariantCulture));
+                goAimPlacePanelPart.transform.localScale = Vector3.one * float.Parse(aimPlaceInfoList.arKitScale, CultureInfo.InvariantCulture);
             }
             CheckInitShow();
         }
@@ -535,10 +536,8 @@ namespace TeltaTix
         {
             if (value)
             {
-                for (int i = 0; i < goTempParent.transform.childCount; i++)
+                for (int i = 0; i < goAimPlacePanels.Count; i++)
                 {
-                    // This indexes parts by toggle count, so it needs as many loaded parts as
-                    // there are toggles.
                     goAimPlacePanels[i].SetActive(goTempParent.transform.GetChild(i).GetComponent<Toggle>().isOn);
                 }
             }
@@ -560,7 +559,7 @@ namespace TeltaTix
             if (value)
             {
                 bool isHadAlone = false;
-                for (int i = 0; i < goTempParent.transform.childCount; i++)
+                for (int i = 0; i < goUiSide.Count; i++)
                 {
                     if (goTempParent.transform.GetChild(i).GetComponent<Toggle>().isOn)
                     {
@@ -576,7 +575,7 @@ namespace TeltaTix
                 {
                     // Example: with no alone toggle on, a non-alone aim place with autoDisplay "Y"
                     // is shown even when its toggle is off.
-                    for (int i = 0; i < goTempParent.transform.childCount; i++)
+                    for (int i = 0; i < goUiSide.Count; i++)
                     {
                         if(aimPlaceInfos[i].aloneFlag != "Y")
                         {

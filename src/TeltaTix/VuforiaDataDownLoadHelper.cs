@@ -185,8 +185,15 @@ namespace TeltaTix
         /// </summary>
         private void OnDownloadFailure(object sender, GameEventArgs e)
         {
-
-            Debug.Log("VuforiaData下载失败");
+            if ((((UnityGameFramework.Runtime.DownloadFailureEventArgs)e).UserData as string) == vuforiaDownloadSign)
+            {
+                Debug.Log("VuforiaData下载失败");
+                downLoadNum += 1;
+                if (haveDownLoadList.Count == downLoadNum)
+                {
+                    GameEntry.Event.Fire(VuforiaDataLoadEventArgs.EventId, new VuforiaDataLoadEventArgs());
+                }
+            }
         }
 
 

@@ -3,8 +3,8 @@
  * reset. Each constructor fixes msgName, the caller fills the public fields and IMsgBase
  * properties, and MsgAnalysis turns the reply into a matching m2c object handed to the callback.
  * The verification-code and password-reset parsers read resultCode and resultDesc at the top level
- * of the reply, not under respVo as the other messages do. Registration also calls the request
- * component's SetUserIdAndSession before its callback runs.
+ * of the reply, not under respVo as the other messages do. A successful registration also calls
+ * the request component's SetUserIdAndSession before its callback runs.
  */
 using GameFramework;
 using GameFramework.Resource;
@@ -155,10 +155,16 @@ namespace TeltaTix
         {
             Debug.Log("解析获取的消息");
             m2c_Register m2c = new m2c_Register();
-            // The first, second and fourth arguments are empty strings and the third is the
-            // reply's ausession. The call comes before the callback, so it has already taken
+            m2c.resultCode = res["respVo"]["resultCode"].ToString();
+            m2c.resultDesc = res["respVo"]["resultDesc"].ToString();
+            // On success the first, second and fourth arguments are empty strings and the third is
+            // the reply's ausession. The call comes before the callback, so it has already taken
             // effect when the callback runs.
-            GameEntry.WebRequestToServerComponent.SetUserIdAndSession(string.Empty,string.Empty,m2c.ausession, string.Empty);
+            if (m2c.resultCode == "0")
+            {
+                m2c.ausession = res["ausession"].ToString();
+                GameEntry.WebRequestToServerComponent.SetUserIdAndSession(string.Empty,string.Empty,m2c.ausession, string.Empty);
+            }
             if (action != null)
             {
                 action(m2c);

@@ -115,6 +115,7 @@ namespace TeltaTix.Tests
             Assert.True(Scene.StepUntil(() => Scene.Server.RequestsNamed("userComment/save").Count == 1));
             var sent = Scene.Server.RequestsNamed("userComment/save")[0].Fields;
             Assert.Equal(("3", "0.8", "8-2"), (sent["typeFlag"], sent["starLevel"], sent["endPlace"]));
+            Assert.True(Scene.StepUntil(() => Form<MessageForm>()?.messageText.text == "恭喜您,提交成功"));
 
             form.OnClickApperceive();
             Confirm();
@@ -130,6 +131,11 @@ namespace TeltaTix.Tests
             form.onClickCommit();
             Assert.True(Scene.StepUntil(() => Scene.Server.RequestsNamed("userComment/save").Count == 2));
             Assert.Equal("2-10", Scene.Server.RequestsNamed("userComment/save")[1].Fields["endPlace"]);
+            Assert.True(Scene.StepUntil(() => Form<MessageForm>() == null));
+            Scene.Server.Stop(); // a rating that cannot be sent is not told as sent
+            form.onClickCommit();
+            Scene.Step(1f);
+            Assert.Null(Form<MessageForm>());
         }
 
         [Fact]

@@ -127,9 +127,13 @@ namespace TeltaTix.Tests
             Program.Run("key Escape");
             Scene.Step(0.1f);
             Assert.False(home.goMarketDetailsPanel.activeSelf);
-            Detail(home).OnClickCloseMarketDetailBtn();
+            Assert.Equal(1, Detail(home).goMarketPackageGridParent.transform.childCount); // Escape took the packages away too
+            home.OnClickCloseMarketDetailBtn();
             Scene.Step(0.1f);
             Assert.False(home.goMarketDetailsPanel.activeSelf);
+            Assert.Equal(0, home.goMarketPackageGridParent.transform.childCount);
+            GameEntry.GameData.needBuyNavePackage = null; // tapped before the package list has come
+            Assert.True(Detail(home).goMarketDetailsPanel.activeSelf);
             Assert.Equal(0, home.goMarketPackageGridParent.transform.childCount);
         }
 
@@ -154,6 +158,19 @@ namespace TeltaTix.Tests
             Assert.True(Asked("StreamingAssets/Vuforia/Market15.xml"));
             Assert.Equal(15, GameEntry.GameData.aCurrentMarketMap.id);
             Assert.Equal(new[] { "15", "16" }, GameEntry.GameData.marketMapInfos.Keys.OrderBy(k => k));
+        }
+
+        [Fact]
+        public void AFailedRequestOrImageDownloadWhileEnteringEndsTheWait()
+        {
+            MainForm home = Home();
+            Scene.Server.Log = s => { if (s.Contains("landMark/mapInfo")) throw new IOException("disk error"); };
+            home.EnterMarket(GameEntry.GameData.cityMarketMaps.First(m => m.id == 15));
+            Assert.True(home.goLoadingForm.activeSelf);
+            Assert.True(Scene.StepUntil(() => Asked("landMark/mapInfo", "id", "15") && !home.goLoadingForm.activeSelf));
+            Scene.Server.Log = s => { if (s.Contains("Market15.xml")) throw new IOException("disk error"); };
+            home.EnterMarket(GameEntry.GameData.cityMarketMaps.First(m => m.id == 15));
+            Assert.True(Scene.StepUntil(() => Form<GuideForm>() != null)); // the image data comes again next time
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using TeltaTix;
@@ -132,6 +133,8 @@ namespace TeltaTix.Tests
             See("CinemaPoster_16"); // floor 2's image, while the venue's map is floor 1
             Assert.True(Scene.StepUntil(() => Screen().Contains("1691/uisign(Clone)_2 \"Cinema this way\"")));
             Assert.Contains("\"The cinema is this way.\"", Screen());
+            See("GameZonePoster_16"); // an area's group on that floor, past a thing and an area that have none
+            Assert.True(Scene.StepUntil(() => Screen().Contains("\"The arcade is this way.\"")));
             See("ShopSign_15");
             Assert.True(Scene.StepUntil(() => Form<ShopForm>() != null));
             Assert.Empty(Debug.Exceptions);
@@ -340,6 +343,7 @@ namespace TeltaTix.Tests
         [Fact]
         public void TheThingOfAnImageShowsAPanelPerAimPlaceAndPlaysItsVoiceVideoAndPictures()
         {
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE"); // a phone whose numbers have a decimal comma
             EnterArView();
             string url = Scene.ServerUrl + "voice/ding.wav";
             See("Fountain_15"); // the coffee machine has an aim place of the fountain's marking
@@ -362,6 +366,9 @@ namespace TeltaTix.Tests
             Assert.True(Scene.StepUntil(() => voices.CheckPlay(url) == VoicePlayStatue.Playing)); // from the start again
             Assert.True(Scene.StepUntil(() => voices.CheckPlay(url) == VoicePlayStatue.Pause)); // the clip ends
             Assert.False(voice.goNotPlay.activeSelf);
+            GameObject film = Program.Find("Singletons/tempSignParent/RoomMeidaPlayer(Clone)");
+            Assert.Equal(thing.transform.position.x + 0.5f, film.transform.position.x, 3); // the server's "0.5" along
+            Assert.Contains(thing.uiImageItem.GetComponentsInChildren<Transform>(), t => t.localPosition.x == 0.5f); // and its panel's marker
             MediaPlayerBoxManager box = Object.FindObjectOfType<MediaPlayerBoxManager>();
             Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING, box.mediaPalyerCtrl.GetCurrentState());
             Assert.EndsWith("video/barista.mp4", box.mediaPalyerCtrl.m_strFileName);

@@ -97,7 +97,7 @@ namespace TeltaTix.Tests
         }
 
         [Fact]
-        public void SmoothingTakesTheRightNeighbourOnlyWithinItsRowAndWhiteningClamps()
+        public void SmoothingTakesTheRightNeighbourOnlyWithinItsRowAndWhiteningClampsSkinOnly()
         {
             var face = new bool[6] { true, true, true, true, true, true };
             Assert.True(BeautyUtil.IsRightBound(3, 2, 1, face));
@@ -105,9 +105,10 @@ namespace TeltaTix.Tests
             Assert.True(BeautyUtil.IsLeftBound(3, 1, face) && !BeautyUtil.IsLeftBound(3, 3, face));
 
             var tex = new Texture2D(2, 1);
-            tex.SetPixels(new[] { new Color(0.9f, 0.5f, 0.2f, 1), new Color(0, 0, 0, 1) });
+            tex.SetPixels(new[] { new Color(0.9f, 0.6f, 0.45f, 1), new Color(0, 0, 0, 1) }); // a skin pixel, then background
             Color[] white = tex.BeautySkinWhitening().GetPixels();
-            Assert.Equal(1f, white[0].r, 3); Assert.Equal(0.65f, white[0].g, 3); Assert.Equal(0.35f, white[0].b, 3);
+            Assert.Equal(1f, white[0].r, 3); Assert.Equal(0.75f, white[0].g, 3); Assert.Equal(0.6f, white[0].b, 3);
+            Assert.Equal(0f, white[1].r, 3);
             Assert.Equal(0.9f, tex.GetPixels()[0].r, 3);
         }
         [Fact]

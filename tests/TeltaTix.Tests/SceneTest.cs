@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using TeltaTix;
 using UnityEngine;
@@ -13,12 +14,14 @@ namespace TeltaTix.Tests
     public abstract class SceneTest : IDisposable
     {
         protected readonly GameScene Scene = GameScene.Start();
+        readonly CultureInfo culture = CultureInfo.CurrentCulture;
 
         public void Dispose()
         {
             Scene.Stop();
             Debug.Listener = null;
             GameConfig.plantform = PlantForm.ios;
+            CultureInfo.CurrentCulture = culture;
         }
 
         protected static T Form<T>() where T : UGuiForm =>

@@ -218,6 +218,7 @@ namespace UnityGameFramework.Runtime
     {
         public static readonly int EventId = typeof(DownloadFailureEventArgs).GetHashCode();
         public override int Id => EventId;
+        public object UserData { get; internal set; }
     }
 
     // Real downloads over loopback HTTP (or file://), written to downloadPath; results are fired as events from Update.
@@ -262,7 +263,7 @@ namespace UnityGameFramework.Runtime
                 else error = t.task.Exception?.GetBaseException().Message ?? "Download canceled.";
                 GameEventArgs e = error == null
                     ? new DownloadSuccessEventArgs { DownloadUri = t.uri, UserData = t.userData }
-                    : new DownloadFailureEventArgs();
+                    : new DownloadFailureEventArgs { UserData = t.userData };
                 if (error != null) Log.Warning($"Download '{t.uri}' failure: {error}");
                 events?.Fire(this, e);
             }
