@@ -343,7 +343,9 @@ namespace TeltaTix.Tests
         [Fact]
         public void TheThingOfAnImageShowsAPanelPerAimPlaceAndPlaysItsVoiceVideoAndPictures()
         {
-            CultureInfo.CurrentCulture = new CultureInfo("de-DE"); // a phone whose numbers have a decimal comma
+            var comma = (CultureInfo)CultureInfo.InvariantCulture.Clone(); // a phone whose numbers have a decimal comma
+            (comma.NumberFormat.NumberDecimalSeparator, comma.NumberFormat.NumberGroupSeparator) = (",", ".");
+            CultureInfo.CurrentCulture = comma;
             EnterArView();
             string url = Scene.ServerUrl + "voice/ding.wav";
             See("Fountain_15"); // the coffee machine has an aim place of the fountain's marking
