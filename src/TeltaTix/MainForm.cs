@@ -1178,8 +1178,7 @@ namespace TeltaTix
         {
             if (Input.GetKey(KeyCode.Escape))
             {
-                goMarketDetailsPanel.SetActive(false);
-                CommonTools.DestoryChild(goMarketPackageGridParent);
+                OnClickCloseMarketDetailBtn();
             }
         }
 
