@@ -634,7 +634,8 @@ namespace TeltaTix
 
         /// <summary>
         /// This only acts when the map object is in its own area and at least one panel has loaded.
-        /// It reactivates just the last loaded part and the toggle panel.
+        /// It shows the panels and parts as their toggles stand, as showing the sign does, and the
+        /// toggle panel.
         /// </summary>
         void OnEnable()
         {
@@ -642,7 +643,8 @@ namespace TeltaTix
             {
                 if (goAimPlacePanels.Count != 0)
                 {
-                    goAimPlacePanelPart.SetActive(true);
+                    SetUiSideActive(true);
+                    SetAimPointActive(true);
                     goSideTogglePanel.SetActive(true);
                 }
             }

@@ -164,6 +164,9 @@ namespace TeltaTix.Tests
         public void AFailedRequestOrImageDownloadWhileEnteringEndsTheWait()
         {
             MainForm home = Home();
+            Scene.Server.Log = s => { if (s.Contains("landMark/child")) throw new IOException("disk error"); };
+            home.EnterMarket(GameEntry.GameData.cityMarketMaps.First(m => m.id == 15));
+            Assert.True(Scene.StepUntil(() => Asked("landMark/child", "frontLevelId", "15") && !home.goLoadingForm.activeSelf));
             Scene.Server.Log = s => { if (s.Contains("landMark/mapInfo")) throw new IOException("disk error"); };
             home.EnterMarket(GameEntry.GameData.cityMarketMaps.First(m => m.id == 15));
             Assert.True(home.goLoadingForm.activeSelf);
